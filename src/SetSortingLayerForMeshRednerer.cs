@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetSortingLayerForMeshRednerer : MonoBehaviour 
+{
+
+	public void Start()
+	{
+		GetComponent<MeshRenderer>().sortingLayerName = "Default";
+		GetComponent<MeshRenderer>().sortingOrder = 1;
+	}
+}
