@@ -1098,7 +1098,7 @@ public class CardGraphics : MonoBehaviour
             magicAnimationObject = (GameObject)Resources.Load("Prefabs/EffectPrefabs/Poison/PoisonFromWand");
         }
         else if (cardSubType == CARDS.CardSubType.ROTATING_CANNON_1 ||
-            cardSubType == CARDS.CardSubType.ROTATING_CANNON_2_1 || cardSubType == CARDS.CardSubType.ROTATING_CANNON_2_1 ||
+            cardSubType == CARDS.CardSubType.ROTATING_CANNON_2_1 || cardSubType == CARDS.CardSubType.ROTATING_CANNON_2_2 ||
             cardSubType == CARDS.CardSubType.ROTATING_CANNON_3)
         {
             magicAnimationObject = (GameObject)Resources.Load("Prefabs/EffectPrefabs/Fire/FireFromTrap");

@@ -1583,7 +1583,7 @@ public class MenuManager : MonoBehaviour {
 
         // With no power pending, the button opens the general info panel. Otherwise it switches
         // the top bar to the instruction text for the pending power.
-        if (levelControl.powerState == LevelControl.PowerState.INACTIVE)
+        if (levelControl.powerState == LevelControl.PowerState.NULL)
         {
 
             battlePowerInfoPanel.SetActive(true);

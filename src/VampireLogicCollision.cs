@@ -1,0 +1,6 @@
+/// <summary>
+/// The clash rules of this hero.
+/// </summary>
+public class VampireLogicCollision : LogicCollision
+{
+}

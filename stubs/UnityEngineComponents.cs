@@ -1,0 +1,129 @@
+// Stand-in for the Unity engine's built-in components and assets: renderers, TextMesh, Animator,
+// Camera, colliders, particles, audio, and the Sprite, Material, Font, TextAsset and AudioClip
+// assets. Nothing is drawn or played: each keeps the state the game sets so the host can show it.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = new Color(1, 1, 1);
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class TrailRenderer : Renderer { }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = new Color(1, 1, 1);
+        public float lineSpacing = 1f;
+    }
+
+    /// <summary>
+    /// Records the triggers and bools the game sets. The host can attach a callback to a trigger,
+    /// run after a delay, as an animation event would be.
+    /// </summary>
+    public class Animator : Behaviour
+    {
+        public readonly List<string> triggers = new List<string>();
+        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly List<KeyValuePair<string, Action>> events = new List<KeyValuePair<string, Action>>();
+        readonly Dictionary<string, float> eventDelays = new Dictionary<string, float>();
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            foreach (KeyValuePair<string, Action> e in events.ToArray())
+            {
+                if (e.Key == name) Engine.Schedule(eventDelays[name], this, e.Value);
+            }
+        }
+
+        public void SetBool(string name, bool value) { bools[name] = value; }
+
+        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
+
+        /// <summary>Host side: calls the action the given seconds after each SetTrigger(trigger).</summary>
+        public void AddAnimationEvent(string trigger, float delay, Action action)
+        {
+            events.Add(new KeyValuePair<string, Action>(trigger, action));
+            eventDelays[trigger] = delay;
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float aspect = 9f / 16f;
+        public float orthographicSize = 5f;
+
+        /// <summary>The enabled camera on an active object tagged MainCamera.</summary>
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in Engine.SceneObjects())
+                {
+                    if (go.tag != "MainCamera" || !go.activeInHierarchy) continue;
+                    Camera camera = go.GetComponent<Camera>();
+                    if (camera != null && camera.enabled) return camera;
+                }
+                return null;
+            }
+        }
+    }
+
+    public class Collider2D : Behaviour { }
+
+    public class BoxCollider2D : Collider2D { }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying = true;
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+
+        public void Play() { PlayOneShot(clip); }
+
+        /// <summary>There is no speaker here: the sound is printed with the volume it would have.</summary>
+        public void PlayOneShot(AudioClip audioClip)
+        {
+            if (audioClip != null) Engine.Log("[sound] " + audioClip.name + " (volume " + (volume * AudioListener.volume).ToString("0.##") + ")");
+        }
+    }
+
+    public static class AudioListener
+    {
+        public static float volume = 1f;
+    }
+
+    public class Sprite : Object { }
+
+    public class Material : Object { }
+
+    public class Font : Object { }
+
+    public class AudioClip : Object { }
+
+    public class TextAsset : Object
+    {
+        public string text = "";
+        public override string ToString() { return text; }
+    }
+}
