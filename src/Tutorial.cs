@@ -27,11 +27,13 @@ public class Tutorial : MonoBehaviour
         {
             Destroy(tutorialPanel);
         }
-        // Parented to the battle screen, so leaving the battle hides the panel with it.
-        GameObject tutorialPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/TutorialPanel");
-        tutorialPanel = Instantiate(tutorialPrefab, new Vector3(0f, 0f, -2f), Quaternion.identity, menuManager.battleScreen.GetComponent<Transform>());
         int languageID = menuManager.gameAndCharacterData.languageID;
-        tutorialPanel.GetComponentInChildren<TextMesh>().text = menuManager.translationData.translationsArray[tutorialTextRow, languageID];
+        // The text is written into the loaded prefab before Instantiate, as the unlock panels do,
+        // so the copy carries it. The copy is parented to the battle screen, so leaving the
+        // battle hides the panel with it.
+        GameObject tutorialPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/TutorialPanel");
+        tutorialPrefab.GetComponentInChildren<TextMesh>().text = menuManager.translationData.translationsArray[tutorialTextRow, languageID];
+        tutorialPanel = Instantiate(tutorialPrefab, new Vector3(0f, 0f, -2f), Quaternion.identity, menuManager.battleScreen.GetComponent<Transform>());
         // The card objects appear on the next frames, so the arrows wait for them.
         StartCoroutine(ShowArrowsWhenCardsHaveAppeared());
     }
