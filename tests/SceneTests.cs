@@ -14,4 +14,13 @@ public class SceneTests
         Assert.Same(game.levelControl.logicData.characterCardData, hero);
         Assert.Empty(Engine.exceptions);
     }
+
+    [Fact]
+    public void ABattleStartedFromTheDungeonScreenRunsInThatDungeon()
+    {
+        GameHost game = TestGame.Battle(6, 2);
+        Assert.Equal(16, Graphics1.cardsGameObjectList.Count);
+        Assert.Equal(CARDS.CardSubType.CHARACTER_VIKING, game.levelControl.logicData.characterCardData.cardSubType);
+        Assert.Empty(Engine.exceptions);
+    }
 }
