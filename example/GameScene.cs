@@ -237,6 +237,16 @@ public static class GameScene
         Child(tutorialPanel, "Text").AddComponent<TextMesh>();
         Resources.RegisterPrefab("Prefabs/Tutorial/TutorialPanel", tutorialPanel);
 
+        // A power's icon in the battle's top panel: its pulsing outline and its recharge count.
+        GameObject powerIcon = new GameObject("PowerIcon");
+        powerIcon.AddComponent<SpriteRenderer>();
+        powerIcon.AddComponent<PowerData>();
+        GameObject pulsingOutline = Child(powerIcon, "PulsingOutline");
+        pulsingOutline.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Textures/Powers/POWER_OUTLINE");
+        pulsingOutline.AddComponent<Animator>();
+        Child(powerIcon, "RechargeText").AddComponent<TextMesh>();
+        Resources.RegisterPrefab("Prefabs/Powers/PowerIcon", powerIcon);
+
         foreach (string effect in new[] { "HurricaneEffect", "Powers/HealingPower", "Powers/Healing/HealingPower", "Powers/DamageAll/DamagePower",
             "Powers/CharacterWeaponBuff/WeaponBuff", "Powers/BonusBuff/BonusBuff", "Arrow/ArrowTrailEffect" })
         {

@@ -1,33 +1,376 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The selected powers in battle.
+/// The selected powers in battle. Each selected power is an icon in the battle's top panel whose
+/// PowerData counts the moves left until it is charged. A charged power fires by itself once the
+/// move has settled, except the potion explosion and the switch of places, which wait for the
+/// player to long-press their target.
 /// </summary>
 public class LogicPowers : MonoBehaviour
 {
     public int numberOfSelectedPowers;
 
+    // Power IDs as POWERS numbers them.
+    const int healthPowerID = 0;
+    const int damageToAllEnemiesPowerID = 1;
+    const int characterWeaponBuffPowerID = 2;
+    const int fastRechargePowerID = 3;
+    const int allBonusesIncreasePowerID = 4;
+    const int potionExplosionPowerID = 5;
+    const int swordPowerID = 6;
+    const int wandPowerID = 7;
+    const int switchPlacesPowerID = 8;
+
+    // The seconds a power's particle takes to fly from its icon to the card it acts on. The
+    // card's numbers change when it arrives.
+    const float particleTravelTime = 0.5f;
+
+    static readonly LevelControl.Direction[] neighbourDirections = { LevelControl.Direction.UP, LevelControl.Direction.DOWN, LevelControl.Direction.LEFT, LevelControl.Direction.RIGHT };
+
+    LevelControl levelControl;
+    MenuManager menuManager;
+    POWERS powers;
+    CARDS cards;
+    Graphics1 graphics;
+
+    // The icons of this battle, in the order of their slots, and the pulsing outline of each.
+    List<PowerData> selectedPowers = new List<PowerData>();
+    List<GameObject> pulsingOutlines = new List<GameObject>();
+
+    void Awake()
+    {
+        levelControl = GetComponent<LevelControl>();
+        menuManager = GetComponent<MenuManager>();
+        powers = GetComponent<POWERS>();
+        cards = GetComponent<CARDS>();
+        graphics = GetComponent<Graphics1>();
+    }
+
+    /// <summary>
+    /// Runs at every level start and restart, so the icons of the previous battle are removed
+    /// first. Every power starts the battle uncharged. The selection is read again here because
+    /// only the main menu fills threePowersSelected, and the first launch goes to battle without it.
+    /// </summary>
     public void StartGameFieldData()
     {
+        foreach (PowerData oldPowerData in selectedPowers)
+        {
+            Destroy(oldPowerData.gameObject);
+        }
+        selectedPowers.Clear();
+        pulsingOutlines.Clear();
+
+        GameAndCharacterData gameAndCharacterData = levelControl.gameAndCharacterData;
+        gameAndCharacterData.FillThreeSelectedPowersArray();
+        GameObject powerIconPrefab = Resources.Load<GameObject>("Prefabs/Powers/PowerIcon");
+        Transform topPanelTransform = menuManager.battleTopPanelWithGoldAndPowers.GetComponent<Transform>();
+        numberOfSelectedPowers = 0;
+        foreach (int powerID in gameAndCharacterData.threePowersSelected)
+        {
+            // An empty slot holds 999.
+            if (powerID >= 20)
+            {
+                continue;
+            }
+            // Icons are 0.44 apart from x = -1.52; MenuManager puts the info button in the next place.
+            Vector3 position = new Vector3(-1.52f + numberOfSelectedPowers * 0.44f, 2.44f, 0f);
+            GameObject powerIcon = Instantiate(powerIconPrefab, position, Quaternion.identity, topPanelTransform);
+            powerIcon.GetComponent<SpriteRenderer>().sprite = powers.GetSpriteById(powerID);
+            PowerData powerData = powerIcon.GetComponent<PowerData>();
+            powerData.powerID = powerID;
+            powerData.powerLevel = gameAndCharacterData.powersLevels[powerID];
+            powerData.rechargeTime = powers.GetRechargeTimeByIDAndLevel(powerID, powerData.powerLevel);
+            powerData.powerStrength = powers.GetPowerStrengthByIDAndLevel(powerID, powerData.powerLevel);
+            selectedPowers.Add(powerData);
+            // The icon's first child is its pulsing outline, shown only while its power waits, and
+            // the second its recharge text. The battle screen may still be hidden here, so the
+            // children are taken by place rather than searched among the active ones.
+            GameObject pulsingOutline = powerIcon.GetComponent<Transform>().GetChild(0).gameObject;
+            pulsingOutline.SetActive(false);
+            pulsingOutlines.Add(pulsingOutline);
+            numberOfSelectedPowers++;
+        }
+
+        // Fast recharge never fires: it takes its strength in moves off the others' recharge,
+        // never below one move.
+        PowerData fastRechargePowerData = GetSelectedPower(fastRechargePowerID);
+        foreach (PowerData powerData in selectedPowers)
+        {
+            if (fastRechargePowerData != null && powers.IsPowerActive(powerData.powerID))
+            {
+                powerData.rechargeTime = Mathf.Max(1, powerData.rechargeTime - fastRechargePowerData.powerStrength);
+            }
+            powerData.currentRechargeTimer = powerData.rechargeTime;
+            ShowRechargeTimer(powerData);
+        }
     }
 
+    /// <summary>
+    /// Runs once per move. Each active power's timer counts down, and a power whose timer reaches
+    /// zero fires and recharges. The two powers that need a target are armed instead and keep
+    /// their timer at zero until the player uses them. Only one of them can wait at a time, so the
+    /// other stays charged and is armed on a later move. animationTime becomes the seconds the
+    /// effects take.
+    /// </summary>
     public void ActivatePowersIfTimersAreZero(ref float animationTime)
     {
+        foreach (PowerData powerData in selectedPowers)
+        {
+            if (!powers.IsPowerActive(powerData.powerID))
+            {
+                continue;
+            }
+            if (powerData.currentRechargeTimer > 0)
+            {
+                powerData.currentRechargeTimer--;
+            }
+            if (powerData.currentRechargeTimer == 0)
+            {
+                if (powerData.powerID == potionExplosionPowerID || powerData.powerID == switchPlacesPowerID)
+                {
+                    if (levelControl.powerState == LevelControl.PowerState.NULL)
+                    {
+                        ArmPowerThatWaitsForPlayer(powerData.powerID);
+                    }
+                }
+                else
+                {
+                    animationTime = Mathf.Max(animationTime, FirePower(powerData));
+                    powerData.currentRechargeTimer = powerData.rechargeTime;
+                }
+            }
+            ShowRechargeTimer(powerData);
+        }
     }
 
+    /// <summary>
+    /// The effect of a power that fires by itself. Returns the seconds its animations take.
+    /// </summary>
+    float FirePower(PowerData powerData)
+    {
+        LogicData logicData = levelControl.logicData;
+        CardData characterCardData = logicData.characterCardData;
+        switch (powerData.powerID)
+        {
+            case healthPowerID:
+                characterCardData.health = Mathf.Min(characterCardData.maxHealth, characterCardData.health + powerData.powerStrength);
+                SendPowerParticleToCard(CardGraphics.AnimationType.HEALTH_POWER, characterCardData, powerData);
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, particleTravelTime));
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, particleTravelTime));
+                levelControl.logicCollision.RedrawCharacterAfterHealthChange(particleTravelTime);
+                return particleTravelTime;
+
+            case damageToAllEnemiesPowerID:
+                foreach (CardData cardData in logicData.cardsDataArray)
+                {
+                    if (cardData.cardType == CARDS.CardType.ENEMY)
+                    {
+                        SendPowerParticleToCard(CardGraphics.AnimationType.DAMAGE_POWER, cardData, powerData);
+                        levelControl.logicCollision.DamageCard(cardData, powerData.powerStrength, particleTravelTime);
+                    }
+                }
+                // An enemy that dies is redrawn as its loot 0.2 s after the hit.
+                return particleTravelTime + 0.2f;
+
+            case characterWeaponBuffPowerID:
+                // A hero without a weapon has nothing to make stronger, and the charge is spent.
+                if (characterCardData.mainWeaponAttackValue > 0 && characterCardData.weaponSubTypeInPosession != CARDS.CardSubType.NULL)
+                {
+                    characterCardData.mainWeaponAttackValue += powerData.powerStrength;
+                    SendPowerParticleToCard(CardGraphics.AnimationType.WEAPON_BUFF_POWER, characterCardData, powerData);
+                    graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.ATTACK_TEXT_INCREASE, particleTravelTime));
+                }
+                return particleTravelTime;
+
+            case allBonusesIncreasePowerID:
+                // The bonus cards are the kinds whose card shows a bonus: health, weapons and coins.
+                foreach (CardData cardData in logicData.cardsDataArray)
+                {
+                    if (cardData.cardType == CARDS.CardType.HEALTH || cardData.cardType == CARDS.CardType.WEAPON || cardData.cardType == CARDS.CardType.COIN)
+                    {
+                        cardData.bonus += powerData.powerStrength;
+                        SendPowerParticleToCard(CardGraphics.AnimationType.BONUS_BUFF_POWER, cardData, powerData);
+                        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.BONUS_TEXT_INCREASE, particleTravelTime));
+                    }
+                }
+                return particleTravelTime;
+
+            case swordPowerID:
+                GiveCharacterThisWeapon(CARDS.CardSubType.SWORD1, powerData);
+                return particleTravelTime;
+
+            case wandPowerID:
+                GiveCharacterThisWeapon(CARDS.CardSubType.WAND_FIRE, powerData);
+                return particleTravelTime;
+
+            default:
+                print("ERROR: power " + powerData.powerID + " does not fire by itself");
+                return 0f;
+        }
+    }
+
+    /// <summary>
+    /// The hero gets a weapon made as a weapon card of the power's strength would be, so its
+    /// attack and element follow the weapon's kind. The weapon it held is sold first, so it is not
+    /// lost for nothing.
+    /// </summary>
+    void GiveCharacterThisWeapon(CARDS.CardSubType weaponSubType, PowerData powerData)
+    {
+        CardData characterCardData = levelControl.logicData.characterCardData;
+        if (characterCardData.mainWeaponAttackValue > 0)
+        {
+            levelControl.SellCharacterWeaponWithoutSpecialWEaponEffects();
+        }
+        CardData weaponCardData = new CardData();
+        weaponCardData.InstantiateEmpty();
+        weaponCardData.cardType = CARDS.CardType.WEAPON;
+        weaponCardData.cardSubType = weaponSubType;
+        weaponCardData.cardLevel = powerData.powerStrength;
+        cards.PopulateHealthAndBonusDependingOnTypeAndSubtype(weaponCardData);
+        characterCardData.weaponSubTypeInPosession = weaponSubType;
+        characterCardData.mainWeaponAttackValue = weaponCardData.bonus;
+        characterCardData.material = weaponCardData.material;
+        SendPowerParticleToCard(CardGraphics.AnimationType.WEAPON_BUFF_POWER, characterCardData, powerData);
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_RECIEVED_NEW_WEAPON, particleTravelTime));
+    }
+
+    void SendPowerParticleToCard(CardGraphics.AnimationType particleType, CardData cardData, PowerData powerData)
+    {
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(particleType, 0f, powerData.gameObject, particleTravelTime));
+    }
+
+    /// <summary>
+    /// The power waits for the player's long press. MenuManager pulses its icon, or shows its
+    /// instruction once the info button asks for it.
+    /// </summary>
+    void ArmPowerThatWaitsForPlayer(int powerID)
+    {
+        if (powerID == potionExplosionPowerID)
+        {
+            levelControl.powerState = LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE;
+        }
+        else
+        {
+            levelControl.powerState = LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP;
+        }
+        menuManager.ShowPowersMessageOrGoldAndPowers();
+    }
+
+    /// <summary>
+    /// LevelControl has checked that the card is a potion. It bursts and hurts the enemies next to
+    /// it by the power's strength; the hero and the other cards are spared. The potion is left as
+    /// its loot, a coin.
+    /// </summary>
     public void PotionCardClickedToExplode(CardData cardData)
     {
+        PowerData powerData = GetSelectedPower(potionExplosionPowerID);
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.BOMB_EXPLOSION));
+        foreach (LevelControl.Direction direction in neighbourDirections)
+        {
+            CardData neighbourCardData = levelControl.logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, direction);
+            if (neighbourCardData != null && neighbourCardData.cardType == CARDS.CardType.ENEMY)
+            {
+                levelControl.logicCollision.DamageCard(neighbourCardData, powerData.powerStrength, 0.2f);
+            }
+        }
+        levelControl.logicCollision.TurnCardIntoLoot(cardData, 0.2f);
+        RechargePowerThatWaitedForPlayer(powerData);
     }
 
+    /// <summary>
+    /// The hero and the chosen card change places. Card objects cannot move to any cell, so the two
+    /// cards' contents are swapped in place and each keeps its cell. Pressing the hero itself does
+    /// nothing and the power keeps waiting.
+    /// </summary>
     public void CardClickedToTeleport(CardData cardData)
     {
+        LogicData logicData = levelControl.logicData;
+        CardData characterCardData = logicData.characterCardData;
+        if (cardData == characterCardData)
+        {
+            return;
+        }
+        int characterRow = characterCardData.row;
+        int characterColumn = characterCardData.column;
+        int cardRow = cardData.row;
+        int cardColumn = cardData.column;
+        CardData temporaryCardData = new CardData();
+        temporaryCardData.InstantiateEmpty();
+        CardData.CopyValuesFromCardData1ToCardData2(cardData, temporaryCardData);
+        CardData.CopyValuesFromCardData1ToCardData2(characterCardData, cardData);
+        CardData.CopyValuesFromCardData1ToCardData2(temporaryCardData, characterCardData);
+        // The copy takes the cell along with the rest, so each card gets its own cell back.
+        cardData.row = cardRow;
+        cardData.column = cardColumn;
+        characterCardData.row = characterRow;
+        characterCardData.column = characterColumn;
+        logicData.characterCardData = cardData;
+
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE));
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS));
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE));
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS));
+        RechargePowerThatWaitedForPlayer(GetSelectedPower(switchPlacesPowerID));
     }
 
+    void RechargePowerThatWaitedForPlayer(PowerData powerData)
+    {
+        powerData.currentRechargeTimer = powerData.rechargeTime;
+        ShowRechargeTimer(powerData);
+        levelControl.powerState = LevelControl.PowerState.NULL;
+        // With no power waiting, this shows the top panel again and clears the outlines.
+        menuManager.powerTextShouldBeShown = false;
+        menuManager.ShowPowersMessageOrGoldAndPowers();
+    }
+
+    PowerData GetSelectedPower(int powerID)
+    {
+        foreach (PowerData powerData in selectedPowers)
+        {
+            if (powerData.powerID == powerID)
+            {
+                return powerData;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// A charging power shows the moves it still needs; a passive or charged one shows none.
+    /// </summary>
+    void ShowRechargeTimer(PowerData powerData)
+    {
+        TextMesh rechargeText = powerData.GetComponent<Transform>().GetChild(1).GetComponent<TextMesh>();
+        if (powers.IsPowerActive(powerData.powerID) && powerData.currentRechargeTimer > 0)
+        {
+            rechargeText.text = powerData.currentRechargeTimer.ToString();
+        }
+        else
+        {
+            rechargeText.text = string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// Called on every tap and at game over, also when no battle has made icons yet.
+    /// </summary>
     public void TurnOffAllPulsingSprites()
     {
+        foreach (GameObject pulsingOutline in pulsingOutlines)
+        {
+            pulsingOutline.SetActive(false);
+        }
     }
 
     public void DrawPulsingOutlineForPendingPower(int powerID)
     {
+        for (int i = 0; i < selectedPowers.Count; i++)
+        {
+            if (selectedPowers[i].powerID == powerID)
+            {
+                pulsingOutlines[i].SetActive(true);
+            }
+        }
     }
 }
