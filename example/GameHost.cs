@@ -51,6 +51,19 @@ public class GameHost
         { "QuitGame", new[] { "quitGamePanel" } },
         { "MainMenuSignOutButtonPressed", new[] { "signOutPanel" } },
         { "SwitchStateToWaiting", new[] { "TutorialPanel(Clone)" } },
+        { "MainMenuStoreIconClicked", new[] { "mainMenuShopSpriteContainer" } },
+        { "CharacterClickOnTheCartLogo", new[] { "characterLockCartSprite" } },
+        { "PreferencesStoreLinkClicked", new[] { "preferencesStoreTextLink" } },
+        { "RatePanelYesButton", new[] { "rateTheGamePanel" } },
+        { "RatePanelNoButton", new[] { "rateTheGamePanel" } },
+    };
+
+    /// <summary>Objects (or arrays of them) whose look is their art in the scene, not set by the code.</summary>
+    static readonly HashSet<string> sceneArtObjects = new HashSet<string>
+    {
+        "menuMusic", "battleMusic", "mainMenuShopSpriteContainer", "characterStarInfoIcon", "characterLockCartSprite",
+        "powersLockArray", "powersFrameArray", "dungeonLockObjects", "dungeonLockObjects2",
+        "storeBuyButtons", "storeSuccessSprites", "skinOutlines", "skinLockObjects",
     };
 
     public GameHost()
@@ -196,11 +209,12 @@ public class GameHost
     public string Screen()
     {
         StringBuilder text = new StringBuilder();
-        string screens = string.Join(", ", Engine.SceneObjects().Where(go => go.transform.parent == null && go.activeSelf && go.name.EndsWith("Screen")).Select(go => go.name));
+        string screens = string.Join(", ", Engine.SceneObjects().Where(go => go.transform.parent == null && go.activeSelf && IsScreen(go)).Select(go => go.name));
         text.AppendLine("== screen: " + screens + "   total gold: " + menuManager.gameAndCharacterData.totalGoldInPosession);
         foreach (GameObject root in Engine.SceneObjects().Where(go => go.transform.parent == null && go.activeInHierarchy))
         {
-            if (root == gameManager || root.tag == "CardObject" || root.name == "CameraHolder") continue;
+            // The transition's black overlay stays active once used; its animation makes it clear.
+            if (root == gameManager || root.tag == "CardObject" || root.name == "CameraHolder" || root == menuManager.cameraBlackObjectForTransitions) continue;
             DescribeVisible(root, 0, text);
         }
         if (menuManager.battleScreen.activeSelf && levelControl.logicData != null)
@@ -212,16 +226,28 @@ public class GameHost
         return text.ToString();
     }
 
+    /// <summary>A screen object: "...Screen", or "...Screen2" for the dungeons' second page.</summary>
+    static bool IsScreen(GameObject go)
+    {
+        return go.name.EndsWith("Screen") || go.name.EndsWith("Screen2");
+    }
+
     /// <summary>Visible texts and sprites, indented under their objects; empty branches are left out.</summary>
     static bool DescribeVisible(GameObject go, int depth, StringBuilder text)
     {
         StringBuilder own = new StringBuilder();
         TextMesh textMesh = go.GetComponent<TextMesh>();
-        if (textMesh != null && !string.IsNullOrEmpty(textMesh.text)) own.Append(" \"" + textMesh.text.Replace("\n", "\\n") + "\"");
+        // The code also hides a text by switching off its MeshRenderer (the achievements).
+        MeshRenderer mesh = go.GetComponent<MeshRenderer>();
+        bool textShown = mesh == null || mesh.enabled;
+        if (textMesh != null && textShown && !string.IsNullOrEmpty(textMesh.text)) own.Append(" \"" + textMesh.text.Replace("\n", "\\n") + "\"");
         SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled && sprite.sprite != null) own.Append(" [" + sprite.sprite.name + "]");
+        // An object the code only shows or hides (a lock, a tick, a frame, the music) has its art
+        // in the scene, which is not written: while shown, it is listed by its name.
+        bool sceneArt = sceneArtObjects.Contains(go.name.Split('[')[0]) && sprite != null && sprite.enabled;
         Collider2D collider = go.GetComponent<Collider2D>();
-        if (collider != null && !collider.enabled && own.Length > 0) own.Append(" (off)");
+        if (collider != null && !collider.enabled && (own.Length > 0 || sceneArt)) own.Append(" (off)");
         StringBuilder children = new StringBuilder();
         bool anyChild = false;
         for (int i = 0; i < go.transform.childCount; i++)
@@ -229,8 +255,8 @@ public class GameHost
             GameObject child = go.transform.GetChild(i).gameObject;
             if (child.activeSelf) anyChild |= DescribeVisible(child, depth + 1, children);
         }
-        bool isContainer = go.name.EndsWith("Screen") || go.name.EndsWith("Panel") || go.name.EndsWith("(Clone)");
-        if (own.Length == 0 && !anyChild && !isContainer) return false;
+        bool isContainer = IsScreen(go) || go.name.EndsWith("Panel") || go.name.EndsWith("(Clone)");
+        if (own.Length == 0 && !anyChild && !isContainer && !sceneArt) return false;
         text.AppendLine(new string(' ', depth * 2) + go.name + own);
         text.Append(children);
         return true;
@@ -269,7 +295,7 @@ public class GameHost
         }
         if (card.bombTimerTextObject.activeInHierarchy) text.Append(" " + card.bombTimerTextMesh.text);
         if (card.cactusEyesGameObject.activeInHierarchy) text.Append(" (eyes)");
-        if (card.nameTextObject.activeInHierarchy) text.Append(" \"" + card.NameTextMesh.text.Replace("\n", " ") + "\"");
+        if (card.nameTextObject.activeInHierarchy) text.Append(" \"" + (card.NameTextMesh.text ?? "").Replace("\n", " ") + "\"");
         for (int i = 0; i < card.objectForAnimations.transform.childCount; i++)
         {
             // The constant poison, healing and fire particles are shown on the card.

@@ -46,8 +46,9 @@ public static class GameScene
             "languageItaButton", "languageSpaButton", "languagePolButton", "languageHindButton", "languageKorButton", "languageJapButton",
             "languageChineseSimpButton", "languageChineseTraditionalButton", "languageDutchButton", "languageSwedenButton", "languageTurkishButton");
         Place("characterScreen", "characterSprite", "characterNameText", "characterLevelText", "characterHighScoreText",
-            "characterStar1", "characterStar2", "characterStar3", "characterStarInfoPanel", "characterStarInfoIcon",
+            "characterStar1", "characterStar2", "characterStar3", "characterStarInfoIcon",
             "characterDescriptionObject", "characterUpgradeGroup", "characterLockObject", "characterSelectButtonSprite", "characterSelectButtonText");
+        // The stars' info panel stands on its own: a locked skin shows it over the skins screen.
         Place("characterStarInfoPanel", "characterStarText1", "characterStarText2", "characterStarText3");
         Place("characterDescriptionObject", "characterDescriptionHealthText", "characterDescriptionText");
         Place("characterUpgradeGroup", "characterMaxLevelText", "characterUpgradeButtonGroup");
