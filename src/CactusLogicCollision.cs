@@ -1,6 +1,35 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// The clash rules of this hero.
+/// The Cactus fights with the mace it starts with, so it takes mace cards and sells every other
+/// weapon; the mace strikes with a shake. Bare-handed it shoots a spike at the enemy. Its eyes
+/// open when its health runs low, so its sprite is redrawn whenever its health changes.
 /// </summary>
 public class CactusLogicCollision : LogicCollision
 {
+    protected override List<CARDS.CardSubType> GetWeaponKindOfThisCharacter()
+    {
+        return cards.MaceList;
+    }
+
+    /// <summary>A weapon that is no mace (a power can give one) strikes as a sword does.</summary>
+    protected override void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    {
+        if (!cards.MaceList.Contains(characterCardData.weaponSubTypeInPosession))
+        {
+            base.ShowWeaponAttack(characterCardData, enemy, direction);
+            return;
+        }
+        graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.MACE_COMMON));
+    }
+
+    protected override void ShowFistAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    {
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CACTUS_SPIKE, 0f, direction));
+    }
+
+    public override void RedrawCharacterAfterHealthChange(float delay)
+    {
+        graphics.ExecuteCardAnimationForThisCardData(levelControl.logicData.characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.REDRAW_CHARACTER_CACTUS_SPRITE, delay));
+    }
 }

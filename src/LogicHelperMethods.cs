@@ -103,14 +103,14 @@ public class LogicHelperMethods : MonoBehaviour
             && cardsDataArray[cardData.row, cardData.column] == cardData;
     }
 
-    int GetRowStep(LevelControl.Direction direction)
+    public int GetRowStep(LevelControl.Direction direction)
     {
         if (direction == LevelControl.Direction.UP) { return 1; }
         if (direction == LevelControl.Direction.DOWN) { return -1; }
         return 0;
     }
 
-    int GetColumnStep(LevelControl.Direction direction)
+    public int GetColumnStep(LevelControl.Direction direction)
     {
         if (direction == LevelControl.Direction.RIGHT) { return 1; }
         if (direction == LevelControl.Direction.LEFT) { return -1; }

@@ -79,6 +79,8 @@ public class LogicNewCard : MonoBehaviour
         int column = cardData.column;
         int ID = cardData.ID;
         cardData.InstantiateEmpty();
+        // InstantiateEmpty keeps the age; the card is new and acts from the next step on.
+        cardData.thisCardAgeInSteps = 0;
         cardData.ID = ID;
         cardData.row = row;
         cardData.column = column;
@@ -87,6 +89,26 @@ public class LogicNewCard : MonoBehaviour
         // A trap room hands out traps of any type, so the type follows the subtype drawn.
         cardData.cardType = GetCardTypeOfThisSubType(cardData.cardSubType);
         cardData.cardLevel = Mathf.Max(1, logicNewRoom.GetCardLevelBasedOnSubtype(cardData.cardSubType));
+        FinishCardData(cardData);
+    }
+
+    /// <summary>
+    /// Turns the card, in place, into a new card as a move would make one (the hurricane blows
+    /// the cards of its row away). It keeps its object, cell and ID, and is not counted as a new
+    /// card.
+    /// </summary>
+    public void ChangeThisCardDataToANewCard(CardData cardData)
+    {
+        int row = cardData.row;
+        int column = cardData.column;
+        int ID = cardData.ID;
+        cardData.InstantiateEmpty();
+        // InstantiateEmpty keeps the age; the card is new and acts from the next step on.
+        cardData.thisCardAgeInSteps = 0;
+        cardData.ID = ID;
+        cardData.row = row;
+        cardData.column = column;
+        ChooseTypeSubTypeAndLevel(cardData);
         FinishCardData(cardData);
     }
 
@@ -132,8 +154,15 @@ public class LogicNewCard : MonoBehaviour
 
     CardData CreateCardDataForThisCell(int row, int column)
     {
-        LogicData logicData = levelControl.logicData;
         CardData cardData = CreateEmptyCardDataInThisCell(row, column);
+        ChooseTypeSubTypeAndLevel(cardData);
+        FinishCardData(cardData);
+        return cardData;
+    }
+
+    void ChooseTypeSubTypeAndLevel(CardData cardData)
+    {
+        LogicData logicData = levelControl.logicData;
         if (logicData.HPIncreaseCardShouldAppear)
         {
             // No level's card list holds this card, so it is made directly rather than drawn.
@@ -156,8 +185,6 @@ public class LogicNewCard : MonoBehaviour
             }
             cardData.cardLevel = cardLevel;
         }
-        FinishCardData(cardData);
-        return cardData;
     }
 
     /// <summary>

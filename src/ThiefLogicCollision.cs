@@ -1,6 +1,34 @@
+using System.Collections.Generic;
+
 /// <summary>
-/// The clash rules of this hero.
+/// The Thief fights with the bow it starts with, so it takes bow cards and sells every other
+/// weapon. Its arrow flies from its cell to the enemy and splashes there.
 /// </summary>
 public class ThiefLogicCollision : LogicCollision
 {
+    // The arrow reaches the enemy when the blow lands.
+    const float arrowTravelTime = 0.2f;
+
+    protected override List<CARDS.CardSubType> GetWeaponKindOfThisCharacter()
+    {
+        return cards.BowList;
+    }
+
+    /// <summary>A weapon that is no bow (a power can give one) strikes as a sword does.</summary>
+    protected override void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    {
+        if (!cards.BowList.Contains(characterCardData.weaponSubTypeInPosession))
+        {
+            base.ShowWeaponAttack(characterCardData, enemy, direction);
+            return;
+        }
+        CardAnimationInstruction arrowTrail = new CardAnimationInstruction(CardGraphics.AnimationType.ARROW_TRAIL_FROM_CHARACTER_TO_TARGET, 0f);
+        arrowTrail.cardData1 = characterCardData;
+        arrowTrail.particleTravelTime = arrowTravelTime;
+        graphics.ExecuteCardAnimationForThisCardData(enemy, arrowTrail);
+        CardAnimationInstruction arrowHit = new CardAnimationInstruction(CardGraphics.AnimationType.ARROW_HIT, 0f);
+        arrowHit.cardData1 = characterCardData;
+        arrowHit.particleTravelTime = arrowTravelTime;
+        graphics.ExecuteCardAnimationForThisCardData(enemy, arrowHit);
+    }
 }
