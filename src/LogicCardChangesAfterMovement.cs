@@ -1,11 +1,371 @@
 using UnityEngine;
 
 /// <summary>
-/// The per-step changes of every card after a move.
+/// The per-step changes of every card after a move, and once when a level starts: the card's age,
+/// the poison, healing and burning that run on timers, and what some cards do by themselves each
+/// step (bombs count down and explode, spikes fold, rotating traps turn and cannons fire, the
+/// spider hides and shows, the goblin steals, the healer mage heals, the Cthulhu eye follows the
+/// hero). Damage goes through the collision logic's shared rules, so the hero's protections hold
+/// here too; a hero brought below 1 health is left there for LevelControl to end the game.
 /// </summary>
 public class LogicCardChangesAfterMovement : MonoBehaviour
 {
+    // CARDS gives this timer to the effects that last the whole battle (the decaying zombie's
+    // poison, the self-healing mage's healing).
+    const int timerThatNeverRunsOut = 999;
+    // The countdown CardData.InstantiateEmpty starts poison and healing with.
+    const int defaultEffectTimer = 3;
+    const int damageOfPoisonAndFirePerStep = 1;
+    const int healingOfHealerMagePerStep = 1;
+
+    // The timed effects show first, then what the cards do, and the rotating traps turn once the
+    // cannons have fired. Each started animation is given animationTime to play (a turn takes
+    // about 0.4 s in CardGraphics; a card turned into its loot is redrawn 0.2 s after it changes).
+    const float effectsDelay = 0f;
+    const float actionsDelay = 0.3f;
+    const float rotationDelay = 0.6f;
+    const float animationTime = 0.4f;
+
+    static readonly LevelControl.Direction[] neighbourDirections = { LevelControl.Direction.UP, LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN, LevelControl.Direction.LEFT };
+
+    LevelControl levelControl;
+    CARDS cards;
+    Graphics1 graphics;
+    LogicHelperMethods logicHelperMethods;
+    float animationsEnd;
+
+    void Awake()
+    {
+        levelControl = GetComponent<LevelControl>();
+        cards = GetComponent<CARDS>();
+        graphics = GetComponent<Graphics1>();
+        logicHelperMethods = GetComponent<LogicHelperMethods>();
+    }
+
+    /// <summary>
+    /// Every card ages and its timed effect runs before any card acts, so an effect a card puts on
+    /// another during this step starts counting on the next one. waitTime becomes the seconds until
+    /// the animations started here have played.
+    /// </summary>
     public void ChangeAllCardsDataAfterMovementIsFinished(ref float waitTime)
     {
+        animationsEnd = 0f;
+        foreach (CardData cardData in levelControl.logicData.cardsDataArray)
+        {
+            cardData.thisCardAgeInSteps++;
+            ApplyTimedEffect(cardData);
+        }
+        foreach (CardData cardData in levelControl.logicData.cardsDataArray)
+        {
+            // A card acts from its second step on. One that appeared or turned into its loot on
+            // this step (ChangeCardDataOnReborn sets its age to 0), and at the start of a level
+            // every card, is new: a bomb first shows its full timer and a cannon or goblin next to
+            // the hero does nothing before the player can move.
+            if (cardData.thisCardAgeInSteps > 1)
+            {
+                DoWhatThisCardDoesEachStep(cardData);
+            }
+        }
+        waitTime = Mathf.Max(waitTime, animationsEnd);
+    }
+
+    /// <summary>
+    /// An effect put on a card during the move itself is marked as started on this step and skips
+    /// this step's tick.
+    /// </summary>
+    void ApplyTimedEffect(CardData cardData)
+    {
+        switch (cardData.currentEffect)
+        {
+            case CardData.CardCurrentEffect.POISONED:
+                if (cardData.wasPoisonedOnThisStep)
+                {
+                    cardData.wasPoisonedOnThisStep = false;
+                    return;
+                }
+                Animate(cardData, CardGraphics.AnimationType.POISON_HIT, effectsDelay, LevelControl.Direction.NULL);
+                if (Hurt(cardData, damageOfPoisonAndFirePerStep, LogicCollision.DamageKind.POISON, effectsDelay))
+                {
+                    return;
+                }
+                if (TimerRanOut(ref cardData.poisonTimer))
+                {
+                    cardData.poisonTimer = defaultEffectTimer;
+                    TurnEffectOff(cardData);
+                }
+                break;
+
+            case CardData.CardCurrentEffect.HEALING:
+                if (cardData.startedHealingOverTimeOnThisStep)
+                {
+                    cardData.startedHealingOverTimeOnThisStep = false;
+                    return;
+                }
+                // A card's bonus is what it heals per step; one at least, for a card that has none
+                // (the self-healing mage).
+                cardData.health = Mathf.Min(cardData.maxHealth, cardData.health + Mathf.Max(1, cardData.bonus));
+                ShowHealing(cardData, effectsDelay);
+                if (TimerRanOut(ref cardData.healingTimer))
+                {
+                    cardData.healingTimer = defaultEffectTimer;
+                    TurnEffectOff(cardData);
+                }
+                break;
+
+            case CardData.CardCurrentEffect.BURNING:
+                if (cardData.startedBurningOnThisStep)
+                {
+                    cardData.startedBurningOnThisStep = false;
+                    return;
+                }
+                Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, effectsDelay, LevelControl.Direction.NULL);
+                if (Hurt(cardData, damageOfPoisonAndFirePerStep, LogicCollision.DamageKind.FIRE, effectsDelay))
+                {
+                    return;
+                }
+                if (TimerRanOut(ref cardData.burningTimer))
+                {
+                    TurnEffectOff(cardData);
+                }
+                break;
+        }
+    }
+
+    bool TimerRanOut(ref int timer)
+    {
+        if (timer != timerThatNeverRunsOut)
+        {
+            timer--;
+        }
+        return timer <= 0;
+    }
+
+    void TurnEffectOff(CardData cardData)
+    {
+        cardData.currentEffect = CardData.CardCurrentEffect.NULL;
+        Animate(cardData, CardGraphics.AnimationType.TURN_OFF_ALL_CONSTANT_EFFECTS, effectsDelay, LevelControl.Direction.NULL);
+    }
+
+    void DoWhatThisCardDoesEachStep(CardData cardData)
+    {
+        CARDS.CardSubType subType = cardData.cardSubType;
+        if (cards.BombsList.Contains(subType))
+        {
+            CountDownBomb(cardData);
+        }
+        else if (subType == CARDS.CardSubType.FOLDING_SPIKES)
+        {
+            cardData.trapSpikesAreActive = !cardData.trapSpikesAreActive;
+            Animate(cardData, CardGraphics.AnimationType.SHOW_CORRECT_TRAP_SPIKES, actionsDelay, LevelControl.Direction.NULL);
+        }
+        else if (cards.listOfAllRotatingTraps.Contains(subType))
+        {
+            FireIfItIsACannonAndTurnRotatingTrap(cardData);
+        }
+        else if (subType == CARDS.CardSubType.SPIDER)
+        {
+            HideOrShowSpider(cardData);
+        }
+        else if (subType == CARDS.CardSubType.GOBLIN)
+        {
+            StealGoldIfNextToCharacter(cardData);
+        }
+        else if (subType == CARDS.CardSubType.MAGE_HEALING_OTHERS)
+        {
+            HealNeighbouringEnemies(cardData);
+        }
+        else if (subType == CARDS.CardSubType.CTHULHU)
+        {
+            Animate(cardData, CardGraphics.AnimationType.MOVE_CTHULHU_EYE, effectsDelay, LevelControl.Direction.NULL);
+        }
+    }
+
+    /// <summary>
+    /// At zero the bomb explodes on the cards next to it (dynamite also on the diagonal ones) and
+    /// leaves its loot. A bomb hurts the hero and the enemies by its health, the good bomb only the
+    /// enemies, and the poison bomb poisons them instead.
+    /// </summary>
+    void CountDownBomb(CardData bombCardData)
+    {
+        bombCardData.bombTimer--;
+        if (bombCardData.bombTimer > 0)
+        {
+            Animate(bombCardData, CardGraphics.AnimationType.BOMB_SHOW_NEW_SPRITE, actionsDelay, LevelControl.Direction.NULL);
+            return;
+        }
+        CARDS.CardSubType subType = bombCardData.cardSubType;
+        Animate(bombCardData, GetExplosionOfThisBomb(subType), actionsDelay, LevelControl.Direction.NULL);
+        LogicData logicData = levelControl.logicData;
+        for (int row = bombCardData.row - 1; row <= bombCardData.row + 1; row++)
+        {
+            for (int column = bombCardData.column - 1; column <= bombCardData.column + 1; column++)
+            {
+                int distance = Mathf.Abs(row - bombCardData.row) + Mathf.Abs(column - bombCardData.column);
+                if (row < 0 || row >= logicData.rowWidth || column < 0 || column >= logicData.columnWidth
+                    || distance == 0 || (distance == 2 && subType != CARDS.CardSubType.DYNAMITE))
+                {
+                    continue;
+                }
+                CardData cardData = logicData.cardsDataArray[row, column];
+                if (subType == CARDS.CardSubType.BOMB_POISON)
+                {
+                    Poison(cardData, actionsDelay);
+                }
+                else if (cardData.cardType == CARDS.CardType.ENEMY
+                    || (cardData.cardType == CARDS.CardType.CHARACTER && subType != CARDS.CardSubType.BOMB_GOOD))
+                {
+                    Hurt(cardData, bombCardData.health, LogicCollision.DamageKind.BOMB, actionsDelay);
+                }
+            }
+        }
+        levelControl.logicCollision.TurnCardIntoLoot(bombCardData, actionsDelay);
+    }
+
+    CardGraphics.AnimationType GetExplosionOfThisBomb(CARDS.CardSubType subType)
+    {
+        switch (subType)
+        {
+            case CARDS.CardSubType.BOMB_GOOD: return CardGraphics.AnimationType.GOOD_BOMB_EXPLOSION;
+            case CARDS.CardSubType.BOMB_POISON: return CardGraphics.AnimationType.POISON_BOMB_EXPLOSION;
+            case CARDS.CardSubType.DYNAMITE: return CardGraphics.AnimationType.DYNAMITE_EXPLOSION;
+            default: return CardGraphics.AnimationType.BOMB_EXPLOSION;
+        }
+    }
+
+    /// <summary>
+    /// Only the hero, unless poison cannot hurt it, and the enemies can be poisoned.
+    /// </summary>
+    void Poison(CardData cardData, float delay)
+    {
+        if (cardData.cardType == CARDS.CardType.ENEMY
+            || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.POISON)))
+        {
+            cardData.currentEffect = CardData.CardCurrentEffect.POISONED;
+            cardData.poisonTimer = defaultEffectTimer;
+            Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_POISON_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
+        }
+    }
+
+    /// <summary>
+    /// A cannon fires from each of its facings at the card there, which burns the hero or an
+    /// enemy by the cannon's health; then the trap turns a quarter clockwise with all its facings.
+    /// So a cannon fires where the player saw it point.
+    /// </summary>
+    void FireIfItIsACannonAndTurnRotatingTrap(CardData trapCardData)
+    {
+        if (cards.listOfAllFireTraps.Contains(trapCardData.cardSubType))
+        {
+            foreach (LevelControl.Direction direction in trapCardData.trapDirectionsList)
+            {
+                Animate(trapCardData, CardGraphics.AnimationType.ROTATING_TRAP_DIRECTIONAL_FIRE, actionsDelay, direction);
+                CardData cardData = logicHelperMethods.GetCardInThisDirectionFromThisCard(trapCardData, direction);
+                if (cardData != null && (cardData.cardType == CARDS.CardType.CHARACTER || cardData.cardType == CARDS.CardType.ENEMY))
+                {
+                    Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, actionsDelay, LevelControl.Direction.NULL);
+                    Hurt(cardData, trapCardData.health, LogicCollision.DamageKind.FIRE, actionsDelay);
+                }
+            }
+        }
+        for (int i = 0; i < trapCardData.trapDirectionsList.Count; i++)
+        {
+            trapCardData.trapDirectionsList[i] = logicHelperMethods.GetNewDirectionClockwise(trapCardData.trapDirectionsList[i]);
+        }
+        // Positive angles turn counter-clockwise, so a clockwise quarter takes 90 away.
+        trapCardData.cardRotationInDegrees -= 90;
+        Animate(trapCardData, CardGraphics.AnimationType.IMAGE_ROTATED_90_DEGREES, rotationDelay, LevelControl.Direction.NULL);
+    }
+
+    /// <summary>
+    /// The spider shows on its first step and then hides every other step. Hidden, its health
+    /// reads 0.
+    /// </summary>
+    void HideOrShowSpider(CardData spiderCardData)
+    {
+        bool hide = spiderCardData.thisCardAgeInSteps % 2 == 0;
+        if (hide == spiderCardData.spiderIsHidden)
+        {
+            return;
+        }
+        spiderCardData.spiderIsHidden = hide;
+        if (hide)
+        {
+            Animate(spiderCardData, CardGraphics.AnimationType.SPIDER_HIDE, actionsDelay, LevelControl.Direction.NULL);
+            Animate(spiderCardData, CardGraphics.AnimationType.HIDE_HEALTH, actionsDelay, LevelControl.Direction.NULL);
+        }
+        else
+        {
+            Animate(spiderCardData, CardGraphics.AnimationType.SPIDER_SHOW, actionsDelay, LevelControl.Direction.NULL);
+            Animate(spiderCardData, CardGraphics.AnimationType.SHOW_HEALTH, actionsDelay, LevelControl.Direction.NULL);
+        }
+    }
+
+    /// <summary>
+    /// Next to the hero the goblin takes up to its level in gold from this round's gold; with
+    /// nothing to take the robbery fails. What it holds comes back in its loot
+    /// (CARDS.ChangeCardDataOnReborn), and its sprite grows with its robberies.
+    /// </summary>
+    void StealGoldIfNextToCharacter(CardData goblinCardData)
+    {
+        LogicData logicData = levelControl.logicData;
+        LevelControl.Direction directionToCharacter = logicHelperMethods.GetDirectionFromCard1ToCard2(goblinCardData, logicData.characterCardData);
+        // The gold is taken before the multiplier, the way it is paid.
+        int stolenGold = Mathf.Min(goblinCardData.cardLevel, logicData.goldEarnedOnThisRound / logicData.coinsMultiplier);
+        if (directionToCharacter == LevelControl.Direction.NULL || stolenGold <= 0)
+        {
+            return;
+        }
+        goblinCardData.goblinNumberOfSuccessfulRoberies++;
+        goblinCardData.goblinsGold += stolenGold;
+        logicData.IncreaseGoldAndCallGoldAnimation(-stolenGold, graphics, levelControl);
+        Animate(goblinCardData, CardGraphics.AnimationType.STEALING_GOLD, actionsDelay, directionToCharacter);
+        Animate(goblinCardData, CardGraphics.AnimationType.REDRAW_GOBLIN_SPRITE, actionsDelay, LevelControl.Direction.NULL);
+    }
+
+    /// <summary>
+    /// Enemies have no health ceiling of their own, so the mage's healing has none either. A
+    /// hidden spider is left alone, or its health would show.
+    /// </summary>
+    void HealNeighbouringEnemies(CardData mageCardData)
+    {
+        foreach (LevelControl.Direction direction in neighbourDirections)
+        {
+            CardData cardData = logicHelperMethods.GetCardInThisDirectionFromThisCard(mageCardData, direction);
+            if (cardData != null && cardData.cardType == CARDS.CardType.ENEMY && !cardData.spiderIsHidden)
+            {
+                cardData.health += healingOfHealerMagePerStep;
+                Animate(mageCardData, CardGraphics.AnimationType.HEALING_SHOOTING_EFFECT, actionsDelay, direction);
+                ShowHealing(cardData, actionsDelay + 0.2f);
+            }
+        }
+    }
+
+    void ShowHealing(CardData cardData, float delay)
+    {
+        Animate(cardData, CardGraphics.AnimationType.HEALING_EFFECT, delay, LevelControl.Direction.NULL);
+        Animate(cardData, CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, delay, LevelControl.Direction.NULL);
+        if (cardData.cardType == CARDS.CardType.CHARACTER)
+        {
+            levelControl.logicCollision.RedrawCharacterAfterHealthChange(delay);
+        }
+    }
+
+    /// <summary>
+    /// Returns true when the card died and is now its loot.
+    /// </summary>
+    bool Hurt(CardData cardData, int damage, LogicCollision.DamageKind damageKind, float delay)
+    {
+        animationsEnd = Mathf.Max(animationsEnd, delay + animationTime);
+        if (cardData.cardType == CARDS.CardType.CHARACTER)
+        {
+            levelControl.logicCollision.DamageCharacter(damage, damageKind, delay);
+            return false;
+        }
+        return levelControl.logicCollision.DamageCard(cardData, damage, delay);
+    }
+
+    void Animate(CardData cardData, CardGraphics.AnimationType animationType, float delay, LevelControl.Direction direction)
+    {
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(animationType, delay, direction));
+        animationsEnd = Mathf.Max(animationsEnd, delay + animationTime);
     }
 }
