@@ -13,10 +13,6 @@ public class Sound : MonoBehaviour
     void Awake()
     {
         audioSource = GetComponent<AudioSource>();
-        if (audioSource == null)
-        {
-            audioSource = gameObject.AddComponent<AudioSource>();
-        }
         coinSound = Resources.Load<AudioClip>("Sounds/Coin");
         wrongMoveSound = Resources.Load<AudioClip>("Sounds/WrongMove");
     }
