@@ -255,7 +255,8 @@ public class GameHost
             GameObject child = go.transform.GetChild(i).gameObject;
             if (child.activeSelf) anyChild |= DescribeVisible(child, depth + 1, children);
         }
-        bool isContainer = IsScreen(go) || go.name.EndsWith("Panel") || go.name.EndsWith("(Clone)");
+        // An effect copied from a blank placeholder prefab shows nothing and is left out.
+        bool isContainer = IsScreen(go) || go.name.EndsWith("Panel");
         if (own.Length == 0 && !anyChild && !isContainer && !sceneArt) return false;
         text.AppendLine(new string(' ', depth * 2) + go.name + own);
         text.Append(children);
