@@ -1,0 +1,239 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ServicesTests
+{
+    static GameHost MainMenu()
+    {
+        GameHost game = TestGame.FirstLaunch();
+        game.Execute("SwitchStateToWaiting");
+        game.Execute("BackButtonInBattleModePressed");
+        game.Execute("BattleQuitPanelYes");
+        return game;
+    }
+
+    static string Text(GameObject go)
+    {
+        return go.GetComponent<TextMesh>().text;
+    }
+
+    /// <summary>Runs the action as the player of that name, as another phone would.</summary>
+    static void As(string playerName, Action action)
+    {
+        Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", playerName);
+        try { action(); }
+        finally { Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", null); }
+    }
+
+    /// <summary>The hero falls with this score in that dungeon, entered from the main menu.</summary>
+    static void GameOver(GameHost game, int level, int gold)
+    {
+        game.menuManager.gameAndCharacterData.thisDungeonUnlocked[level - 1] = true;
+        game.Execute("MainMenuPlayButtonPressed");
+        Assert.Null(game.Execute("DungeonClickOnDungeon" + level));
+        game.levelControl.goldRecievedOnThisLevel = gold;
+        game.levelControl.GameOver();
+        game.Settle();
+    }
+
+    static void ReportScores(GameHost game, string board, params (string name, long score)[] scores)
+    {
+        foreach ((string name, long score) in scores)
+        {
+            As(name, () =>
+            {
+                Social.localUser.Authenticate(success => { });
+                game.Settle();
+                Social.ReportScore(score, board, success => { });
+                game.Settle();
+            });
+        }
+        Social.localUser.Authenticate(success => { });
+        game.Settle();
+    }
+
+    static string[] Rows(GameHost game, int count)
+    {
+        MenuManager menu = game.menuManager;
+        GameObject[] ranks = count == 5 ? menu.gameOverRankings : menu.gameOverRankings15;
+        GameObject[] names = count == 5 ? menu.gameOverNames : menu.gameOverNames15;
+        GameObject[] scores = count == 5 ? menu.gameOverScores : menu.gameOverScores15;
+        return Enumerable.Range(0, count).Select(i => Text(ranks[i]) + " " + Text(names[i]) + " " + Text(scores[i])).ToArray();
+    }
+
+    [Fact]
+    public void SignInShowsTheNameSignOutClearsItAndTheNextLaunchSignsInBySelf()
+    {
+        GameHost game = MainMenu();
+        As("Ann", () =>
+        {
+            game.Execute("PlaySignInPressed");
+            Assert.Equal("Ann", Text(game.menuManager.signInNameText));
+
+            game = TestGame.Relaunch();
+            Assert.True(game.menuManager.playGame.isPlayerSignedIn);
+            Assert.Equal("Ann", Text(game.menuManager.signInNameText));
+
+            game.Execute("PlaySignInPressed");
+            Assert.Null(game.Execute("MainMenuSignOutButtonPressed"));
+            Assert.Equal("Sign in", Text(game.menuManager.signInNameText));
+            game = TestGame.Relaunch();
+            Assert.False(game.menuManager.playGame.isPlayerSignedIn);
+        });
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void AFailedSignInShowsTheFailedPanelWithTheNoConnectionLineOnlyOffline()
+    {
+        GameHost game = MainMenu();
+        foreach (string setting in new[] { "GAME_SIGN_IN_FAILS", "GAME_OFFLINE" })
+        {
+            Environment.SetEnvironmentVariable(setting, "1");
+            try { game.Execute("PlaySignInPressed"); }
+            finally { Environment.SetEnvironmentVariable(setting, null); }
+            Assert.True(game.menuManager.failedToLogInPanel.activeSelf);
+            Assert.Equal(setting == "GAME_OFFLINE", game.menuManager.failedToLogInNoInternetText.activeSelf);
+            Assert.Equal("Sign in", Text(game.menuManager.signInNameText));
+            Assert.True(game.menuManager.signInNameText.activeSelf);
+            game.Execute("FailedToLogInClosePanel");
+        }
+        game = TestGame.Relaunch();
+        Assert.False(game.menuManager.playGame.isPlayerSignedIn);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void GameOverInDungeon3SendsTheScoreAndShowsTheFiveAroundThePlayer()
+    {
+        GameHost game = MainMenu();
+        game.Execute("PlaySignInPressed");
+        ReportScores(game, "LEADERBOARD_ID_DUNGEON_3", ("A", 900), ("B", 800), ("C", 700), ("D", 400), ("E", 300), ("F", 200));
+        GameOver(game, 3, 500);
+        Assert.True(game.menuManager.LeaderboardPanel.activeSelf);
+        Assert.False(game.menuManager.SendingScorePanel.activeSelf);
+        Assert.Equal("Dungeon 3", Text(game.menuManager.gameOverLeaderboardDungeonText));
+        Assert.Equal(new[] { "#2 B 800", "#3 C 700", "#4 Player 500", "#5 D 400", "#6 E 300" }, Rows(game, 5));
+        Assert.NotEqual(game.menuManager.gameOverNames[1].GetComponent<TextMesh>().color.r, game.menuManager.gameOverNames[2].GetComponent<TextMesh>().color.r);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void GameOverSignedOutShowsTheLogInPanelAndSigningInThereSendsTheScore()
+    {
+        GameHost game = MainMenu();
+        GameOver(game, 5, 1234);
+        Assert.True(game.menuManager.LogInPanel.activeSelf);
+        Assert.False(game.menuManager.LeaderboardPanel.activeSelf);
+        game.Execute("TryToSignInToGoogle");
+        Assert.True(game.menuManager.LeaderboardPanel.activeSelf);
+        Assert.Equal("#1 Player 1234", Rows(game, 5)[0]);
+        Assert.Equal("  ", Rows(game, 5)[1]);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void TheLeaderboardScreenAsksToLogInThenShowsTheWeeksAndTheDaysTopScores()
+    {
+        GameHost game = MainMenu();
+        game.Execute("PlaySignInPressed");
+        ReportScores(game, "LEADERBOARD_ID_DUNGEON_4", ("A", 900), ("B", 100));
+        // A score of three days ago counts for the week, not for the day.
+        File.AppendAllText(Path.Combine(Application.persistentDataPath, "leaderboards", "LEADERBOARD_ID_DUNGEON_4.txt"),
+            DateTime.UtcNow.AddDays(-3).Ticks + "\tlocal:Old\tOld\t500\n");
+        game.Execute("PlaySignInPressed");
+        game.Execute("MainMenuSignOutButtonPressed");
+        game.Execute("MainMenuPlayButtonPressed");
+        game.Execute("Dungeon4LeaderboardButton");
+        Assert.True(game.menuManager.leaderboardLoginPanel.activeSelf);
+
+        game.Execute("TryToSignInToGoogle");
+        Assert.False(game.menuManager.leaderboardLoadingPanel.activeSelf);
+        Assert.Equal("Dungeon 4", Text(game.menuManager.leaderboardDungeonText));
+        Assert.Equal(new[] { "#1 A 900", "#2 Old 500", "#3 B 100", "  " }, Rows(game, 15).Take(4));
+        game.Execute("LeaderboardDailyButtonPressed");
+        Assert.True(game.menuManager.leaderboardDailyButton.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(new[] { "#1 A 900", "#2 B 100", "  " }, Rows(game, 15).Take(3));
+        game.Execute("LeaderboardWeeklyButtonPressed");
+        Assert.Equal("#2 Old 500", Rows(game, 15)[1]);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void PreferencesSaveToTheCloudAndALoadBringsTheSavedProgressBack()
+    {
+        GameHost game = MainMenu();
+        GameAndCharacterData data = game.menuManager.gameAndCharacterData;
+        game.Execute("MainMenuPreferencesButtonClicked");
+        game.Execute("PreferencesClickedOnSaveButton");
+        Assert.True(game.menuManager.preferencesLogInToSaveOrLoadPanel.activeSelf);
+        game.Execute("preferencesLogInToSaveOrLoadPanelOKClicked");
+
+        game.Execute("PlaySignInPressed");
+        data.totalGoldInPosession = 777;
+        data.SaveData();
+        game.Execute("PreferencesClickedOnSaveButton");
+        Assert.Equal("Game saved to the cloud.", Text(game.menuManager.preferencesSuccessOrFailureText));
+        game.Execute("PreferencesCloseSaveOrLoadMessagePanel");
+
+        data.totalGoldInPosession = 5;
+        data.thisDungeonUnlocked[3] = true;
+        game.Execute("PreferencesClickOnSaveOrLoadButton");
+        Assert.Equal("Game loaded from the\ncloud.", Text(game.menuManager.preferencesSuccessOrFailureText));
+        Assert.Equal(777, data.totalGoldInPosession);
+        Assert.False(data.thisDungeonUnlocked[3]);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void ACloudSaveThatCannotBeReadShowsTheLoadFailure()
+    {
+        GameHost game = MainMenu();
+        game.Execute("MainMenuPreferencesButtonClicked");
+        game.Execute("PlaySignInPressed");
+        game.Execute("PreferencesClickedOnSaveButton");
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "cloud", "Player", "GameSave.save"), "not a save");
+        game.menuManager.gameAndCharacterData.totalGoldInPosession = 5;
+        game.Execute("PreferencesClickOnSaveOrLoadButton");
+        Assert.Equal("Could not load the game.\nPlease try again later.", Text(game.menuManager.preferencesSuccessOrFailureText));
+        Assert.Equal(5, game.menuManager.gameAndCharacterData.totalGoldInPosession);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void PastTenThousandLifetimeGoldTheMainMenuSavesToTheCloud()
+    {
+        GameHost game = MainMenu();
+        GameAndCharacterData data = game.menuManager.gameAndCharacterData;
+        game.Execute("PlaySignInPressed");
+        data.totalGoldEarned = 10001;
+        data.totalGoldInPosession = 4321;
+        game.Execute("MainMenuPreferencesButtonClicked");
+        game.Execute("PreferencesScreenBackButtonClicked");
+        data.totalGoldInPosession = 0;
+        game.Execute("MainMenuPreferencesButtonClicked");
+        game.Execute("PreferencesClickOnSaveOrLoadButton");
+        Assert.Equal(4321, data.totalGoldInPosession);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void PastEightHundredFiftyLifetimeGoldGameOverOffersAnAdThatPaysTheShownReward()
+    {
+        GameHost game = MainMenu();
+        GameAndCharacterData data = game.menuManager.gameAndCharacterData;
+        data.totalGoldEarned = 851;
+        GameOver(game, 1, 437);
+        Assert.True(game.menuManager.adsPanel.activeSelf);
+        Assert.True(game.menuManager.adsOfferGroup.activeSelf);
+        Assert.Equal("400", Text(game.menuManager.adsGoldText));
+        long gold = data.totalGoldInPosession;
+        Assert.Null(game.Execute("adsButtonShowClicked"));
+        Assert.Equal(gold + 400, data.totalGoldInPosession);
+        Assert.True(game.menuManager.adsThankYouGroup.activeSelf);
+        Assert.Empty(Engine.exceptions);
+    }
+}
