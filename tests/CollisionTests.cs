@@ -56,14 +56,19 @@ public class CollisionTests
     {
         GameHost game = Battle();
         int health = Hero(game).health;
-        CardData skeleton = StepOn(game, T.ENEMY, S.SKELETON, 2);
+        CardData skeleton = TestGame.PutCard(game, 1, 2, T.ENEMY, S.SKELETON, 2);
+        CardData pig = TestGame.PutCard(game, 1, 0, T.ENEMY, S.PIG, 5);
+        game.levelControl.ProcessClickedCard(skeleton);
+        Assert.Equal(LevelControl.GameState.MOVING, game.levelControl.gameState);
         Assert.Equal((S.COIN_1, 1, 2), (skeleton.cardSubType, skeleton.row, skeleton.column));
-        Assert.Same(skeleton, game.CardAt(1, 2));
         Assert.Equal((health, S.SWORD2, 1, 1, 1), (Hero(game).health, Hero(game).weaponSubTypeInPosession, Hero(game).mainWeaponAttackValue, Hero(game).row, Hero(game).column));
         Assert.Equal(1, game.menuManager.gameAndCharacterData.achievementProgress[0]);
 
-        CardData pig = TestGame.PutCard(game, 1, 0, T.ENEMY, S.PIG, 5);
+        // Tapped during the move, the pig is queued and fought once, when the move has settled.
         game.Execute("tap 1 0");
+        game.Settle();
+        Assert.Null(LevelControl.cardDataInQueToInteract);
+        Assert.Same(skeleton, game.CardAt(1, 2));
         Assert.Equal((4, S.PIG), (pig.health, pig.cardSubType));
         Assert.Equal((health, S.NULL, 0), (Hero(game).health, Hero(game).weaponSubTypeInPosession, Hero(game).mainWeaponAttackValue));
         Assert.False(game.menuManager.weaponCellGroup.activeSelf);
@@ -275,10 +280,12 @@ public class CollisionTests
         Engine.log = log.Add;
         CardData coin = StepOn(game, T.COIN, S.COIN_1, 1);
         foreach (string input in new[] { "tap 0 0", "tap 1 2", "key right" }) game.Execute(input);
+        // Back beside the cell the coin was used up in.
+        StepOn(game, T.RARE_BONUS, S.EMPTY, 1);
         game.levelControl.ProcessClickedCard(coin);
         game.Settle();
         Assert.Equal(4, log.Count(line => line.StartsWith("[sound] WrongMove")));
-        Assert.Equal((1, 2, 1), (Hero(game).row, Hero(game).column, game.levelControl.goldRecievedOnThisLevel));
+        Assert.Equal((1, 1, 1), (Hero(game).row, Hero(game).column, game.levelControl.goldRecievedOnThisLevel));
         AssertSettledBoard(game);
     }
 
