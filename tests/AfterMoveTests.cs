@@ -47,15 +47,18 @@ public class AfterMoveTests
         TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.SPIDER, 5);
         TestGame.PutCard(game, 2, 1, Type.ENEMY, Sub.GOBLIN, 2);
         TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_1, 1);
+        TestGame.PutCard(game, 1, 2, Type.ENEMY, Sub.BAT_WITH_BOMB, 1);
         game.levelControl.logicData.IncreaseGoldAndCallGoldAnimation(5, game.gameManager.GetComponent<Graphics1>(), game.levelControl);
         Assert.Equal("BOMB_5 hp 4 .....", Cell(game, 0, 0));
 
-        Step(game);
+        // The hero kills the bat in place; the bomb it leaves is new and waits for the next step.
+        Assert.Null(game.Execute("tap 1 2"));
 
         Assert.Equal(LevelControl.GameState.WAITING, game.levelControl.gameState);
         Assert.Equal("BOMB_4 hp 4 ....", Cell(game, 0, 0));
         Assert.Equal("SPIDER hp 0", Cell(game, 0, 2));
         Assert.Equal("GOBLIN_2 hp 2", Cell(game, 2, 1));
+        Assert.Equal("BOMB_5 hp 1 .....", Cell(game, 1, 2));
         Assert.Contains("gold 3 (x1)", game.Screen());
         Assert.StartsWith("CHARACTER_KNIGHT_0 hp 8/10", Cell(game, 1, 1));
         Assert.Empty(Engine.exceptions);
@@ -92,6 +95,7 @@ public class AfterMoveTests
         Assert.Equal(Effect.NULL, burning.currentEffect);
         Assert.Equal(Effect.NULL, hero.currentEffect);
         Assert.Equal(Effect.POISONED, decaying.currentEffect);
+        Assert.Equal(999, decaying.poisonTimer);
         Assert.Equal(3, poisoned.poisonTimer);
 
         hero.health = 1;
@@ -99,5 +103,142 @@ public class AfterMoveTests
         Step(game);
         Assert.Equal(LevelControl.GameState.GAMEOVER, game.levelControl.gameState);
         Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void ABombCountsDownThenExplodesOnItsNeighboursTheGoodOneSparesTheHeroAndDynamiteReachesDiagonally()
+    {
+        GameHost game = QuietBattle();
+        CardData hero = Hero(game);
+        CardData bomb = TestGame.PutCard(game, 1, 0, Type.TRAP, Sub.BOMB, 5);
+        CardData weakPig = TestGame.PutCard(game, 0, 0, Type.ENEMY, Sub.PIG, 2);
+        CardData diagonalPig = TestGame.PutCard(game, 0, 1, Type.ENEMY, Sub.PIG, 9);
+        bomb.bombTimer = 2;
+        int health = hero.health;
+        Step(game);
+        Assert.Equal("BOMB_1 hp 4 .", Cell(game, 1, 0));
+        Assert.Equal(health, hero.health);
+
+        Step(game);
+        Assert.Equal(health - 4, hero.health);
+        Assert.Equal(Type.COIN, weakPig.cardType);
+        Assert.Equal(Type.COIN, bomb.cardType);
+        Assert.Equal(Type.HEALTH, game.levelControl.logicData.cardsDataArray[2, 0].cardType);
+        Assert.Equal(9, diagonalPig.health);
+
+        CardData goodBomb = TestGame.PutCard(game, 1, 2, Type.TRAP, Sub.BOMB_GOOD, 6);
+        CardData pig = TestGame.PutCard(game, 2, 2, Type.ENEMY, Sub.PIG, 2);
+        goodBomb.bombTimer = 1;
+        Step(game);
+        Assert.Equal(health - 4, hero.health);
+        Assert.Equal(Type.COIN, pig.cardType);
+
+        CardData dynamite = TestGame.PutCard(game, 2, 0, Type.TRAP, Sub.DYNAMITE, 5);
+        dynamite.bombTimer = 1;
+        Step(game);
+        Assert.Equal(health - 8, hero.health);
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Theory]
+    [InlineData(2, false, true, true)]
+    [InlineData(1, true, false, true)]
+    [InlineData(3, true, true, false)]
+    public void TheVikingIsSparedBombsTheMageFireAndTheRoguePoison(int characterID, bool bombHurts, bool fireHurts, bool poisonHurts)
+    {
+        GameHost game = QuietBattle(characterID);
+        CardData bomb = TestGame.PutCard(game, 1, 0, Type.TRAP, Sub.BOMB, 5);
+        CardData poisonBomb = TestGame.PutCard(game, 1, 2, Type.TRAP, Sub.BOMB_POISON, 5);
+        CardData cannon = TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_1, 1);
+        bomb.bombTimer = 1;
+        poisonBomb.bombTimer = 1;
+        int health = Hero(game).health;
+        Step(game);
+        Assert.Equal(health - (bombHurts ? 4 : 0) - (fireHurts ? cannon.health : 0), Hero(game).health);
+        Assert.Equal(poisonHurts ? Effect.POISONED : Effect.NULL, Hero(game).currentEffect);
+    }
+
+    [Fact]
+    public void ACannonFiresWhereItPointsThenTurnsAQuarterClockwiseAndSpikesOnlyTurn()
+    {
+        GameHost game = QuietBattle();
+        CardData hero = Hero(game);
+        CardData cannon = TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_2_2, 3);
+        CardData spikes = TestGame.PutCard(game, 2, 1, Type.TRAP, Sub.ROTATING_SPIKES_1, 3);
+        CardData pig = TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.PIG, 9);
+        int health = hero.health;
+        // Up at the hero and right at the pig; then right at the pig and down off the board; then
+        // down and left at a potion. The spikes come to point down at the hero and do nothing.
+        int[][] healthsAfterEachStep = { new[] { health - 3, 6 }, new[] { health - 3, 3 }, new[] { health - 3, 3 } };
+        foreach (int[] healths in healthsAfterEachStep)
+        {
+            Step(game);
+            Assert.Equal(healths, new[] { hero.health, pig.health });
+        }
+        Assert.Equal(new[] { LevelControl.Direction.LEFT, LevelControl.Direction.UP }, cannon.trapDirectionsList);
+        Assert.Equal(new[] { LevelControl.Direction.LEFT }, spikes.trapDirectionsList);
+        Assert.Equal(-270, cannon.cardRotationInDegrees);
+        CardGraphics cannonGraphics = Graphics1.cardsGameObjectList.Select(card => card.GetComponent<CardGraphics>()).First(card => card.thisCardData == cannon);
+        Assert.Equal(-270f, cannonGraphics.mainspriteTransform.localEulerAngles.z);
+    }
+
+    [Fact]
+    public void TheGoblinStealsFromTheHeroNextToItAndItsLootHoldsWhatItStole()
+    {
+        GameHost game = QuietBattle();
+        CardData goblin = TestGame.PutCard(game, 2, 1, Type.ENEMY, Sub.GOBLIN, 3);
+        TestGame.PutCard(game, 0, 0, Type.ENEMY, Sub.GOBLIN, 1);
+        // Nothing to steal yet.
+        Step(game);
+        Assert.Equal("GOBLIN_1 hp 3", Cell(game, 2, 1));
+
+        game.levelControl.logicData.IncreaseGoldAndCallGoldAnimation(10, game.gameManager.GetComponent<Graphics1>(), game.levelControl);
+        Step(game);
+        Assert.Equal("GOBLIN_2 hp 3", Cell(game, 2, 1));
+        Assert.Equal("GOBLIN_1 hp 1", Cell(game, 0, 0));
+        Assert.Equal(7, game.levelControl.goldRecievedOnThisLevel);
+
+        // It steals once more before the bomb beside it kills it.
+        CardData bomb = TestGame.PutCard(game, 2, 2, Type.TRAP, Sub.BOMB, 5);
+        bomb.bombTimer = 1;
+        Step(game);
+        Assert.Equal(4, game.levelControl.goldRecievedOnThisLevel);
+        Assert.Equal("COIN_1 +9", Cell(game, 2, 1));
+        Assert.Equal(3 + 6, goblin.bonus);
+    }
+
+    [Fact]
+    public void ThreeCoinsInARowOrAColumnBecomeRubiesWorthThreeTimesAsMuch()
+    {
+        GameHost game = QuietBattle();
+        int[,] coins = { { 0, 0 }, { 1, 0 }, { 2, 0 }, { 2, 1 }, { 2, 2 }, { 1, 2 } };
+        for (int i = 0; i < 6; i++) TestGame.PutCard(game, coins[i, 0], coins[i, 1], Type.COIN, Sub.COIN_1, i + 1);
+        long rubiesCreated = game.menuManager.gameAndCharacterData.achievementProgress[2];
+        Step(game);
+        // A column and a row sharing a corner: two threes, the corner turned once. The pair in
+        // the last column stays.
+        Assert.Equal(new[] { "RUBY +3", "RUBY +6", "RUBY +9", "RUBY +12", "RUBY +15", "COIN_1 +6" },
+            Enumerable.Range(0, 6).Select(i => Cell(game, coins[i, 0], coins[i, 1])).ToArray());
+        Assert.Equal(rubiesCreated + 6, game.menuManager.gameAndCharacterData.achievementProgress[2]);
+    }
+
+    [Fact]
+    public void TheSpiderHidesEveryOtherStepSpikesFoldAndTheHealerMageHealsTheEnemiesBesideIt()
+    {
+        GameHost game = QuietBattle();
+        TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.SPIDER, 5);
+        TestGame.PutCard(game, 2, 0, Type.TRAP, Sub.FOLDING_SPIKES, 3);
+        TestGame.PutCard(game, 2, 1, Type.ENEMY, Sub.MAGE_HEALING_OTHERS, 5);
+        TestGame.PutCard(game, 2, 2, Type.ENEMY, Sub.PIG, 4);
+        string[][] cellsAfterEachStep =
+        {
+            new[] { "SPIDER hp 0", "FOLDING_SPIKES_OFF hp 0", "PIG hp 5", "MAGE_HEALING_OTHERS hp 5" },
+            new[] { "SPIDER hp 7", "FOLDING_SPIKES hp 3", "PIG hp 6", "MAGE_HEALING_OTHERS hp 5" },
+        };
+        foreach (string[] cells in cellsAfterEachStep)
+        {
+            Step(game);
+            Assert.Equal(cells, new[] { Cell(game, 0, 2), Cell(game, 2, 0), Cell(game, 2, 2), Cell(game, 2, 1) });
+        }
     }
 }
