@@ -73,6 +73,16 @@ public class PowerTests
         return powerData.transform.GetChild(0).gameObject.activeSelf;
     }
 
+    /// <summary>A real move: the hero steps onto an empty card put next to it in its column.</summary>
+    static void Step(GameHost game)
+    {
+        CardData hero = game.levelControl.logicData.characterCardData;
+        int row = hero.row == 0 ? 1 : hero.row - 1;
+        TestGame.PutCard(game, row, hero.column, CARDS.CardType.RARE_BONUS, CARDS.CardSubType.EMPTY, 1);
+        Assert.Null(game.Execute("tap " + row + " " + hero.column));
+        Assert.Same(hero, game.CardAt(row, hero.column));
+    }
+
     [Fact]
     public void SelectedPowersShowAsIconsAndFireAfterTheirRecharge()
     {
@@ -89,27 +99,36 @@ public class PowerTests
         Assert.Contains("PowerIcon(Clone) [DAMAGE_TO_ALL_ENEMIES]\n      RechargeText \"15\"", game.Screen().Replace("\r", ""));
 
         ClearBoard(game);
+        CardData hero = game.levelControl.logicData.characterCardData;
+        hero.health = 3;
+        for (int i = 0; i < 8; i++) Step(game);
+        Assert.Equal("1", RechargeText(icons[2]));
+        int attack = hero.mainWeaponAttackValue;
+        Step(game);
+        Assert.Contains("atk " + (attack + 1), game.Grid());
+        Assert.Equal("9", RechargeText(icons[2]));
+        int health = hero.health;
+        Step(game);
+        Assert.Contains("CHARACTER_KNIGHT_0 hp " + (health + 2) + "/10", game.Grid());
+        Assert.Equal("10", RechargeText(icons[0]));
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void MeteorHitsEveryEnemyAndHealingStopsAtMaxHealth()
+    {
+        GameHost game = BattleWithPowers((0, 1), (1, 1));
+        ClearBoard(game);
         CardData weak = TestGame.PutCard(game, 0, 0, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 2);
         CardData strong = TestGame.PutCard(game, 2, 2, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 5);
         CardData hero = game.levelControl.logicData.characterCardData;
-        hero.health = 5;
-        Moves(game, 8);
-        Assert.Equal("1", RechargeText(icons[2]));
-        Assert.Equal(3, hero.mainWeaponAttackValue);
-        Moves(game, 1);
-        Assert.Equal(4, hero.mainWeaponAttackValue);
-        Assert.Equal("9", RechargeText(icons[2]));
-        Moves(game, 1);
-        Assert.Equal(7, hero.health);
-        Assert.Contains("CHARACTER_KNIGHT_0 hp 7/10 SWORD2 atk 4", game.Grid());
-        // Healing stops at max health.
         hero.health = 9;
+        Moves(game, 10);
+        Assert.Equal(10, hero.health);
         Moves(game, 5);
         Assert.Equal(CARDS.CardType.COIN, weak.cardType);
         Assert.Equal(3, strong.health);
         Assert.Contains("| SKELETON hp 3 |", game.Grid());
-        Moves(game, 5);
-        Assert.Equal(10, hero.health);
         Assert.Empty(Engine.exceptions);
     }
 
