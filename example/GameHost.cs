@@ -295,6 +295,9 @@ public class GameHost
             if (card.mainCharacterWeaponText.activeInHierarchy) text.Append(" atk " + card.mainCharacterWeaponText.GetComponent<TextMesh>().text);
         }
         if (card.bombTimerTextObject.activeInHierarchy) text.Append(" " + card.bombTimerTextMesh.text);
+        // A rotating trap's sprite shows which way it faces; 0 is up and the angle grows counter-clockwise.
+        int turned = ((int)Math.Round(card.mainspriteTransform.localEulerAngles.z) % 360 + 360) % 360;
+        if (turned != 0) text.Append(" turned " + turned);
         if (card.cactusEyesGameObject.activeInHierarchy) text.Append(" (eyes)");
         if (card.nameTextObject.activeInHierarchy) text.Append(" \"" + (card.NameTextMesh.text ?? "").Replace("\n", " ") + "\"");
         for (int i = 0; i < card.objectForAnimations.transform.childCount; i++)

@@ -151,7 +151,7 @@ public static class GameScene
         graphics.goldTextObject = CreateSceneObject("goldTextObject", menuManager.battleTopPanelWithGoldAndPowers);
         graphics.fpsTextObject = CreateSceneObject("fpsTextObject", menuManager.battleScreen);
         // The transition's animation calls SceneTransitionFinished once the screen is black.
-        menuManager.cameraBlackObjectForTransitions.GetComponent<Animator>().AddAnimationEvent("Transition", 0.25f, menuManager.SceneTransitionFinished);
+        menuManager.cameraBlackObjectForTransitions.GetComponent<Animator>().AddAnimationEvent("Transition", 0.25f, animator => menuManager.SceneTransitionFinished());
 
         RegisterPrefabs();
         Engine.EndSceneLoad();
@@ -289,6 +289,9 @@ public static class GameScene
         GameObject weaponSprite = Child(forAnimations, "WeaponSprite");
         cardGraphics.mainCharacterWeaponSpriteRenderer = weaponSprite.AddComponent<SpriteRenderer>();
         cardGraphics.weaponSpriteAnimator = weaponSprite.AddComponent<Animator>();
+        // The broken weapon's animation ends by hiding the weapon sprite through its event.
+        weaponSprite.AddComponent<disactivateWeapon>();
+        cardGraphics.weaponSpriteAnimator.AddAnimationEvent("ChangeToZero", 0.3f, animator => animator.GetComponent<disactivateWeapon>().Disactivate());
         cardGraphics.frameSpriteRenderer = Child(forAnimations, "Frame").AddComponent<SpriteRenderer>();
         cardGraphics.heartSpriteRenderer = Child(forAnimations, "Heart").AddComponent<SpriteRenderer>();
 

@@ -417,7 +417,9 @@ namespace UnityEngine
                 bool engineType = t.Assembly == engineAssembly;
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = engineType || (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), false);
+                    // An engine component's read-only collections hold what happened to that
+                    // object (an Animator's triggers), so a copy starts its own.
+                    bool serialized = engineType ? !field.IsInitOnly : (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), false);
                     if (serialized) field.SetValue(to, Remap(field.GetValue(from), map));
                 }
             }

@@ -33,33 +33,37 @@ namespace UnityEngine
 
     /// <summary>
     /// Records the triggers and bools the game sets. The host can attach a callback to a trigger,
-    /// run after a delay, as an animation event would be.
+    /// run after a delay, as an animation event would be; copies of a prefab share its events, as
+    /// they share its animations.
     /// </summary>
     public class Animator : Behaviour
     {
         public readonly List<string> triggers = new List<string>();
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly List<KeyValuePair<string, Action>> events = new List<KeyValuePair<string, Action>>();
-        readonly Dictionary<string, float> eventDelays = new Dictionary<string, float>();
+        List<AnimationEvent> events = new List<AnimationEvent>();
+
+        class AnimationEvent
+        {
+            public string trigger;
+            public float delay;
+            public Action<Animator> action;
+        }
 
         public void SetTrigger(string name)
         {
             triggers.Add(name);
-            foreach (KeyValuePair<string, Action> e in events.ToArray())
+            foreach (AnimationEvent e in events)
             {
-                if (e.Key == name) Engine.Schedule(eventDelays[name], this, e.Value);
+                if (e.trigger == name) Engine.Schedule(e.delay, this, () => e.action(this));
             }
         }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
 
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
-
         /// <summary>Host side: calls the action the given seconds after each SetTrigger(trigger).</summary>
-        public void AddAnimationEvent(string trigger, float delay, Action action)
+        public void AddAnimationEvent(string trigger, float delay, Action<Animator> action)
         {
-            events.Add(new KeyValuePair<string, Action>(trigger, action));
-            eventDelays[trigger] = delay;
+            events.Add(new AnimationEvent { trigger = trigger, delay = delay, action = action });
         }
     }
 
