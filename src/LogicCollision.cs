@@ -27,6 +27,8 @@ public class LogicCollision : MonoBehaviour
 
     // The hero's blow lands this long after the clash starts; the hit reactions wait for it.
     const float hitDelay = 0.2f;
+    // A weapon sprite that breaks or is sold takes this long to go.
+    const float soldWeaponFadeDelay = 0.5f;
     // The consumed card starts dying at once and the cards slide into the freed cells after it.
     const float moveDelay = 0.2f;
     // A clash that leaves the hero in place settles once the hit and the loot have been shown.
@@ -281,14 +283,17 @@ public class LogicCollision : MonoBehaviour
             levelControl.SellNonCharacterWeapon(weapon.bonus);
             return;
         }
+        float newWeaponDelay = hitDelay;
         if (characterCardData.mainWeaponAttackValue > 0)
         {
             levelControl.SellCharacterWeaponWithoutSpecialWEaponEffects();
+            // The sold weapon's sprite fades out first; the new one is shown once it has gone.
+            newWeaponDelay = soldWeaponFadeDelay;
         }
         characterCardData.weaponSubTypeInPosession = weapon.cardSubType;
         characterCardData.mainWeaponAttackValue = weapon.bonus;
         characterCardData.material = weapon.material;
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_RECIEVED_NEW_WEAPON, hitDelay));
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_RECIEVED_NEW_WEAPON, newWeaponDelay));
     }
 
     /// <summary>

@@ -132,6 +132,7 @@ public class CollisionTests
         GameHost game = Battle();
         StepOn(game, T.WEAPON, S.SWORD1, 5);
         Assert.Equal((S.SWORD1, 5, 3), (Hero(game).weaponSubTypeInPosession, Hero(game).mainWeaponAttackValue, game.levelControl.goldRecievedOnThisLevel));
+        Assert.Contains("SWORD1 atk 5", game.Grid());
         StepOn(game, T.WEAPON, S.WAND_FIRE, 4);
         Assert.Equal((S.SWORD1, 5, 7), (Hero(game).weaponSubTypeInPosession, Hero(game).mainWeaponAttackValue, game.levelControl.goldRecievedOnThisLevel));
         Assert.True(game.menuManager.weaponCellGroup.activeSelf);
