@@ -36,6 +36,8 @@ public class LogicCollision : MonoBehaviour
     // FinishClashing spawns the new card 0.8 s later. The move settles only after that, since the
     // consistency check run then re-creates any card of the array that has no object yet.
     const float settleDelayAfterNewCard = 1.0f;
+    // The shuffled cards change once they have slid into place.
+    const float shuffledCardsShownDelay = 0.7f;
     const float hurricaneStartDelay = 0.3f;
     const float hurricaneTravelTime = 0.8f;
     // The portal's black screen covers the board while its cards change into the room's.
@@ -498,8 +500,8 @@ public class LogicCollision : MonoBehaviour
             cardData.ID = ID;
             cardData.row = row;
             cardData.column = column;
-            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, settleDelayInPlace));
-            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, settleDelayInPlace + 0.1f));
+            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, shuffledCardsShownDelay));
+            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, shuffledCardsShownDelay + 0.1f));
         }
     }
 
