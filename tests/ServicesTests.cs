@@ -28,15 +28,20 @@ public class ServicesTests
         finally { Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", null); }
     }
 
-    /// <summary>The hero falls with this score in that dungeon, entered from the main menu.</summary>
+    /// <summary>The hero, at 1 health and without a weapon, falls to an enemy with this score in that dungeon.</summary>
     static void GameOver(GameHost game, int level, int gold)
     {
         game.menuManager.gameAndCharacterData.thisDungeonUnlocked[level - 1] = true;
         game.Execute("MainMenuPlayButtonPressed");
         Assert.Null(game.Execute("DungeonClickOnDungeon" + level));
         game.levelControl.goldRecievedOnThisLevel = gold;
-        game.levelControl.GameOver();
-        game.Settle();
+        CardData hero = game.levelControl.logicData.characterCardData;
+        hero.health = 1;
+        hero.mainWeaponAttackValue = 0;
+        int row = hero.row > 0 ? hero.row - 1 : hero.row + 1;
+        TestGame.PutCard(game, row, hero.column, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 5);
+        game.Execute("tap " + row + " " + hero.column);
+        Assert.Equal(LevelControl.GameState.GAMEOVER, game.levelControl.gameState);
     }
 
     static void ReportScores(GameHost game, string board, params (string name, long score)[] scores)

@@ -4,13 +4,22 @@ using Xunit;
 
 public class UnlockTests
 {
-    /// <summary>A move that ends with the run's gold at this value, as LevelControl settles one.</summary>
+    /// <summary>A move that ends with the run's gold at this value, as LevelControl settles every move.</summary>
     static void MoveEndsWithGold(GameHost game, int gold)
     {
         game.levelControl.goldRecievedOnThisLevel = gold;
         game.levelControl.gameState = LevelControl.GameState.MOVING;
         game.levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
         game.Settle();
+    }
+
+    /// <summary>The hero takes a coin of this value from the cell below it (above it on the bottom row).</summary>
+    static void TakeCoin(GameHost game, int value)
+    {
+        CardData hero = game.levelControl.logicData.characterCardData;
+        int row = hero.row > 0 ? hero.row - 1 : hero.row + 1;
+        TestGame.PutCard(game, row, hero.column, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1, 1).bonus = value;
+        Assert.Null(game.Execute("tap " + row + " " + hero.column));
     }
 
     static string[] UnlockPanels()
@@ -24,7 +33,8 @@ public class UnlockTests
     {
         GameHost game = TestGame.Battle(1);
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
-        MoveEndsWithGold(game, 160);
+        TakeCoin(game, 160);
+        Assert.Equal(160, game.levelControl.goldRecievedOnThisLevel);
         Assert.Equal(new[] { "New dungeon unlocked!", "New hero unlocked!", "New power unlocked!" }, UnlockPanels());
         Assert.True(data.thisDungeonUnlocked[1]);
         Assert.True(data.thisCharacterUnlocked[1]);
@@ -33,16 +43,17 @@ public class UnlockTests
         Assert.False(data.thisCharacterUnlocked[5] || data.thisCharacterUnlocked[6] || data.thisCharacterUnlocked[7]);
 
         game.Execute("wait 3");
-        MoveEndsWithGold(game, 170);
+        TakeCoin(game, 10);
+        int gold = game.levelControl.goldRecievedOnThisLevel;
         Assert.Empty(UnlockPanels());
-        Assert.Equal(170, data.thisDungeonHighScore[0]);
-        Assert.Equal(170, data.thisCharacterHighScore[0]);
-        Assert.Equal(170, data.achievementProgress[8]);
+        Assert.Equal(gold, data.thisDungeonHighScore[0]);
+        Assert.Equal(gold, data.thisCharacterHighScore[0]);
+        Assert.Equal(gold, data.achievementProgress[8]);
 
         game.Execute("BackButtonInBattleModePressed");
         game.Execute("BattleQuitPanelYes");
         game.Execute("MainMenuPlayButtonPressed");
-        Assert.EndsWith(" 170", game.menuManager.dungeonDescriptionTexts[0].GetComponent<TextMesh>().text);
+        Assert.EndsWith(" " + gold, game.menuManager.dungeonDescriptionTexts[0].GetComponent<TextMesh>().text);
         Assert.Null(game.Execute("DungeonClickOnDungeon2"));
         Assert.Equal(2, game.levelControl.currentLevel);
         Assert.Empty(Engine.exceptions);
