@@ -247,9 +247,26 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// A cannon fires from each of its facings at the card there, which burns the hero or an
-    /// enemy by the cannon's health; then the trap turns a quarter clockwise with all its facings.
-    /// So a cannon fires where the player saw it point.
+    /// Like poison, fire only takes hold of the hero, unless fire cannot hurt it, and the enemies;
+    /// the burn then runs on the same three-step countdown as poison and healing.
+    /// </summary>
+    void SetOnFire(CardData cardData, float delay)
+    {
+        if (cardData.cardType == CARDS.CardType.ENEMY
+            || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.FIRE)))
+        {
+            cardData.currentEffect = CardData.CardCurrentEffect.BURNING;
+            cardData.burningTimer = defaultEffectTimer;
+            cardData.startedBurningOnThisStep = true;
+            Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, delay, LevelControl.Direction.NULL);
+            Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
+        }
+    }
+
+    /// <summary>
+    /// A cannon fires from each of its facings and sets the card there on fire (the burning the
+    /// timed effects run); then the trap turns a quarter clockwise with all its facings. So a
+    /// cannon fires where the player saw it point.
     /// </summary>
     void FireIfItIsACannonAndTurnRotatingTrap(CardData trapCardData)
     {
@@ -259,10 +276,9 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
             {
                 Animate(trapCardData, CardGraphics.AnimationType.ROTATING_TRAP_DIRECTIONAL_FIRE, actionsDelay, direction);
                 CardData cardData = logicHelperMethods.GetCardInThisDirectionFromThisCard(trapCardData, direction);
-                if (cardData != null && (cardData.cardType == CARDS.CardType.CHARACTER || cardData.cardType == CARDS.CardType.ENEMY))
+                if (cardData != null)
                 {
-                    Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, actionsDelay, LevelControl.Direction.NULL);
-                    Hurt(cardData, trapCardData.health, LogicCollision.DamageKind.FIRE, actionsDelay);
+                    SetOnFire(cardData, actionsDelay);
                 }
             }
         }

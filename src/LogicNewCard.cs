@@ -276,12 +276,12 @@ public class LogicNewCard : MonoBehaviour
     {
         LogicData logicData = levelControl.logicData;
         int cells = logicData.rowWidth * logicData.columnWidth;
-        float enemy = 40f;
-        float coin = 20f;
-        float health = 10f;
-        float weapon = 10f;
-        float trap = 12f;
-        float rareBonus = 4f;
+        float enemy = 30f;
+        float coin = 25f;
+        float health = 15f;
+        float weapon = 12f;
+        float trap = 10f;
+        float rareBonus = 5f;
         if (logicData.characterCardData.mainWeaponAttackValue <= 0 && fieldStateData.numberOfWeaponsOnTheMap == 0)
         {
             weapon += 20f;

@@ -40,7 +40,7 @@ public class AfterMoveTests
     }
 
     [Fact]
-    public void AfterAMoveTheGridShowsBombsCountingTheSpiderHidingTheGoblinStealingAndTheCannonFiring()
+    public void AfterAMoveTheGridShowsBombsCountingTheSpiderHidingTheGoblinStealingAndTheCannonSettingTheHeroOnFire()
     {
         GameHost game = QuietBattle();
         TestGame.PutCard(game, 0, 0, Type.TRAP, Sub.BOMB, 5);
@@ -60,7 +60,9 @@ public class AfterMoveTests
         Assert.Equal("GOBLIN_2 hp 2", Cell(game, 2, 1));
         Assert.Equal("BOMB_5 hp 1 .....", Cell(game, 1, 2));
         Assert.Contains("gold 3 (x1)", game.Screen());
-        Assert.StartsWith("CHARACTER_KNIGHT_0 hp 8/10", Cell(game, 1, 1));
+        // The cannon below set the hero on fire; the burn hurts from the next step on.
+        Assert.StartsWith("CHARACTER_KNIGHT_0 hp 10/10", Cell(game, 1, 1));
+        Assert.Contains("{FireConstant}", Cell(game, 1, 1));
         Assert.Empty(Engine.exceptions);
     }
 
@@ -149,32 +151,38 @@ public class AfterMoveTests
         GameHost game = QuietBattle(characterID);
         CardData bomb = TestGame.PutCard(game, 1, 0, Type.TRAP, Sub.BOMB, 5);
         CardData poisonBomb = TestGame.PutCard(game, 1, 2, Type.TRAP, Sub.BOMB_POISON, 5);
-        CardData cannon = TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_1, 1);
         bomb.bombTimer = 1;
         poisonBomb.bombTimer = 1;
         int health = Hero(game).health;
         Step(game);
-        Assert.Equal(health - (bombHurts ? 4 : 0) - (fireHurts ? cannon.health : 0), Hero(game).health);
+        Assert.Equal(health - (bombHurts ? 4 : 0), Hero(game).health);
         Assert.Equal(poisonHurts ? Effect.POISONED : Effect.NULL, Hero(game).currentEffect);
+
+        Hero(game).currentEffect = Effect.NULL;
+        TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_1, 1);
+        Step(game);
+        Assert.Equal(fireHurts ? Effect.BURNING : Effect.NULL, Hero(game).currentEffect);
     }
 
     [Fact]
-    public void ACannonFiresWhereItPointsThenTurnsAQuarterClockwiseAndSpikesOnlyTurn()
+    public void ACannonSetsOnFireWhereItPointsThenTurnsAQuarterClockwiseAndSpikesOnlyTurn()
     {
         GameHost game = QuietBattle();
         CardData hero = Hero(game);
         CardData cannon = TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_2_2, 3);
         CardData spikes = TestGame.PutCard(game, 2, 1, Type.TRAP, Sub.ROTATING_SPIKES_1, 3);
         CardData pig = TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.PIG, 9);
+        CardData potion = game.levelControl.logicData.cardsDataArray[0, 0];
         int health = hero.health;
-        // Up at the hero and right at the pig; then right at the pig and down off the board; then
-        // down and left at a potion. The spikes come to point down at the hero and do nothing.
-        int[][] healthsAfterEachStep = { new[] { health - 3, 6 }, new[] { health - 3, 3 }, new[] { health - 3, 3 } };
-        foreach (int[] healths in healthsAfterEachStep)
-        {
-            Step(game);
-            Assert.Equal(healths, new[] { hero.health, pig.health });
-        }
+        // Up at the hero and right at the pig: both catch fire. Then right at the pig again and
+        // down off the board; then down, and left at a potion, which does not burn. The spikes
+        // come to point down at the hero and do nothing. The hero's burn hurts from the step
+        // after it caught fire; the pig's is lit again before it hurts.
+        Step(game);
+        Assert.Equal(new[] { Effect.BURNING, Effect.BURNING }, new[] { hero.currentEffect, pig.currentEffect });
+        Step(game, 2);
+        Assert.Equal(new[] { health - 1, 9 }, new[] { hero.health, pig.health });
+        Assert.Equal(Effect.NULL, potion.currentEffect);
         Assert.Equal(new[] { LevelControl.Direction.LEFT, LevelControl.Direction.UP }, cannon.trapDirectionsList);
         Assert.Equal(new[] { LevelControl.Direction.LEFT }, spikes.trapDirectionsList);
         Assert.Equal(-270, cannon.cardRotationInDegrees);
