@@ -74,15 +74,18 @@ public class GameHost
         Settle();
     }
 
-    /// <summary>Runs at least one frame, then frames until nothing is pending (bounded).</summary>
+    /// <summary>Runs frames until nothing is pending (bounded).</summary>
     public void Settle()
     {
         float end = Engine.time + maxSettleSeconds;
-        do
+        int settledFrames = 0;
+        // Two quiet frames in a row: a card tapped during a move is fought from LevelControl's
+        // Update on the frame after the move settles.
+        while (settledFrames < 2 && Engine.time < end && !Engine.quitRequested)
         {
             Engine.RunFrame();
+            settledFrames = Engine.Settled ? settledFrames + 1 : 0;
         }
-        while (!Engine.Settled && Engine.time < end && !Engine.quitRequested);
     }
 
     /// <summary>Carries out one line of input and lets the game settle; returns a note when the input is refused.</summary>
