@@ -66,7 +66,6 @@ public class CollisionTests
 
         // Tapped during the move, the pig is queued and fought once, when the move has settled.
         game.Execute("tap 1 0");
-        game.Settle();
         Assert.Null(LevelControl.cardDataInQueToInteract);
         Assert.Same(skeleton, game.CardAt(1, 2));
         Assert.Equal((4, S.PIG), (pig.health, pig.cardSubType));
