@@ -64,6 +64,8 @@ public class GameHost
         "menuMusic", "battleMusic", "mainMenuShopSpriteContainer", "characterStarInfoIcon", "characterLockCartSprite",
         "powersLockArray", "powersFrameArray", "dungeonLockObjects", "dungeonLockObjects2",
         "storeBuyButtons", "storeSuccessSprites", "skinOutlines", "skinLockObjects",
+        "adsOfferGroup", "adsThankYouGroup", "adsErrorGroup", "failedToLogInNoInternetText",
+        "gameOverNoInternetConnectionText", "leaderboardNoInternetConntectionText",
     };
 
     public GameHost()
