@@ -26,7 +26,6 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     const float rotationDelay = 0.6f;
     const float animationTime = 0.4f;
 
-    static readonly LevelControl.Direction[] neighbourDirections = { LevelControl.Direction.UP, LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN, LevelControl.Direction.LEFT };
 
     LevelControl levelControl;
     CARDS cards;
@@ -343,7 +342,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     /// </summary>
     void HealNeighbouringEnemies(CardData mageCardData)
     {
-        foreach (LevelControl.Direction direction in neighbourDirections)
+        foreach (LevelControl.Direction direction in LogicHelperMethods.neighbourDirections)
         {
             CardData cardData = logicHelperMethods.GetCardInThisDirectionFromThisCard(mageCardData, direction);
             if (cardData != null && cardData.cardType == CARDS.CardType.ENEMY && !cardData.spiderIsHidden)

@@ -6,6 +6,9 @@ using UnityEngine;
 /// </summary>
 public class LogicHelperMethods : MonoBehaviour
 {
+    /// <summary>The directions of a card's four neighbours, clockwise from the top.</summary>
+    public static readonly LevelControl.Direction[] neighbourDirections = { LevelControl.Direction.UP, LevelControl.Direction.RIGHT, LevelControl.Direction.DOWN, LevelControl.Direction.LEFT };
+
     LevelControl levelControl;
 
     void Awake()

@@ -75,15 +75,7 @@ public class LogicNewCard : MonoBehaviour
     /// </summary>
     public void ChangeThisCardDataToARoomCard(CardData cardData, LogicNewRoom.Rooms room)
     {
-        int row = cardData.row;
-        int column = cardData.column;
-        int ID = cardData.ID;
-        cardData.InstantiateEmpty();
-        // InstantiateEmpty keeps the age; the card is new and acts from the next step on.
-        cardData.thisCardAgeInSteps = 0;
-        cardData.ID = ID;
-        cardData.row = row;
-        cardData.column = column;
+        EmptyThisCardDataInPlace(cardData);
         cardData.cardType = logicNewRoom.GetRoomRandomCardType(room);
         cardData.cardSubType = logicNewRoom.GetRoomRandomCardSubTypeBasedOnType(room, cardData.cardType);
         // A trap room hands out traps of any type, so the type follows the subtype drawn.
@@ -99,17 +91,25 @@ public class LogicNewCard : MonoBehaviour
     /// </summary>
     public void ChangeThisCardDataToANewCard(CardData cardData)
     {
+        EmptyThisCardDataInPlace(cardData);
+        ChooseTypeSubTypeAndLevel(cardData);
+        FinishCardData(cardData);
+    }
+
+    /// <summary>
+    /// A blank card that keeps its cell and ID, so the card object on the board goes on showing it.
+    /// InstantiateEmpty keeps the age; the card is new and acts from the next step on.
+    /// </summary>
+    void EmptyThisCardDataInPlace(CardData cardData)
+    {
         int row = cardData.row;
         int column = cardData.column;
         int ID = cardData.ID;
         cardData.InstantiateEmpty();
-        // InstantiateEmpty keeps the age; the card is new and acts from the next step on.
         cardData.thisCardAgeInSteps = 0;
         cardData.ID = ID;
         cardData.row = row;
         cardData.column = column;
-        ChooseTypeSubTypeAndLevel(cardData);
-        FinishCardData(cardData);
     }
 
     CardData CreateCharacterCardData(int row, int column)

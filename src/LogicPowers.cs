@@ -26,7 +26,6 @@ public class LogicPowers : MonoBehaviour
     // card's numbers change when it arrives.
     const float particleTravelTime = 0.5f;
 
-    static readonly LevelControl.Direction[] neighbourDirections = { LevelControl.Direction.UP, LevelControl.Direction.DOWN, LevelControl.Direction.LEFT, LevelControl.Direction.RIGHT };
 
     LevelControl levelControl;
     MenuManager menuManager;
@@ -266,7 +265,7 @@ public class LogicPowers : MonoBehaviour
     {
         PowerData powerData = GetSelectedPower(potionExplosionPowerID);
         graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.BOMB_EXPLOSION));
-        foreach (LevelControl.Direction direction in neighbourDirections)
+        foreach (LevelControl.Direction direction in LogicHelperMethods.neighbourDirections)
         {
             CardData neighbourCardData = levelControl.logicHelperMethods.GetCardInThisDirectionFromThisCard(cardData, direction);
             if (neighbourCardData != null && neighbourCardData.cardType == CARDS.CardType.ENEMY)
