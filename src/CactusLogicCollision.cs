@@ -12,14 +12,8 @@ public class CactusLogicCollision : LogicCollision
         return cards.MaceList;
     }
 
-    /// <summary>A weapon that is no mace (a power can give one) strikes as a sword does.</summary>
-    protected override void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    protected override void ShowAttackOfThisCharactersWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
     {
-        if (!cards.MaceList.Contains(characterCardData.weaponSubTypeInPosession))
-        {
-            base.ShowWeaponAttack(characterCardData, enemy, direction);
-            return;
-        }
         graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.MACE_COMMON));
     }
 

@@ -233,9 +233,30 @@ public class LogicCollision : MonoBehaviour
     }
 
     /// <summary>
+    /// A weapon of the hero's own kind strikes as that hero shows it; any other (a power can give
+    /// one) strikes as a sword does.
+    /// </summary>
+    void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    {
+        if (GetWeaponKindOfThisCharacter().Contains(characterCardData.weaponSubTypeInPosession))
+        {
+            ShowAttackOfThisCharactersWeapon(characterCardData, enemy, direction);
+        }
+        else
+        {
+            ShowSwordAttack(characterCardData, enemy);
+        }
+    }
+
+    protected virtual void ShowAttackOfThisCharactersWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    {
+        ShowSwordAttack(characterCardData, enemy);
+    }
+
+    /// <summary>
     /// A sword's slash, doubled for a blow that kills. The hit lands after hitDelay.
     /// </summary>
-    protected virtual void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    void ShowSwordAttack(CardData characterCardData, CardData enemy)
     {
         if (characterCardData.mainWeaponAttackValue >= enemy.health)
         {

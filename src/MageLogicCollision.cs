@@ -13,16 +13,10 @@ public class MageLogicCollision : LogicCollision
     }
 
     /// <summary>
-    /// The ice and poison wands shoot their own magic; the fire wand and the others shoot fire. A
-    /// weapon that is no wand (a power can give one) strikes as a sword does.
+    /// The ice and poison wands shoot their own magic; the fire wand and the others shoot fire.
     /// </summary>
-    protected override void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    protected override void ShowAttackOfThisCharactersWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
     {
-        if (!cards.WandList.Contains(characterCardData.weaponSubTypeInPosession))
-        {
-            base.ShowWeaponAttack(characterCardData, enemy, direction);
-            return;
-        }
         CardGraphics.AnimationType shooting = CardGraphics.AnimationType.FIRE_WAND_SHOOTING_EFFECT;
         CardGraphics.AnimationType explosion = CardGraphics.AnimationType.FIRE_WAND_EXPLOSION_ON_HIT;
         if (characterCardData.weaponSubTypeInPosession == CARDS.CardSubType.WAND_ICE)

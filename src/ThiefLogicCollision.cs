@@ -14,14 +14,8 @@ public class ThiefLogicCollision : LogicCollision
         return cards.BowList;
     }
 
-    /// <summary>A weapon that is no bow (a power can give one) strikes as a sword does.</summary>
-    protected override void ShowWeaponAttack(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
+    protected override void ShowAttackOfThisCharactersWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
     {
-        if (!cards.BowList.Contains(characterCardData.weaponSubTypeInPosession))
-        {
-            base.ShowWeaponAttack(characterCardData, enemy, direction);
-            return;
-        }
         CardAnimationInstruction arrowTrail = new CardAnimationInstruction(CardGraphics.AnimationType.ARROW_TRAIL_FROM_CHARACTER_TO_TARGET, 0f);
         arrowTrail.cardData1 = characterCardData;
         arrowTrail.particleTravelTime = arrowTravelTime;
