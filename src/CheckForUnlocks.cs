@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// High scores and the unlocks they earn. LevelControl calls CheckForUnlocksAndShowPanels after
-/// every settled move with the run's gold so far, so the high scores rise during the run and an
+/// every settled move and at the game over with the run's gold so far, so the high scores rise during the run and an
 /// unlock shows its panel on the move that reaches the score. The unlock flags keep each panel to
 /// one showing.
 /// </summary>

@@ -307,6 +307,7 @@ public class LevelControl : MonoBehaviour
 
     public void GameOver()
     {
+        checkForUnlocks.CheckForUnlocksAndShowPanels(currentLevel, goldRecievedOnThisLevel, gameAndCharacterData.characterSelected);
         gameAndCharacterData.SaveSecondData();
         gameState = GameState.GAMEOVER;
         graphics.DestroyAllCardsOnGameOverAfterThisDelay(.1f, currentLevel, goldRecievedOnThisLevel);

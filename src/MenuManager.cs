@@ -3464,6 +3464,7 @@ public class MenuManager : MonoBehaviour {
         gameOverWithScorePanel.SetActive(false);
         adsPanel.SetActive(false);
         levelControl.graphics.KillAllCardObjectsQuicklyAndRmoveFromList();
+        previoushighScoreAtThisLevel = gameAndCharacterData.thisDungeonHighScore[currentGameLevel - 1];
         levelControl.StartOrRestart(levelControl.currentLevel);
         ShowRateGameIfConditionsAreMet(goldEarnedInThePreviousLevel);
     }

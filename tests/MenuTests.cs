@@ -520,6 +520,29 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheFatalMovesGoldIsTheDungeonsBestAndARestartComparesWithIt()
+    {
+        GameHost game = TestGame.Battle();
+        MenuManager menu = game.menuManager;
+        CardData hero = game.levelControl.logicData.characterCardData;
+        hero.health = 1;
+        hero.currentEffect = CardData.CardCurrentEffect.POISONED;
+        TestGame.PutCard(game, 1, 2, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1, 9);
+        game.Execute("tap 1 2");
+        int gold = game.levelControl.goldRecievedOnThisLevel;
+        Assert.True(gold > 0 && Shown(menu.gameOverPanel));
+        Assert.Equal(Row(game, 115), Text(menu.gameOverPreviousHighScoreText1));
+
+        game.Execute("GameOverRestartLevel");
+        GameOver(game, gold - 1);
+        Assert.Equal(Row(game, 114) + " " + gold, Text(menu.gameOverPreviousHighScoreText1));
+        game.Execute("GameOverQuitToMenu");
+        game.Execute("MainMenuPlayButtonPressed");
+        Assert.Equal(Row(game, 418) + " " + gold, Text(menu.dungeonDescriptionTexts[0]));
+        Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
     public void AfterAGoodRunPastDungeon2TheRatePanelIsOfferedOnce()
     {
         GameHost game = MainMenu(data =>
