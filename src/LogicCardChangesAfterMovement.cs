@@ -42,9 +42,9 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Every card ages and its timed effect runs before any card acts, so an effect a card puts on
-    /// another during this step starts counting on the next one. waitTime becomes the seconds until
-    /// the animations started here have played.
+    /// Every card ages, a spider hides or shows, and the card's timed effect runs before any card
+    /// acts, so an effect a card puts on another during this step starts counting on the next one.
+    /// waitTime becomes the seconds until the animations started here have played.
     /// </summary>
     public void ChangeAllCardsDataAfterMovementIsFinished(ref float waitTime)
     {
@@ -52,6 +52,12 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         foreach (CardData cardData in levelControl.logicData.cardsDataArray)
         {
             cardData.thisCardAgeInSteps++;
+            // The spider hides or shows before anything hurts it, so a hidden one's health reads
+            // 0 through this step's damage.
+            if (cardData.cardSubType == CARDS.CardSubType.SPIDER && cardData.thisCardAgeInSteps > 1)
+            {
+                HideOrShowSpider(cardData);
+            }
             ApplyTimedEffect(cardData);
         }
         foreach (CardData cardData in levelControl.logicData.cardsDataArray)
@@ -112,11 +118,6 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                 break;
 
             case CardData.CardCurrentEffect.BURNING:
-                if (cardData.startedBurningOnThisStep)
-                {
-                    cardData.startedBurningOnThisStep = false;
-                    return;
-                }
                 Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, effectsDelay, LevelControl.Direction.NULL);
                 if (Hurt(cardData, damageOfPoisonAndFirePerStep, LogicCollision.DamageKind.FIRE, effectsDelay))
                 {
@@ -160,10 +161,6 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         else if (cards.listOfAllRotatingTraps.Contains(subType))
         {
             FireIfItIsACannonAndTurnRotatingTrap(cardData);
-        }
-        else if (subType == CARDS.CardSubType.SPIDER)
-        {
-            HideOrShowSpider(cardData);
         }
         else if (subType == CARDS.CardSubType.GOBLIN)
         {
@@ -254,11 +251,14 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         if (cardData.cardType == CARDS.CardType.ENEMY
             || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.FIRE)))
         {
+            // A card already burning keeps its fire; switching it on again would take it away.
+            if (cardData.currentEffect != CardData.CardCurrentEffect.BURNING)
+            {
+                Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
+            }
             cardData.currentEffect = CardData.CardCurrentEffect.BURNING;
             cardData.burningTimer = defaultEffectTimer;
-            cardData.startedBurningOnThisStep = true;
             Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, delay, LevelControl.Direction.NULL);
-            Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
         }
     }
 

@@ -220,7 +220,8 @@ public class LogicCollision : MonoBehaviour
             ShowFistAttack(characterCardData, enemy, direction);
             graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.GOT_HIT, hitDelay, direction));
             DamageCharacter(enemyHealth, DamageKind.PLAIN, hitDelay);
-            DamageCard(enemy, enemyHealth, hitDelay);
+            // An enemy at 0 health or less still falls to the blow.
+            DamageCard(enemy, Mathf.Max(1, enemyHealth), hitDelay);
         }
     }
 
@@ -230,6 +231,14 @@ public class LogicCollision : MonoBehaviour
     protected virtual List<CARDS.CardSubType> GetWeaponKindOfThisCharacter()
     {
         return cards.SwordList;
+    }
+
+    /// <summary>
+    /// The weapon cards this hero takes in place of the one it holds: those of its own kind.
+    /// </summary>
+    protected virtual bool TakesThisWeapon(CARDS.CardSubType weaponSubType)
+    {
+        return GetWeaponKindOfThisCharacter().Contains(weaponSubType);
     }
 
     /// <summary>
@@ -295,13 +304,13 @@ public class LogicCollision : MonoBehaviour
     // ------------------------------------------------------------------ cards used up
 
     /// <summary>
-    /// A weapon of the hero's kind replaces the one it holds, which is sold for its attack as the
+    /// A weapon the hero takes replaces the one it holds, which is sold for its attack as the
     /// weapon cell's sale would, without the healing sword's heal. A weapon of another kind is
     /// sold for its strength.
     /// </summary>
     void TakeWeapon(CardData characterCardData, CardData weapon)
     {
-        if (!GetWeaponKindOfThisCharacter().Contains(weapon.cardSubType))
+        if (!TakesThisWeapon(weapon.cardSubType))
         {
             levelControl.SellNonCharacterWeapon(weapon.bonus);
             return;
@@ -327,11 +336,15 @@ public class LogicCollision : MonoBehaviour
     {
         if (health.cardSubType == CARDS.CardSubType.GRADUAL_HEALTH_INCREASE_SMALL || health.cardSubType == CARDS.CardSubType.GRADUAL_HEALTH_INCREASE_LARGE)
         {
+            // A hero already healing keeps its effect; switching it on again would take it away.
+            if (characterCardData.currentEffect != CardData.CardCurrentEffect.HEALING)
+            {
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_HEALING_CONSTANT_EFFECT, hitDelay));
+            }
             characterCardData.currentEffect = CardData.CardCurrentEffect.HEALING;
             characterCardData.bonus = health.bonus;
             characterCardData.healingTimer = healingStepsOfGradualHealth;
             characterCardData.startedHealingOverTimeOnThisStep = true;
-            graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_HEALING_CONSTANT_EFFECT, hitDelay));
         }
         else
         {
@@ -653,7 +666,11 @@ public class LogicCollision : MonoBehaviour
             return true;
         }
         graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.RECIEVED_DAMAGE_AND_LIVED, delay));
-        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_DECREASE, delay));
+        // A hidden spider's health reads 0 until it shows again.
+        if (!cardData.spiderIsHidden)
+        {
+            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_DECREASE, delay));
+        }
         return false;
     }
 

@@ -174,14 +174,14 @@ public class LogicNewCard : MonoBehaviour
         else
         {
             cardData.cardType = ChooseCardType(GetFieldStateData());
-            int cardLevel = ChooseCardLevel(cardData.cardType);
+            int cardLevel = ChooseCardLevel();
             cardData.cardSubType = cards.FindAvailableRandomSubTypeOfChosenTypeClosestToThisCardLevel(cardData.cardType, ref cardLevel, 0);
             if (cardData.cardSubType == CARDS.CardSubType.NULL)
             {
                 // COIN_1 is allowed at every level, so a type with nothing that fits becomes a coin.
                 cardData.cardType = CARDS.CardType.COIN;
                 cardData.cardSubType = CARDS.CardSubType.COIN_1;
-                cardLevel = Mathf.Max(1, ChooseCardLevel(CARDS.CardType.COIN));
+                cardLevel = ChooseCardLevel();
             }
             cardData.cardLevel = cardLevel;
         }
@@ -308,18 +308,12 @@ public class LogicNewCard : MonoBehaviour
     }
 
     /// <summary>
-    /// Enemies and traps are drawn from the three levels up to the difficulty, which is on the same
-    /// scale as the hero's health and rises with each stage. Coins, health and weapons come from
-    /// half the difficulty up to the difficulty.
+    /// Any level from 1 up to the difficulty, which is on the same scale as the hero's health and
+    /// rises with each stage, so every card the dungeon lists can come up there.
     /// </summary>
-    int ChooseCardLevel(CARDS.CardType cardType)
+    int ChooseCardLevel()
     {
-        int difficulty = Mathf.Max(1, (int)levelControl.logicData.currentDifficulty);
-        if (cardType == CARDS.CardType.ENEMY || cardType == CARDS.CardType.TRAP)
-        {
-            return Random.Range(Mathf.Max(1, difficulty - 3), difficulty + 1);
-        }
-        return Random.Range(Mathf.Max(1, difficulty / 2), difficulty + 1);
+        return Random.Range(1, Mathf.Max(1, (int)levelControl.logicData.currentDifficulty) + 1);
     }
 
     CARDS.CardType GetCardTypeOfThisSubType(CARDS.CardSubType cardSubType)

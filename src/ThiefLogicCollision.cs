@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The Thief fights with the bow it starts with, so it takes bow cards and sells every other
-/// weapon. Its arrow flies from its cell to the enemy and splashes there.
+/// The Thief fights with the bow it starts with, so it takes bow cards, and swords, and sells
+/// every other weapon. Its arrow flies from its cell to the enemy and splashes there.
 /// </summary>
 public class ThiefLogicCollision : LogicCollision
 {
@@ -12,6 +12,15 @@ public class ThiefLogicCollision : LogicCollision
     protected override List<CARDS.CardSubType> GetWeaponKindOfThisCharacter()
     {
         return cards.BowList;
+    }
+
+    /// <summary>
+    /// No dungeon's card list holds a bow, so swords are taken as well, or the hero could never
+    /// re-arm; a sword strikes as a sword.
+    /// </summary>
+    protected override bool TakesThisWeapon(CARDS.CardSubType weaponSubType)
+    {
+        return base.TakesThisWeapon(weaponSubType) || cards.SwordList.Contains(weaponSubType);
     }
 
     protected override void ShowAttackOfThisCharactersWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)

@@ -174,14 +174,15 @@ public class AfterMoveTests
         CardData pig = TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.PIG, 9);
         CardData potion = game.levelControl.logicData.cardsDataArray[0, 0];
         int health = hero.health;
-        // Up at the hero and right at the pig: both catch fire. Then right at the pig again and
-        // down off the board; then down, and left at a potion, which does not burn. The spikes
-        // come to point down at the hero and do nothing. The hero's burn hurts from the step
-        // after it caught fire; the pig's is lit again before it hurts.
+        // Up at the hero and right at the pig: both catch fire. Then right at the pig again, which
+        // burns on and keeps showing its fire, and down off the board; then down, and left at a
+        // potion, which does not burn. The spikes come to point down at the hero and do nothing.
+        // A burn hurts from the step after it caught fire.
         Step(game);
         Assert.Equal(new[] { Effect.BURNING, Effect.BURNING }, new[] { hero.currentEffect, pig.currentEffect });
         Step(game, 2);
-        Assert.Equal(new[] { health - 1, 9 }, new[] { hero.health, pig.health });
+        Assert.Equal(new[] { health - 2, 7 }, new[] { hero.health, pig.health });
+        Assert.Contains("{FireConstant}", Cell(game, 0, 2));
         Assert.Equal(Effect.NULL, potion.currentEffect);
         Assert.Equal(new[] { LevelControl.Direction.LEFT, LevelControl.Direction.UP }, cannon.trapDirectionsList);
         Assert.Equal(new[] { LevelControl.Direction.LEFT }, spikes.trapDirectionsList);
@@ -234,14 +235,17 @@ public class AfterMoveTests
     public void TheSpiderHidesEveryOtherStepSpikesFoldAndTheHealerMageHealsTheEnemiesBesideIt()
     {
         GameHost game = QuietBattle();
-        TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.SPIDER, 5);
+        CardData spider = TestGame.PutCard(game, 0, 2, Type.ENEMY, Sub.SPIDER, 5);
         TestGame.PutCard(game, 2, 0, Type.TRAP, Sub.FOLDING_SPIKES, 3);
+        // Burning, the hidden spider's health still reads 0.
+        spider.currentEffect = Effect.BURNING;
+        spider.burningTimer = 2;
         TestGame.PutCard(game, 2, 1, Type.ENEMY, Sub.MAGE_HEALING_OTHERS, 5);
         TestGame.PutCard(game, 2, 2, Type.ENEMY, Sub.PIG, 4);
         string[][] cellsAfterEachStep =
         {
             new[] { "SPIDER hp 0", "FOLDING_SPIKES_OFF hp 0", "PIG hp 5", "MAGE_HEALING_OTHERS hp 5" },
-            new[] { "SPIDER hp 7", "FOLDING_SPIKES hp 3", "PIG hp 6", "MAGE_HEALING_OTHERS hp 5" },
+            new[] { "SPIDER hp 5", "FOLDING_SPIKES hp 3", "PIG hp 6", "MAGE_HEALING_OTHERS hp 5" },
         };
         foreach (string[] cells in cellsAfterEachStep)
         {

@@ -57,17 +57,17 @@ public class BoardTests
     /// Many new cards in one cell, as moves would make them: each is of a subtype the dungeon allows
     /// at its level, the level is drawn up to the difficulty, a rotating trap faces its ways once,
     /// and a chest holds only what may come in a chest of its kind. A new stage brings the
-    /// max-health card next.
+    /// max-health card next. Cards the dungeon lists below its starting difficulty come up too.
     /// </summary>
-    [Theory]
-    [InlineData(1)]
-    [InlineData(5)]
-    public void ANewCardIsOfAnAllowedSubTypeAndLevelAndOnlyChestableCardsComeInChests(int level)
+    [Fact]
+    public void ANewCardIsOfAnAllowedSubTypeAndLevelAndOnlyChestableCardsComeInChests()
     {
-        GameHost game = TestGame.Battle(level);
+        GameHost game = TestGame.Battle(3);
         LogicData logicData = game.levelControl.logicData;
         CARDS cards = game.gameManager.GetComponent<CARDS>();
         int stage = logicData.gameStage;
+        int startingDifficulty = (int)logicData.currentDifficulty;
+        HashSet<S> drawn = new HashSet<S>();
         bool maxHealthCardIsDue = false;
         HashSet<S> chestsHeld = new HashSet<S>();
         for (int i = 0; i < 300; i++)
@@ -94,6 +94,7 @@ public class BoardTests
             else
             {
                 Assert.InRange(card.cardLevel, 1, difficulty);
+                drawn.Add(subType);
                 Assert.True(subType == S.COIN_1 || cards.availableSubTypesOfThisCardLevel[card.cardLevel].Contains(subType), subType + " at level " + card.cardLevel);
             }
             CardData facings = new CardData();
@@ -106,6 +107,7 @@ public class BoardTests
         }
         Assert.True(logicData.gameStage > 2);
         Assert.NotEmpty(chestsHeld);
+        Assert.Contains(drawn, subType => cards.GetcardLevelRange(subType).y < startingDifficulty / 2);
     }
 
     [Theory]

@@ -82,6 +82,11 @@ public class CollisionTests
         int health = Hero(game).health;
         CardData skeleton = StepOn(game, T.ENEMY, S.SKELETON, 2);
         Assert.Equal((health - 2, T.COIN), (Hero(game).health, skeleton.cardType));
+        // An enemy at 0 health (a spider drawn for a hero at 1) falls to the blow as well.
+        CardData spider = TestGame.PutCard(game, 1, 2, T.ENEMY, S.SPIDER, 1);
+        spider.health = 0;
+        game.Execute("tap 1 2");
+        Assert.Equal((health - 2, T.COIN), (Hero(game).health, spider.cardType));
         AssertSettledBoard(game);
     }
 
@@ -154,6 +159,9 @@ public class CollisionTests
         Assert.Equal((CardData.CardCurrentEffect.HEALING, 3), (hero.currentEffect, hero.health));
         StepOn(game, T.RARE_BONUS, S.EMPTY, 1);
         Assert.Equal(5, hero.health);
+        // A second one while healing keeps the effect showing.
+        StepOn(game, T.HEALTH, S.GRADUAL_HEALTH_INCREASE_SMALL, 4);
+        Assert.Contains("{HealingConstant}", game.Grid());
         StepOn(game, T.MAX_HEALTH_INCREASE, S.MAX_HEALTH_INCREASE, 1);
         Assert.Equal(maxHealth + 1, hero.maxHealth);
         AssertSettledBoard(game);
@@ -306,14 +314,25 @@ public class CollisionTests
     [Theory]
     [InlineData(1, S.WAND_ICE, true)]
     [InlineData(1, S.SWORD1, false)]
-    [InlineData(5, S.SWORD1, false)]
-    [InlineData(6, S.SWORD1, false)]
-    public void TheMageTakesWandsWhileTheCactusAndTheThiefSellEverySword(int characterID, S weapon, bool taken)
+    public void TheMageTakesWandsAndSellsSwords(int characterID, S weapon, bool taken)
     {
         GameHost game = Battle(characterID);
         StepOn(game, T.WEAPON, weapon, 5);
         Assert.Equal(taken, Hero(game).weaponSubTypeInPosession == weapon);
         Assert.Equal(taken ? 3 : 5, game.levelControl.goldRecievedOnThisLevel);
+    }
+
+    [Fact]
+    public void TheThiefWhoseBowBrokeTakesASwordAndStrikesWithIt()
+    {
+        GameHost game = Battle(6);
+        StepOn(game, T.ENEMY, S.PIG, 9);
+        Assert.Equal(S.NULL, Hero(game).weaponSubTypeInPosession);
+        StepOn(game, T.WEAPON, S.SWORD1, 5);
+        Assert.Equal(S.SWORD1, Hero(game).weaponSubTypeInPosession);
+        StepOn(game, T.ENEMY, S.SKELETON, 2);
+        Assert.Contains(Engine.SceneObjects(), go => go.name == "SlashSheetAnimationPrefab(Clone)");
+        AssertSettledBoard(game);
     }
 
     [Theory]
