@@ -20,8 +20,10 @@ public class GameHost
     public readonly LevelControl levelControl;
 
     /// <summary>
-    /// Buttons the code treats as objects: a press is refused while the object is hidden or its
-    /// collider is off, as a tap on it would be. Any of the listed objects may carry the button.
+    /// The object that holds each button of the scene: a press is refused while the object is
+    /// hidden or its collider is off, as a tap on it would be. Any of the listed objects may carry
+    /// the button. Listed here are the buttons the code treats as objects and those whose handler's
+    /// name does not tell their screen; the other buttons are found by buttonScreens.
     /// </summary>
     static readonly Dictionary<string, string[]> buttonObjects = new Dictionary<string, string[]>
     {
@@ -56,7 +58,37 @@ public class GameHost
         { "PreferencesStoreLinkClicked", new[] { "preferencesStoreTextLink" } },
         { "RatePanelYesButton", new[] { "rateTheGamePanel" } },
         { "RatePanelNoButton", new[] { "rateTheGamePanel" } },
+        { "PlaySignInPressed", new[] { "googlePlayPanel" } },
+        { "TryToSignInToGoogle", new[] { "gameOverLogInButton", "leaderboardLoginButton" } },
+        { "MainMenuHideSignOutPanel", new[] { "signOutPanel" } },
+        { "MainMenuCloseQuitPanel", new[] { "quitGamePanel" } },
+        { "FailedToLogInClosePanel", new[] { "failedToLogInPanel" } },
+        { "BattlePowerInfoPanelClosed", new[] { "battlePowerInfoPanel" } },
+        { "preferencesLogInToSaveOrLoadPanelOKClicked", new[] { "preferencesLogInToSaveOrLoadPanel" } },
+        { "PreferencesCloseSaveOrLoadMessagePanel", new[] { "preferencesSuccessOrFailurePanel" } },
+        // The stars' info panel also opens over the skins screen (a locked skin).
+        { "CharacterCloseStarsInfoPanel", new[] { "characterStarInfoPanel" } },
+        { "MakeThisPowerActive", new[] { "powersScreen" } },
+        { "DungeonScreen2PreviousScreenPressed", new[] { "selectDungeonScreen2" } },
+        { "GameOverOpenPlayGamesApp", new[] { "hiddenAccountPanel" } },
+        { "cardInfoPanelClose", new[] { "cardInfoPanel" } },
     };
+
+    /// <summary>
+    /// The other buttons, by the start of their handler's name (any case): the screen that holds
+    /// them. A public method named by neither table is one the code calls for itself (such as
+    /// SellNonCharacterWeapon, CheckForUnlocksAndShowPanels or GameOver), which no button calls.
+    /// </summary>
+    static readonly Dictionary<string, string> buttonScreens = new Dictionary<string, string>
+    {
+        { "Main", "mainMenuScreen" }, { "Preferences", "preferencesScreen" }, { "Language", "languageScreen" },
+        { "Character", "characterScreen" }, { "Powers", "powersScreen" }, { "ClickOnPower", "powersScreen" },
+        { "Dungeon", "selectDungeonScreen" }, { "Leaderboard", "leaderboardScreen" }, { "credits", "creditsScreen" },
+        { "Skin", "skinsScreen" }, { "ClickOnRuneInBattle", "battleTopPanelWithGoldAndPowers" },
+    };
+
+    /// <summary>Panels shown over the board: a touch meets them before the card under them.</summary>
+    static readonly string[] panelsOverTheBoard = { "battlePowerInfoPanel", "quitLevelPanel", "cardInfoPanel", "gameOverPanel", "gameOverWithScorePanel" };
 
     /// <summary>Objects (or arrays of them) whose look is their art in the scene, not set by the code.</summary>
     static readonly HashSet<string> sceneArtObjects = new HashSet<string>
@@ -66,6 +98,7 @@ public class GameHost
         "storeBuyButtons", "storeSuccessSprites", "skinOutlines", "skinLockObjects",
         "adsOfferGroup", "adsThankYouGroup", "adsErrorGroup", "failedToLogInNoInternetText",
         "gameOverNoInternetConnectionText", "leaderboardNoInternetConntectionText",
+        "AchievementUnlockedPrefab(Clone)", "powerIsMaxLevelText", "characterMaxLevelText",
     };
 
     public GameHost()
@@ -107,7 +140,10 @@ public class GameHost
             case "tap":
             case "hold":
                 CardData card = CardAt(int.Parse(words[1]), int.Parse(words[2]));
-                if (card == null) note = "no card there";
+                // The tutorial panel is left out: LevelControl queues a tap made during the tutorial.
+                string panel = panelsOverTheBoard.FirstOrDefault(name => SceneObject(name).activeInHierarchy);
+                if (panel != null) note = "refused: " + words[0] + " (" + panel + " is shown over the board)";
+                else if (card == null) note = "no card there";
                 else if (words[0] == "tap") levelControl.ProcessClickedCard(card);
                 else levelControl.ProcessLongPress(card);
                 break;
@@ -162,7 +198,9 @@ public class GameHost
     /// <summary>Calls the public method of that name on a GameManager component, as its button would.</summary>
     public string PressButton(string method, string[] arguments)
     {
-        if (buttonObjects.TryGetValue(method, out string[] objectNames) && !objectNames.Any(ButtonCanBeTapped))
+        string[] objectNames = buttonObjects.TryGetValue(method, out string[] listed) ? listed
+            : buttonScreens.Where(screen => method.StartsWith(screen.Key, StringComparison.OrdinalIgnoreCase)).Select(screen => new[] { screen.Value }).FirstOrDefault();
+        if (objectNames != null && !objectNames.Any(ButtonCanBeTapped))
         {
             return "refused: " + method + " (its button is hidden or off)";
         }
@@ -171,6 +209,7 @@ public class GameHost
             MethodInfo found = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == arguments.Length);
             if (found == null) continue;
+            if (objectNames == null) return "refused: " + method + " (it is not a button)";
             ParameterInfo[] parameters = found.GetParameters();
             object[] values = new object[arguments.Length];
             for (int i = 0; i < arguments.Length; i++) values[i] = ParseArgument(arguments[i], parameters[i].ParameterType);
@@ -249,8 +288,9 @@ public class GameHost
         SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled && sprite.sprite != null) own.Append(" [" + sprite.sprite.name + "]");
         // An object the code only shows or hides (a lock, a tick, a frame, the music) has its art
-        // in the scene, which is not written: while shown, it is listed by its name.
-        bool sceneArt = sceneArtObjects.Contains(go.name.Split('[')[0]) && sprite != null && sprite.enabled;
+        // in the scene, which is not written: while shown, it is listed by its name. The achievement
+        // popup has no sprite of its own to switch off.
+        bool sceneArt = sceneArtObjects.Contains(go.name.Split('[')[0]) && (sprite == null || sprite.enabled);
         Collider2D collider = go.GetComponent<Collider2D>();
         if (collider != null && !collider.enabled && (own.Length > 0 || sceneArt)) own.Append(" (off)");
         StringBuilder children = new StringBuilder();

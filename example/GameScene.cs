@@ -222,6 +222,8 @@ public static class GameScene
         GameObject portalText = Child(portalMessage, "RoomName");
         portalText.AddComponent<TextMesh>();
         portalText.AddComponent<TextController111>();
+        // The room's name is a text that a translation may lengthen past its line.
+        portalText.AddComponent<Wrapping>();
         portalMessage.AddComponent<ReferenceToTextChild>().textObject = portalText;
         portalMessage.AddComponent<RemoveAfterSeconds>();
         Resources.RegisterPrefab("Prefabs/Portal/PortalRoomMessage", portalMessage);

@@ -1,6 +1,6 @@
 // Stand-ins for the Unity Ads and Unity Analytics services, which are not rebuilt. Ads are
-// supported and ready, and showing one reports Finished on the next frame; an analytics event is
-// printed.
+// supported and ready, and showing one reports Finished on the next frame (Failed with the network
+// unreachable, GAME_OFFLINE=1, as a video that cannot load); an analytics event is printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +23,8 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Engine.Log("[ads] shown: " + placementId);
-            if (options != null && options.resultCallback != null) Engine.Schedule(0, null, () => options.resultCallback(ShowResult.Finished));
+            ShowResult result = Application.internetReachability == NetworkReachability.NotReachable ? ShowResult.Failed : ShowResult.Finished;
+            if (options != null && options.resultCallback != null) Engine.Schedule(0, null, () => options.resultCallback(result));
         }
     }
 }

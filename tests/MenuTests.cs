@@ -436,15 +436,13 @@ public class MenuTests
         Assert.Equal(owned, menu.storeSuccessSprites.Select(Shown));
         Assert.Equal(owned.Select(o => !o), menu.storeBuyButtons.Select(Shown));
 
-        // A locked hero's cart and the preferences' link lead there too.
-        game.Execute("key escape");
-        game.Execute("MainMenuCharacterClicked");
-        game.Execute("CharacterMenuRightButtonClick");
-        Assert.Null(game.Execute("CharacterClickOnTheCartLogo"));
-        Assert.True(Shown(menu.storeScreen));
-        game.Execute("MainMenuPreferencesButtonClicked");
-        Assert.Null(game.Execute("PreferencesStoreLinkClicked"));
-        Assert.True(Shown(menu.storeScreen));
+        // A locked hero's cart and the preferences' link lead there too (no button leaves the store).
+        foreach (string presses in new[] { "MainMenuCharacterClicked CharacterMenuRightButtonClick CharacterClickOnTheCartLogo", "MainMenuPreferencesButtonClicked PreferencesStoreLinkClicked" })
+        {
+            game = MainMenu(data => data.totalGoldEarned = 701);
+            foreach (string press in presses.Split(' ')) Assert.Null(game.Execute(press));
+            Assert.True(Shown(game.menuManager.storeScreen));
+        }
         Assert.Empty(Engine.exceptions);
     }
 
@@ -487,6 +485,21 @@ public class MenuTests
         Assert.Empty(Graphics1.cardsGameObjectList);
         Assert.Equal(LevelControl.GameState.MENU, game.levelControl.gameState);
         Assert.Empty(Engine.exceptions);
+    }
+
+    [Fact]
+    public void APressIsTakenOnlyForAButtonShownOnTheScreen()
+    {
+        GameHost game = TestGame.Battle();
+        Assert.True(Refused(game.Execute("MainMenuPowersClicked")));
+        game.Execute("BattlePowerInfoButtonClicked");
+        Assert.True(Refused(game.Execute("tap 2 1")));
+        game.Execute("BattlePowerInfoPanelClosed");
+        game.Execute("BackButtonInBattleModePressed");
+        game.Execute("BattleQuitPanelYes");
+        Assert.Equal("refused: SellNonCharacterWeapon (it is not a button)", game.Execute("SellNonCharacterWeapon 99999"));
+        Assert.Null(game.Execute("MainMenuPowersClicked"));
+        Assert.True(Shown(game.menuManager.powersScreen));
     }
 
     [Fact]

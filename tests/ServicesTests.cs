@@ -241,4 +241,16 @@ public class ServicesTests
         Assert.True(game.menuManager.adsThankYouGroup.activeSelf);
         Assert.Empty(Engine.exceptions);
     }
+
+    [Fact]
+    public void OfflineTheAdFailsAndTheAdsPanelShowsItsError()
+    {
+        GameHost game = MainMenu();
+        game.menuManager.gameAndCharacterData.totalGoldEarned = 851;
+        GameOver(game, 1, 437);
+        Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
+        try { Assert.Null(game.Execute("adsButtonShowClicked")); }
+        finally { Environment.SetEnvironmentVariable("GAME_OFFLINE", null); }
+        Assert.Contains("adsErrorGroup", game.Screen());
+    }
 }

@@ -144,12 +144,12 @@ public class UnlockTests
     public void ATranslatedTextLongerThanItsLineIsWrappedBetweenWords()
     {
         GameHost game = TestGame.FirstLaunch();
-        GameObject label = new GameObject("label");
-        label.SetActive(false);
-        label.AddComponent<TextMesh>();
-        label.AddComponent<TextController111>().textCode = 712;
-        label.AddComponent<Wrapping>().maxCharactersInLine = 12;
-        label.SetActive(true);
+        // The portal room's name, written as CardGraphics.ShowPortalMessage writes it.
+        GameObject message = (GameObject)Resources.Load("Prefabs/Portal/PortalRoomMessage");
+        GameObject label = message.GetComponent<ReferenceToTextChild>().textObject;
+        label.GetComponent<TextController111>().textCode = 712;
+        label.GetComponent<Wrapping>().maxCharactersInLine = 12;
+        label = Object.Instantiate(message).GetComponent<ReferenceToTextChild>().textObject;
         game.Settle();
         Assert.Equal("Could not\nsave the\ngame.\nPlease try\nagain later.", label.GetComponent<TextMesh>().text);
     }
