@@ -72,6 +72,9 @@ public class GameHost
         { "DungeonScreen2PreviousScreenPressed", new[] { "selectDungeonScreen2" } },
         { "GameOverOpenPlayGamesApp", new[] { "hiddenAccountPanel" } },
         { "cardInfoPanelClose", new[] { "cardInfoPanel" } },
+        // The code has no handler of the store's own to leave it, so its back button is taken to
+        // call the dungeon screen's, which returns to the main menu.
+        { "DungeonClickOnBackButton", new[] { "selectDungeonScreen", "storeScreen" } },
     };
 
     /// <summary>

@@ -436,12 +436,13 @@ public class MenuTests
         Assert.Equal(owned, menu.storeSuccessSprites.Select(Shown));
         Assert.Equal(owned.Select(o => !o), menu.storeBuyButtons.Select(Shown));
 
-        // A locked hero's cart and the preferences' link lead there too (no button leaves the store).
+        // Its back button leads to the main menu; a locked hero's cart and the preferences' link
+        // lead to the store too.
         foreach (string presses in new[] { "MainMenuCharacterClicked CharacterMenuRightButtonClick CharacterClickOnTheCartLogo", "MainMenuPreferencesButtonClicked PreferencesStoreLinkClicked" })
         {
-            game = MainMenu(data => data.totalGoldEarned = 701);
+            Assert.Null(game.Execute("DungeonClickOnBackButton"));
             foreach (string press in presses.Split(' ')) Assert.Null(game.Execute(press));
-            Assert.True(Shown(game.menuManager.storeScreen));
+            Assert.True(Shown(menu.storeScreen));
         }
         Assert.Empty(Engine.exceptions);
     }
