@@ -8,18 +8,6 @@ using UnityEngine;
 /// </summary>
 public class CheckForUnlocks : MonoBehaviour
 {
-    /// <summary>
-    /// Heroes, powers and dungeons 1..5 use indexes 0..8 and 0..4; the arrays behind them are
-    /// longer, and the slots past these are unused.
-    /// </summary>
-    const int numberOfCharacters = 9;
-    const int numberOfPowers = 9;
-    /// <summary>
-    /// Game level 5 is the last dungeon unlocked by score. Dungeon 6 (index 5) is sold in the
-    /// store and its score in scoreToUnlockDungeons is only a placeholder.
-    /// </summary>
-    const int lastLevelThatUnlocksADungeon = 4;
-
     MenuManager menuManager;
     Achievements achievements;
     POWERS powers;
@@ -53,7 +41,9 @@ public class CheckForUnlocks : MonoBehaviour
         bool somethingWasUnlocked = false;
 
         // thisDungeonUnlocked is 0-based, so index `level` is the next dungeon.
-        if (level <= lastLevelThatUnlocksADungeon
+        // Dungeon 5 is the last one a score opens. Dungeon 6 (index 5) is sold in the store and its
+        // score in scoreToUnlockDungeons is only a placeholder.
+        if (level <= 4
             && !gameAndCharacterData.thisDungeonUnlocked[level]
             && gold >= gameAndCharacterData.scoreToUnlockDungeons[level])
         {
@@ -62,7 +52,9 @@ public class CheckForUnlocks : MonoBehaviour
             somethingWasUnlocked = true;
         }
 
-        for (int id = 0; id < numberOfCharacters; id++)
+        // Nine heroes and nine powers; the arrays behind them are longer, and the slots past these
+        // are unused.
+        for (int id = 0; id < 9; id++)
         {
             // Heroes sold for gold are bought on the character screen, never earned by score.
             if (!gameAndCharacterData.thisCharacterUnlocked[id]
@@ -76,7 +68,7 @@ public class CheckForUnlocks : MonoBehaviour
             }
         }
 
-        for (int id = 0; id < numberOfPowers; id++)
+        for (int id = 0; id < 9; id++)
         {
             if (!gameAndCharacterData.thisPowerUnlocked[id]
                 && level == powers.GetDungeonNumberToUnlockThisPower(id)
@@ -101,7 +93,7 @@ public class CheckForUnlocks : MonoBehaviour
     public void CheckUnlocksForAllDungeons()
     {
         bool somethingWasUnlocked = false;
-        for (int level = 1; level <= lastLevelThatUnlocksADungeon; level++)
+        for (int level = 1; level <= 4; level++)
         {
             if (!gameAndCharacterData.thisDungeonUnlocked[level]
                 && gameAndCharacterData.thisDungeonHighScore[level - 1] >= gameAndCharacterData.scoreToUnlockDungeons[level])

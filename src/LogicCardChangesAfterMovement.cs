@@ -10,23 +10,6 @@ using UnityEngine;
 /// </summary>
 public class LogicCardChangesAfterMovement : MonoBehaviour
 {
-    // CARDS gives this timer to the effects that last the whole battle (the decaying zombie's
-    // poison, the self-healing mage's healing).
-    const int timerThatNeverRunsOut = 999;
-    // The countdown CardData.InstantiateEmpty starts poison and healing with.
-    const int defaultEffectTimer = 3;
-    const int damageOfPoisonAndFirePerStep = 1;
-    const int healingOfHealerMagePerStep = 1;
-
-    // The timed effects show first, then what the cards do, and the rotating traps turn once the
-    // cannons have fired. Each started animation is given animationTime to play (a turn takes
-    // about 0.4 s in CardGraphics; a card turned into its loot is redrawn 0.2 s after it changes).
-    const float effectsDelay = 0f;
-    const float actionsDelay = 0.3f;
-    const float rotationDelay = 0.6f;
-    const float animationTime = 0.4f;
-
-
     LevelControl levelControl;
     CARDS cards;
     Graphics1 graphics;
@@ -44,7 +27,9 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     /// <summary>
     /// Every card ages, a spider hides or shows, and the card's timed effect runs before any card
     /// acts, so an effect a card puts on another during this step starts counting on the next one.
-    /// waitTime becomes the seconds until the animations started here have played.
+    /// waitTime becomes the seconds until the animations started here have played. The timed
+    /// effects show at once, what the cards do at 0.3 s, and the rotating traps turn at 0.6 s,
+    /// once the cannons have fired.
     /// </summary>
     public void ChangeAllCardsDataAfterMovementIsFinished(ref float waitTime)
     {
@@ -88,16 +73,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                     cardData.wasPoisonedOnThisStep = false;
                     return;
                 }
-                Animate(cardData, CardGraphics.AnimationType.POISON_HIT, effectsDelay, LevelControl.Direction.NULL);
-                if (Hurt(cardData, damageOfPoisonAndFirePerStep, LogicCollision.DamageKind.POISON, effectsDelay))
-                {
-                    return;
-                }
-                if (TimerRanOut(ref cardData.poisonTimer))
-                {
-                    cardData.poisonTimer = defaultEffectTimer;
-                    TurnEffectOff(cardData);
-                }
+                HurtByPoisonOrFire(cardData, CardGraphics.AnimationType.POISON_HIT, LogicCollision.DamageKind.POISON, ref cardData.poisonTimer);
                 break;
 
             case CardData.CardCurrentEffect.HEALING:
@@ -109,31 +85,42 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                 // A card's bonus is what it heals per step; one at least, for a card that has none
                 // (the self-healing mage).
                 cardData.health = Mathf.Min(cardData.maxHealth, cardData.health + Mathf.Max(1, cardData.bonus));
-                ShowHealing(cardData, effectsDelay);
+                ShowHealing(cardData, 0f);
                 if (TimerRanOut(ref cardData.healingTimer))
                 {
-                    cardData.healingTimer = defaultEffectTimer;
+                    cardData.healingTimer = 3;
                     TurnEffectOff(cardData);
                 }
                 break;
 
             case CardData.CardCurrentEffect.BURNING:
-                Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, effectsDelay, LevelControl.Direction.NULL);
-                if (Hurt(cardData, damageOfPoisonAndFirePerStep, LogicCollision.DamageKind.FIRE, effectsDelay))
-                {
-                    return;
-                }
-                if (TimerRanOut(ref cardData.burningTimer))
-                {
-                    TurnEffectOff(cardData);
-                }
+                HurtByPoisonOrFire(cardData, CardGraphics.AnimationType.FIRE_HIT, LogicCollision.DamageKind.FIRE, ref cardData.burningTimer);
                 break;
         }
     }
 
+    /// <summary>
+    /// Poison and fire take 1 health a step. A card that dies of it is its loot now, with no
+    /// effect left to turn off. A timer that runs out is set back to the 3 steps that
+    /// CardData.InstantiateEmpty starts it with.
+    /// </summary>
+    void HurtByPoisonOrFire(CardData cardData, CardGraphics.AnimationType hit, LogicCollision.DamageKind damageKind, ref int timer)
+    {
+        Animate(cardData, hit, 0f, LevelControl.Direction.NULL);
+        if (!Hurt(cardData, 1, damageKind, 0f) && TimerRanOut(ref timer))
+        {
+            timer = 3;
+            TurnEffectOff(cardData);
+        }
+    }
+
+    /// <summary>
+    /// CARDS gives 999 to the effects that last the whole battle (the decaying zombie's poison,
+    /// the self-healing mage's healing).
+    /// </summary>
     bool TimerRanOut(ref int timer)
     {
-        if (timer != timerThatNeverRunsOut)
+        if (timer != 999)
         {
             timer--;
         }
@@ -143,7 +130,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     void TurnEffectOff(CardData cardData)
     {
         cardData.currentEffect = CardData.CardCurrentEffect.NULL;
-        Animate(cardData, CardGraphics.AnimationType.TURN_OFF_ALL_CONSTANT_EFFECTS, effectsDelay, LevelControl.Direction.NULL);
+        Animate(cardData, CardGraphics.AnimationType.TURN_OFF_ALL_CONSTANT_EFFECTS, 0f, LevelControl.Direction.NULL);
     }
 
     void DoWhatThisCardDoesEachStep(CardData cardData)
@@ -156,7 +143,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         else if (subType == CARDS.CardSubType.FOLDING_SPIKES)
         {
             cardData.trapSpikesAreActive = !cardData.trapSpikesAreActive;
-            Animate(cardData, CardGraphics.AnimationType.SHOW_CORRECT_TRAP_SPIKES, actionsDelay, LevelControl.Direction.NULL);
+            Animate(cardData, CardGraphics.AnimationType.SHOW_CORRECT_TRAP_SPIKES, 0.3f, LevelControl.Direction.NULL);
         }
         else if (cards.listOfAllRotatingTraps.Contains(subType))
         {
@@ -172,7 +159,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         }
         else if (subType == CARDS.CardSubType.CTHULHU)
         {
-            Animate(cardData, CardGraphics.AnimationType.MOVE_CTHULHU_EYE, effectsDelay, LevelControl.Direction.NULL);
+            Animate(cardData, CardGraphics.AnimationType.MOVE_CTHULHU_EYE, 0f, LevelControl.Direction.NULL);
         }
     }
 
@@ -186,11 +173,11 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         bombCardData.bombTimer--;
         if (bombCardData.bombTimer > 0)
         {
-            Animate(bombCardData, CardGraphics.AnimationType.BOMB_SHOW_NEW_SPRITE, actionsDelay, LevelControl.Direction.NULL);
+            Animate(bombCardData, CardGraphics.AnimationType.BOMB_SHOW_NEW_SPRITE, 0.3f, LevelControl.Direction.NULL);
             return;
         }
         CARDS.CardSubType subType = bombCardData.cardSubType;
-        Animate(bombCardData, GetExplosionOfThisBomb(subType), actionsDelay, LevelControl.Direction.NULL);
+        Animate(bombCardData, GetExplosionOfThisBomb(subType), 0.3f, LevelControl.Direction.NULL);
         LogicData logicData = levelControl.logicData;
         for (int row = bombCardData.row - 1; row <= bombCardData.row + 1; row++)
         {
@@ -205,16 +192,16 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                 CardData cardData = logicData.cardsDataArray[row, column];
                 if (subType == CARDS.CardSubType.BOMB_POISON)
                 {
-                    Poison(cardData, actionsDelay);
+                    Poison(cardData, 0.3f);
                 }
                 else if (cardData.cardType == CARDS.CardType.ENEMY
                     || (cardData.cardType == CARDS.CardType.CHARACTER && subType != CARDS.CardSubType.BOMB_GOOD))
                 {
-                    Hurt(cardData, bombCardData.health, LogicCollision.DamageKind.BOMB, actionsDelay);
+                    Hurt(cardData, bombCardData.health, LogicCollision.DamageKind.BOMB, 0.3f);
                 }
             }
         }
-        levelControl.logicCollision.TurnCardIntoLoot(bombCardData, actionsDelay);
+        levelControl.logicCollision.TurnCardIntoLoot(bombCardData, 0.3f);
     }
 
     CardGraphics.AnimationType GetExplosionOfThisBomb(CARDS.CardSubType subType)
@@ -237,7 +224,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
             || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.POISON)))
         {
             cardData.currentEffect = CardData.CardCurrentEffect.POISONED;
-            cardData.poisonTimer = defaultEffectTimer;
+            cardData.poisonTimer = 3;
             Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_POISON_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
         }
     }
@@ -257,7 +244,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
                 Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
             }
             cardData.currentEffect = CardData.CardCurrentEffect.BURNING;
-            cardData.burningTimer = defaultEffectTimer;
+            cardData.burningTimer = 3;
             Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, delay, LevelControl.Direction.NULL);
         }
     }
@@ -273,11 +260,11 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         {
             foreach (LevelControl.Direction direction in trapCardData.trapDirectionsList)
             {
-                Animate(trapCardData, CardGraphics.AnimationType.ROTATING_TRAP_DIRECTIONAL_FIRE, actionsDelay, direction);
+                Animate(trapCardData, CardGraphics.AnimationType.ROTATING_TRAP_DIRECTIONAL_FIRE, 0.3f, direction);
                 CardData cardData = logicHelperMethods.GetCardInThisDirectionFromThisCard(trapCardData, direction);
                 if (cardData != null)
                 {
-                    SetOnFire(cardData, actionsDelay);
+                    SetOnFire(cardData, 0.3f);
                 }
             }
         }
@@ -287,7 +274,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         }
         // Positive angles turn counter-clockwise, so a clockwise quarter takes 90 away.
         trapCardData.cardRotationInDegrees -= 90;
-        Animate(trapCardData, CardGraphics.AnimationType.IMAGE_ROTATED_90_DEGREES, rotationDelay, LevelControl.Direction.NULL);
+        Animate(trapCardData, CardGraphics.AnimationType.IMAGE_ROTATED_90_DEGREES, 0.6f, LevelControl.Direction.NULL);
     }
 
     /// <summary>
@@ -304,13 +291,13 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         spiderCardData.spiderIsHidden = hide;
         if (hide)
         {
-            Animate(spiderCardData, CardGraphics.AnimationType.SPIDER_HIDE, actionsDelay, LevelControl.Direction.NULL);
-            Animate(spiderCardData, CardGraphics.AnimationType.HIDE_HEALTH, actionsDelay, LevelControl.Direction.NULL);
+            Animate(spiderCardData, CardGraphics.AnimationType.SPIDER_HIDE, 0.3f, LevelControl.Direction.NULL);
+            Animate(spiderCardData, CardGraphics.AnimationType.HIDE_HEALTH, 0.3f, LevelControl.Direction.NULL);
         }
         else
         {
-            Animate(spiderCardData, CardGraphics.AnimationType.SPIDER_SHOW, actionsDelay, LevelControl.Direction.NULL);
-            Animate(spiderCardData, CardGraphics.AnimationType.SHOW_HEALTH, actionsDelay, LevelControl.Direction.NULL);
+            Animate(spiderCardData, CardGraphics.AnimationType.SPIDER_SHOW, 0.3f, LevelControl.Direction.NULL);
+            Animate(spiderCardData, CardGraphics.AnimationType.SHOW_HEALTH, 0.3f, LevelControl.Direction.NULL);
         }
     }
 
@@ -332,8 +319,8 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         goblinCardData.goblinNumberOfSuccessfulRoberies++;
         goblinCardData.goblinsGold += stolenGold;
         logicData.IncreaseGoldAndCallGoldAnimation(-stolenGold, graphics, levelControl);
-        Animate(goblinCardData, CardGraphics.AnimationType.STEALING_GOLD, actionsDelay, directionToCharacter);
-        Animate(goblinCardData, CardGraphics.AnimationType.REDRAW_GOBLIN_SPRITE, actionsDelay, LevelControl.Direction.NULL);
+        Animate(goblinCardData, CardGraphics.AnimationType.STEALING_GOLD, 0.3f, directionToCharacter);
+        Animate(goblinCardData, CardGraphics.AnimationType.REDRAW_GOBLIN_SPRITE, 0.3f, LevelControl.Direction.NULL);
     }
 
     /// <summary>
@@ -347,9 +334,9 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
             CardData cardData = logicHelperMethods.GetCardInThisDirectionFromThisCard(mageCardData, direction);
             if (cardData != null && cardData.cardType == CARDS.CardType.ENEMY && !cardData.spiderIsHidden)
             {
-                cardData.health += healingOfHealerMagePerStep;
-                Animate(mageCardData, CardGraphics.AnimationType.HEALING_SHOOTING_EFFECT, actionsDelay, direction);
-                ShowHealing(cardData, actionsDelay + 0.2f);
+                cardData.health += 1;
+                Animate(mageCardData, CardGraphics.AnimationType.HEALING_SHOOTING_EFFECT, 0.3f, direction);
+                ShowHealing(cardData, 0.5f);
             }
         }
     }
@@ -365,11 +352,13 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true when the card died and is now its loot.
+    /// Returns true when the card died and is now its loot. Like every animation started here, the
+    /// hit is given 0.4 s to play (a turn takes about 0.4 s in CardGraphics; a card turned into its
+    /// loot is redrawn 0.2 s after it changes).
     /// </summary>
     bool Hurt(CardData cardData, int damage, LogicCollision.DamageKind damageKind, float delay)
     {
-        animationsEnd = Mathf.Max(animationsEnd, delay + animationTime);
+        animationsEnd = Mathf.Max(animationsEnd, delay + 0.4f);
         if (cardData.cardType == CARDS.CardType.CHARACTER)
         {
             levelControl.logicCollision.DamageCharacter(damage, damageKind, delay);
@@ -381,6 +370,6 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     void Animate(CardData cardData, CardGraphics.AnimationType animationType, float delay, LevelControl.Direction direction)
     {
         graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(animationType, delay, direction));
-        animationsEnd = Mathf.Max(animationsEnd, delay + animationTime);
+        animationsEnd = Mathf.Max(animationsEnd, delay + 0.4f);
     }
 }

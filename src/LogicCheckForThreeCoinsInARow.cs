@@ -6,11 +6,6 @@ using UnityEngine;
 /// </summary>
 public class LogicCheckForThreeCoinsInARow : MonoBehaviour
 {
-    const int coinsInALine = 3;
-    // A ruby turned back into a coin is worth a third of its value (CARDS.ChangeCardDataOnReborn),
-    // so a coin turned into a ruby is worth three times its value.
-    const int rubyValueInCoins = 3;
-
     LevelControl levelControl;
     Graphics1 graphics;
     Achievements achievements;
@@ -56,7 +51,9 @@ public class LogicCheckForThreeCoinsInARow : MonoBehaviour
         {
             coinCardData.cardType = CARDS.CardType.RARE_BONUS;
             coinCardData.cardSubType = CARDS.CardSubType.RUBY;
-            coinCardData.bonus *= rubyValueInCoins;
+            // A ruby turned back into a coin is worth a third of its value (CARDS.ChangeCardDataOnReborn),
+            // so a coin turned into a ruby is worth three times its value.
+            coinCardData.bonus *= 3;
             graphics.ExecuteCardAnimationForThisCardData(coinCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE));
             graphics.ExecuteCardAnimationForThisCardData(coinCardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, 0.2f));
         }
@@ -81,9 +78,9 @@ public class LogicCheckForThreeCoinsInARow : MonoBehaviour
                 runLength++;
                 continue;
             }
-            if (runLength >= coinsInALine)
+            if (runLength >= 3)
             {
-                numberOfThrees += runLength / coinsInALine;
+                numberOfThrees += runLength / 3;
                 for (int j = i - runLength; j < i; j++)
                 {
                     coinsInLines.Add(line[j]);

@@ -6,6 +6,7 @@ using UnityEngine;
 /// The rules of a clash between the hero and a neighbouring card, shared by all heroes. Each hero's
 /// class adds only what that hero does differently. The damage and loot rules here are also used
 /// by the per-step changes and by the powers, so the hero's protections hold for every source.
+/// The hero's blow lands 0.2 s after the clash starts, and the hit reactions wait for it.
 /// </summary>
 public class LogicCollision : MonoBehaviour
 {
@@ -25,35 +26,11 @@ public class LogicCollision : MonoBehaviour
     MenuManager menuManager;
     Sound sound;
 
-    // The hero's blow lands this long after the clash starts; the hit reactions wait for it.
-    const float hitDelay = 0.2f;
-    // A weapon sprite that breaks or is sold takes this long to go.
-    const float soldWeaponFadeDelay = 0.5f;
-    // The consumed card starts dying at once and the cards slide into the freed cells after it.
-    const float moveDelay = 0.2f;
-    // A clash that leaves the hero in place settles once the hit and the loot have been shown.
-    const float settleDelayInPlace = 0.7f;
-    // FinishClashing spawns the new card 0.8 s later. The move settles only after that, since the
-    // consistency check run then re-creates any card of the array that has no object yet.
-    const float settleDelayAfterNewCard = 1.0f;
-    // The shuffled cards change once they have slid into place.
-    const float shuffledCardsShownDelay = 0.7f;
-    const float hurricaneStartDelay = 0.3f;
-    const float hurricaneTravelTime = 0.8f;
-    // The portal's black screen covers the board while its cards change into the room's.
-    const float portalBlackTextureDelay = 0.3f;
-    const float portalRoomShownDelay = 0.8f;
-    const float settleDelayAfterBoardChange = 1.3f;
-    // The countdown CardData.InstantiateEmpty starts healing with.
-    const int healingStepsOfGradualHealth = 3;
-    // LogicData's value for "no hurricane".
-    const int noHurricaneRow = 999;
-
     /// <summary>
     /// Runs when a level starts, before that level's LogicData exists, so only the components are
     /// taken here; the logic data and the new-card logic are read at clash time.
     /// </summary>
-    public virtual void Initiate()
+    public void Initiate()
     {
         levelControl = GetComponent<LevelControl>();
         cards = GetComponent<CARDS>();
@@ -71,7 +48,7 @@ public class LogicCollision : MonoBehaviour
     /// and sells; nothing there reads a stack of further weapons. So the weapon stack stays empty
     /// and hidden from the start of every battle.
     /// </summary>
-    public virtual void NullifyWeaponArray()
+    public void NullifyWeaponArray()
     {
         menuManager.weaponStackHolder.SetActive(false);
     }
@@ -81,7 +58,7 @@ public class LogicCollision : MonoBehaviour
     /// arrow key at the edge), the hero itself and a card already gone from the board (a queued
     /// card used up since) are refused.
     /// </summary>
-    public virtual bool CanClashWithThisCard(CardData characterCardData, CardData cardData)
+    public bool CanClashWithThisCard(CardData characterCardData, CardData cardData)
     {
         if (cardData == null || cardData == characterCardData || !logicHelperMethods.IsThisCardStillOnTheBoard(cardData))
         {
@@ -95,7 +72,7 @@ public class LogicCollision : MonoBehaviour
     /// up and the hero steps onto its cell, the cards behind follow and one new card fills the
     /// freed cell. LevelControl then finishes the move once the animations are over.
     /// </summary>
-    public virtual void ClashCardsData(CardData characterCardData, CardData cardData)
+    public void ClashCardsData(CardData characterCardData, CardData cardData)
     {
         levelControl.gameState = LevelControl.GameState.MOVING;
         // A card queued during the last move is cleared, or it would be clashed again each time
@@ -111,11 +88,13 @@ public class LogicCollision : MonoBehaviour
         {
             case CARDS.CardType.ENEMY:
                 FightEnemy(characterCardData, cardData, direction);
-                StartCoroutine(FinishTheMoveAfterDelay(settleDelayInPlace));
+                // A clash that leaves the hero in place settles once the hit and the loot have
+                // been shown.
+                StartCoroutine(FinishTheMoveAfterDelay(0.7f));
                 return;
             case CARDS.CardType.CHEST:
                 OpenChest(cardData);
-                StartCoroutine(FinishTheMoveAfterDelay(settleDelayInPlace));
+                StartCoroutine(FinishTheMoveAfterDelay(0.7f));
                 return;
             case CARDS.CardType.WEAPON:
                 TakeWeapon(characterCardData, cardData);
@@ -125,8 +104,8 @@ public class LogicCollision : MonoBehaviour
                 break;
             case CARDS.CardType.MAX_HEALTH_INCREASE:
                 characterCardData.maxHealth += cardData.bonus;
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.MAX_HEALTH_INCREASE, hitDelay));
-                RedrawCharacterAfterHealthChange(hitDelay);
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.MAX_HEALTH_INCREASE, 0.2f));
+                RedrawCharacterAfterHealthChange(0.2f);
                 break;
             case CARDS.CardType.COIN:
                 PayGold(cardData.bonus);
@@ -138,7 +117,7 @@ public class LogicCollision : MonoBehaviour
                 if (cardSubType == CARDS.CardSubType.ORE)
                 {
                     MineOre(cardData);
-                    StartCoroutine(FinishTheMoveAfterDelay(settleDelayInPlace));
+                    StartCoroutine(FinishTheMoveAfterDelay(0.7f));
                     return;
                 }
                 if (cardSubType == CARDS.CardSubType.RUBY || cardSubType == CARDS.CardSubType.SAPPHIRE)
@@ -151,7 +130,9 @@ public class LogicCollision : MonoBehaviour
         MoveCharacterOntoTheCard(characterCardData, cardData);
 
         // These change the board the move has just made, the new card included.
-        float settleDelay = settleDelayAfterNewCard;
+        // FinishClashing spawns the new card 0.8 s later. The move settles only after that, since
+        // the consistency check run then re-creates any card of the array that has no object yet.
+        float settleDelay = 1.0f;
         if (cardSubType == CARDS.CardSubType.SHUFFLE)
         {
             ShuffleTheBoard(characterCardData);
@@ -159,12 +140,12 @@ public class LogicCollision : MonoBehaviour
         else if (cardSubType == CARDS.CardSubType.HURRICANE)
         {
             SweepTheRowWithTheHurricane(characterCardData);
-            settleDelay = settleDelayAfterBoardChange;
+            settleDelay = 1.3f;
         }
         else if (cardSubType == CARDS.CardSubType.PORTAL)
         {
             OpenTheRoomBehindThePortal(characterCardData);
-            settleDelay = settleDelayAfterBoardChange;
+            settleDelay = 1.3f;
         }
         StartCoroutine(FinishTheMoveAfterDelay(settleDelay));
     }
@@ -176,12 +157,11 @@ public class LogicCollision : MonoBehaviour
     IEnumerator FinishTheMoveAfterDelay(float delay)
     {
         yield return new WaitForSeconds(delay);
-        levelControl.logicData.hurricaneRow = noHurricaneRow;
+        // LogicData's value for no hurricane.
+        levelControl.logicData.hurricaneRow = 999;
         levelControl.logicData.newRoom = false;
         levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
     }
-
-    // ------------------------------------------------------------------ enemies
 
     /// <summary>
     /// With a weapon the hero takes no damage: the blow takes the weapon's attack from the enemy's
@@ -200,16 +180,16 @@ public class LogicCollision : MonoBehaviour
             characterCardData.mainWeaponAttackValue = Mathf.Max(0, attack - Mathf.Max(0, enemyHealth));
             if (characterCardData.mainWeaponAttackValue > 0)
             {
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_USED_WEAPON_AND_IT_REMAINED, hitDelay));
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_USED_WEAPON_AND_IT_REMAINED, 0.2f));
             }
             else
             {
                 characterCardData.weaponSubTypeInPosession = CARDS.CardSubType.NULL;
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_USED_WEAPON_AND_IT_BROKE, hitDelay));
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_USED_WEAPON_AND_IT_BROKE, 0.2f));
             }
-            graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.ATTACK_TEXT_DECREASE, hitDelay));
-            graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.GOT_HIT, hitDelay, direction));
-            if (!DamageCard(enemy, attack, hitDelay))
+            graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.ATTACK_TEXT_DECREASE, 0.2f));
+            graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.GOT_HIT, 0.2f, direction));
+            if (!DamageCard(enemy, attack, 0.2f))
             {
                 PoisonTheEnemyIfTheWeaponIsPoisoned(weaponSubType, enemy);
             }
@@ -218,10 +198,10 @@ public class LogicCollision : MonoBehaviour
         else
         {
             ShowFistAttack(characterCardData, enemy, direction);
-            graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.GOT_HIT, hitDelay, direction));
-            DamageCharacter(enemyHealth, DamageKind.PLAIN, hitDelay);
+            graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.GOT_HIT, 0.2f, direction));
+            DamageCharacter(enemyHealth, DamageKind.PLAIN, 0.2f);
             // An enemy at 0 health or less still falls to the blow.
-            DamageCard(enemy, Mathf.Max(1, enemyHealth), hitDelay);
+            DamageCard(enemy, Mathf.Max(1, enemyHealth), 0.2f);
         }
     }
 
@@ -263,7 +243,7 @@ public class LogicCollision : MonoBehaviour
     }
 
     /// <summary>
-    /// A sword's slash, doubled for a blow that kills. The hit lands after hitDelay.
+    /// A sword's slash, doubled for a blow that kills. The hit lands after 0.2f.
     /// </summary>
     void ShowSwordAttack(CardData characterCardData, CardData enemy)
     {
@@ -297,11 +277,9 @@ public class LogicCollision : MonoBehaviour
         {
             enemy.currentEffect = CardData.CardCurrentEffect.POISONED;
             enemy.wasPoisonedOnThisStep = true;
-            graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_POISON_CONSTANT_EFFECT, hitDelay));
+            graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_POISON_CONSTANT_EFFECT, 0.2f));
         }
     }
-
-    // ------------------------------------------------------------------ cards used up
 
     /// <summary>
     /// A weapon the hero takes replaces the one it holds, which is sold for its attack as the
@@ -315,12 +293,12 @@ public class LogicCollision : MonoBehaviour
             levelControl.SellNonCharacterWeapon(weapon.bonus);
             return;
         }
-        float newWeaponDelay = hitDelay;
+        float newWeaponDelay = 0.2f;
         if (characterCardData.mainWeaponAttackValue > 0)
         {
             levelControl.SellCharacterWeaponWithoutSpecialWEaponEffects();
             // The sold weapon's sprite fades out first; the new one is shown once it has gone.
-            newWeaponDelay = soldWeaponFadeDelay;
+            newWeaponDelay = 0.5f;
         }
         characterCardData.weaponSubTypeInPosession = weapon.cardSubType;
         characterCardData.mainWeaponAttackValue = weapon.bonus;
@@ -339,16 +317,17 @@ public class LogicCollision : MonoBehaviour
             // A hero already healing keeps its effect; switching it on again would take it away.
             if (characterCardData.currentEffect != CardData.CardCurrentEffect.HEALING)
             {
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_HEALING_CONSTANT_EFFECT, hitDelay));
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_HEALING_CONSTANT_EFFECT, 0.2f));
             }
             characterCardData.currentEffect = CardData.CardCurrentEffect.HEALING;
             characterCardData.bonus = health.bonus;
-            characterCardData.healingTimer = healingStepsOfGradualHealth;
+            // The countdown CardData.InstantiateEmpty starts healing with.
+            characterCardData.healingTimer = 3;
             characterCardData.startedHealingOverTimeOnThisStep = true;
         }
         else
         {
-            HealCharacter(health.bonus, hitDelay);
+            HealCharacter(health.bonus, 0.2f);
         }
     }
 
@@ -378,34 +357,34 @@ public class LogicCollision : MonoBehaviour
             case CARDS.CardSubType.FOLDING_SPIKES:
                 if (trap.trapSpikesAreActive)
                 {
-                    DamageCharacter(trap.health, DamageKind.PLAIN, hitDelay);
+                    DamageCharacter(trap.health, DamageKind.PLAIN, 0.2f);
                 }
                 break;
             case CARDS.CardSubType.EVIL_POTION_TO_1_HP:
-                DamageCharacter(characterCardData.health - 1, DamageKind.PLAIN, hitDelay);
+                DamageCharacter(characterCardData.health - 1, DamageKind.PLAIN, 0.2f);
                 break;
             case CARDS.CardSubType.EVIL_POTION_TO_HALF_HP:
-                DamageCharacter(characterCardData.health / 2, DamageKind.PLAIN, hitDelay);
+                DamageCharacter(characterCardData.health / 2, DamageKind.PLAIN, 0.2f);
                 break;
             case CARDS.CardSubType.EVIL_POTION_MINUS_MAX:
                 characterCardData.maxHealth = Mathf.Max(1, characterCardData.maxHealth - trap.health);
                 characterCardData.health = Mathf.Min(characterCardData.health, characterCardData.maxHealth);
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.RECIEVED_DAMAGE_AND_LIVED, hitDelay));
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.MAX_HEALTH_INCREASE, hitDelay));
-                RedrawCharacterAfterHealthChange(hitDelay);
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.RECIEVED_DAMAGE_AND_LIVED, 0.2f));
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.MAX_HEALTH_INCREASE, 0.2f));
+                RedrawCharacterAfterHealthChange(0.2f);
                 break;
             default:
                 if (cards.BombsList.Contains(trap.cardSubType))
                 {
-                    DamageCharacter(trap.health, DamageKind.BOMB, hitDelay);
+                    DamageCharacter(trap.health, DamageKind.BOMB, 0.2f);
                 }
                 else if (cards.listOfAllFireTraps.Contains(trap.cardSubType))
                 {
-                    DamageCharacter(trap.health, DamageKind.FIRE, hitDelay);
+                    DamageCharacter(trap.health, DamageKind.FIRE, 0.2f);
                 }
                 else
                 {
-                    DamageCharacter(trap.health, DamageKind.PLAIN, hitDelay);
+                    DamageCharacter(trap.health, DamageKind.PLAIN, 0.2f);
                 }
                 break;
         }
@@ -421,11 +400,9 @@ public class LogicCollision : MonoBehaviour
         characterCardData.currentEffect = CardData.CardCurrentEffect.POISONED;
         characterCardData.poisonTimer = steps;
         characterCardData.wasPoisonedOnThisStep = true;
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.POISON_HIT, hitDelay));
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_POISON_CONSTANT_EFFECT, hitDelay));
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.POISON_HIT, 0.2f));
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_POISON_CONSTANT_EFFECT, 0.2f));
     }
-
-    // ------------------------------------------------------------------ in place
 
     /// <summary>
     /// The chest opens where it stands and becomes the card it holds, whose health and bonus were
@@ -447,21 +424,19 @@ public class LogicCollision : MonoBehaviour
     void MineOre(CardData ore)
     {
         PayGold(ore.bonus);
-        graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.ORE_EFFECT, hitDelay));
+        graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.ORE_EFFECT, 0.2f));
         cards.ChangeCardDataOnReborn(ore);
         if (ore.cardSubType == CARDS.CardSubType.ORE)
         {
-            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.DRAW_ORE_BASED_ON_STAGE, hitDelay));
-            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.BONUS_TEXT_DECREASE, hitDelay));
+            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.DRAW_ORE_BASED_ON_STAGE, 0.2f));
+            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.BONUS_TEXT_DECREASE, 0.2f));
         }
         else
         {
-            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, hitDelay));
-            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, hitDelay + 0.1f));
+            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, 0.2f));
+            graphics.ExecuteCardAnimationForThisCardData(ore, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, 0.3f));
         }
     }
-
-    // ------------------------------------------------------------------ the move
 
     /// <summary>
     /// MovingOrder reads the board before anything moves: the hero steps onto the card's cell and
@@ -486,7 +461,8 @@ public class LogicCollision : MonoBehaviour
             cardToMove.row += logicHelperMethods.GetRowStep(direction);
             cardToMove.column += logicHelperMethods.GetColumnStep(direction);
             logicData.cardsDataArray[cardToMove.row, cardToMove.column] = cardToMove;
-            graphics.ExecuteCardAnimationForThisCardData(cardToMove, new CardAnimationInstruction(CardGraphics.AnimationType.MOVED, moveDelay, direction));
+            // The used-up card starts dying at once and the cards slide into the freed cells after it.
+            graphics.ExecuteCardAnimationForThisCardData(cardToMove, new CardAnimationInstruction(CardGraphics.AnimationType.MOVED, 0.2f, direction));
         }
         levelControl.logicNewCard.CreateNewCardAtThisPosition((int)movingData.newCardPos.x, (int)movingData.newCardPos.y);
         levelControl.FinishClashing();
@@ -534,8 +510,9 @@ public class LogicCollision : MonoBehaviour
             cardData.ID = ID;
             cardData.row = row;
             cardData.column = column;
-            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, shuffledCardsShownDelay));
-            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, shuffledCardsShownDelay + 0.1f));
+            // The shuffled cards change once they have slid into place.
+            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, 0.7f));
+            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, 0.8f));
         }
     }
 
@@ -547,9 +524,9 @@ public class LogicCollision : MonoBehaviour
     {
         LogicData logicData = levelControl.logicData;
         logicData.hurricaneRow = characterCardData.row;
-        CardAnimationInstruction hurricane = new CardAnimationInstruction(CardGraphics.AnimationType.HURRICANE_EFFECT, hurricaneStartDelay);
+        CardAnimationInstruction hurricane = new CardAnimationInstruction(CardGraphics.AnimationType.HURRICANE_EFFECT, 0.3f);
         hurricane.row = logicData.hurricaneRow;
-        hurricane.particleTravelTime = hurricaneTravelTime;
+        hurricane.particleTravelTime = 0.8f;
         graphics.ExecuteCardAnimationForThisCardData(characterCardData, hurricane);
         for (int column = 0; column < logicData.columnWidth; column++)
         {
@@ -559,8 +536,8 @@ public class LogicCollision : MonoBehaviour
                 continue;
             }
             levelControl.logicNewCard.ChangeThisCardDataToANewCard(cardData);
-            // The effect travels from column -1 to column 4.
-            float hurricanePassesDelay = hurricaneStartDelay + hurricaneTravelTime * (column + 1) / 5f;
+            // The effect starts at 0.3 s and travels from column -1 to column 4 in 0.8 s.
+            float hurricanePassesDelay = 0.3f + 0.8f * (column + 1) / 5f;
             graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE, hurricanePassesDelay));
             graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, hurricanePassesDelay + 0.1f));
         }
@@ -574,13 +551,14 @@ public class LogicCollision : MonoBehaviour
     {
         levelControl.logicData.newRoom = true;
         LogicNewRoom.Rooms room = logicNewRoom.GetRandomRoom();
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.PORTAL_BLACK_TEXTURE, portalBlackTextureDelay));
+        // The black screen covers the board while its cards change into the room's.
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.PORTAL_BLACK_TEXTURE, 0.3f));
         foreach (CardData cardData in GetAllCardsButTheCharacter(characterCardData))
         {
             levelControl.logicNewCard.ChangeThisCardDataToARoomCard(cardData, room);
-            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, portalRoomShownDelay));
+            graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS, 0.8f));
         }
-        CardAnimationInstruction message = new CardAnimationInstruction(CardGraphics.AnimationType.SHOW_PORTAL_MESSAGE, portalRoomShownDelay);
+        CardAnimationInstruction message = new CardAnimationInstruction(CardGraphics.AnimationType.SHOW_PORTAL_MESSAGE, 0.8f);
         message.textCode = logicNewRoom.GetRoomTranslationCode(room);
         graphics.ExecuteCardAnimationForThisCardData(characterCardData, message);
     }
@@ -598,8 +576,6 @@ public class LogicCollision : MonoBehaviour
         return boardCards;
     }
 
-    // ------------------------------------------------------------------ shared by every damage source
-
     /// <summary>
     /// True when the hero's protection covers this kind of damage: the Viking's bombs, the Mage's
     /// fire, the Rogue's poison.
@@ -616,18 +592,17 @@ public class LogicCollision : MonoBehaviour
     /// Takes health from the hero unless a protection covers the damage, and shows it. A hero
     /// brought below 1 is left there: LevelControl ends the game when the move settles.
     /// </summary>
-    public virtual int DamageCharacter(int damage, DamageKind damageKind, float delay)
+    public void DamageCharacter(int damage, DamageKind damageKind, float delay)
     {
         CardData characterCardData = levelControl.logicData.characterCardData;
         if (damage <= 0 || CharacterIsProtectedFrom(damageKind))
         {
-            return 0;
+            return;
         }
         characterCardData.health -= damage;
         graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.RECIEVED_DAMAGE_AND_LIVED, delay));
         graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_DECREASE, delay));
         RedrawCharacterAfterHealthChange(delay);
-        return damage;
     }
 
     /// <summary>Gives the hero health up to its max health, and shows it.</summary>

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Creates the cards of the board: the whole starting board of a level, and the one new card that
-/// fills the cell freed by a move. The rules are shared by both grid sizes; LogicNewCard_3_3 and
-/// LogicNewCard_4_4 only say where the hero starts.
+/// fills the cell freed by a move. The rules are shared by both grid sizes (LogicNewCard_3_3 and
+/// LogicNewCard_4_4).
 /// </summary>
 public class LogicNewCard : MonoBehaviour
 {
@@ -24,18 +24,17 @@ public class LogicNewCard : MonoBehaviour
         logicNewRoom = GetComponent<LogicNewRoom>();
     }
 
-    protected virtual int characterStartingRow { get { return 1; } }
-    protected virtual int characterStartingColumn { get { return 1; } }
-
     /// <summary>
     /// The hero is created first: a spider's health and a room card's level are read from the
     /// hero's health while the other cards are made. Every other cell then gets a card. The
-    /// starting cards do not count as new cards, so they do not move the stage on.
+    /// starting cards do not count as new cards, so they do not move the stage on. The hero starts
+    /// at row 1, column 1: the centre of the 3x3 grid, and on the 4x4 grid, which has no centre,
+    /// the lower-left of the four middle cells, where a move can go in every direction.
     /// </summary>
-    public virtual void PopulateCardsDataArray()
+    public void PopulateCardsDataArray()
     {
         LogicData logicData = levelControl.logicData;
-        logicData.characterCardData = CreateCharacterCardData(characterStartingRow, characterStartingColumn);
+        logicData.characterCardData = CreateCharacterCardData(1, 1);
         gameStageAtLastNewCard = logicData.gameStage;
         for (int row = 0; row < logicData.rowWidth; row++)
         {
@@ -219,19 +218,17 @@ public class LogicNewCard : MonoBehaviour
 
     /// <summary>
     /// A count of what is on the board, to steer the next card: the hero's needs and how crowded
-    /// the board is with enemies. Enemies are weak, medium, hard or boss by their health against
-    /// the hero's.
+    /// the board is with enemies. An enemy is hard with more than two thirds of the hero's health,
+    /// and a boss with more than all of it.
     /// </summary>
     public FieldStateData GetFieldStateData()
     {
         LogicData logicData = levelControl.logicData;
         FieldStateData fieldStateData = new FieldStateData();
         fieldStateData.NullifyData();
-        fieldStateData.numberOfCoinsOnTheMap = 0;
         CardData characterCardData = logicData.characterCardData;
         fieldStateData.characterHealth = characterCardData.health;
         fieldStateData.maxCharacterHealth = characterCardData.maxHealth;
-        fieldStateData.currentDifficulty = (int)logicData.currentDifficulty;
         foreach (CardData cardData in logicData.cardsDataArray)
         {
             if (cardData == null)
@@ -240,27 +237,19 @@ public class LogicNewCard : MonoBehaviour
             }
             switch (cardData.cardType)
             {
-                case CARDS.CardType.COIN:
-                    fieldStateData.numberOfCoinsOnTheMap++;
-                    break;
                 case CARDS.CardType.HEALTH:
                     fieldStateData.numberOfHealthsOnTheMap++;
                     break;
                 case CARDS.CardType.WEAPON:
                     fieldStateData.numberOfWeaponsOnTheMap++;
-                    if (cards.SwordList.Contains(cardData.cardSubType)) { fieldStateData.numberOfSwordsOnTheMap++; }
-                    if (cards.WandList.Contains(cardData.cardSubType)) { fieldStateData.numberOfWandsOnTheMap++; }
                     break;
                 case CARDS.CardType.TRAP:
                     fieldStateData.numberOfTraps++;
                     break;
                 case CARDS.CardType.ENEMY:
                     fieldStateData.numberOfEnemiesTotal++;
-                    fieldStateData.totalEnemiesHealth += cardData.health;
-                    if (cardData.health * 3 <= characterCardData.health) { fieldStateData.numberOfWeakEnemies++; }
-                    else if (cardData.health * 3 <= characterCardData.health * 2) { fieldStateData.numberOfMediumEnemies++; }
-                    else if (cardData.health <= characterCardData.health) { fieldStateData.numberOfHardEnemies++; }
-                    else { fieldStateData.numberOfBossEnemies++; }
+                    if (cardData.health > characterCardData.health) { fieldStateData.numberOfBossEnemies++; }
+                    else if (cardData.health * 3 > characterCardData.health * 2) { fieldStateData.numberOfHardEnemies++; }
                     break;
             }
         }

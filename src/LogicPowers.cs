@@ -11,21 +11,6 @@ public class LogicPowers : MonoBehaviour
 {
     public int numberOfSelectedPowers;
 
-    // Power IDs as POWERS numbers them.
-    const int healthPowerID = 0;
-    const int damageToAllEnemiesPowerID = 1;
-    const int characterWeaponBuffPowerID = 2;
-    const int fastRechargePowerID = 3;
-    const int allBonusesIncreasePowerID = 4;
-    const int potionExplosionPowerID = 5;
-    const int swordPowerID = 6;
-    const int wandPowerID = 7;
-    const int switchPlacesPowerID = 8;
-
-    // The seconds a power's particle takes to fly from its icon to the card it acts on. The
-    // card's numbers change when it arrives.
-    const float particleTravelTime = 0.5f;
-
 
     LevelControl levelControl;
     MenuManager menuManager;
@@ -91,9 +76,9 @@ public class LogicPowers : MonoBehaviour
             numberOfSelectedPowers++;
         }
 
-        // Fast recharge never fires: it takes its strength in moves off the others' recharge,
+        // Fast recharge (3) never fires: it takes its strength in moves off the others' recharge,
         // never below one move.
-        PowerData fastRechargePowerData = GetSelectedPower(fastRechargePowerID);
+        PowerData fastRechargePowerData = GetSelectedPower(3);
         foreach (PowerData powerData in selectedPowers)
         {
             if (fastRechargePowerData != null && powers.IsPowerActive(powerData.powerID))
@@ -126,7 +111,8 @@ public class LogicPowers : MonoBehaviour
             }
             if (powerData.currentRechargeTimer == 0)
             {
-                if (powerData.powerID == potionExplosionPowerID || powerData.powerID == switchPlacesPowerID)
+                // The potion explosion (5) and the switch of places (8).
+                if (powerData.powerID == 5 || powerData.powerID == 8)
                 {
                     if (levelControl.powerState == LevelControl.PowerState.NULL)
                     {
@@ -144,7 +130,9 @@ public class LogicPowers : MonoBehaviour
     }
 
     /// <summary>
-    /// The effect of a power that fires by itself. Returns the seconds its animations take.
+    /// The effect of a power that fires by itself, by its ID in POWERS. Returns the seconds its
+    /// animations take: a power's particle flies from its icon to the card it acts on in 0.5 s,
+    /// and the card's numbers change when it arrives.
     /// </summary>
     float FirePower(PowerData powerData)
     {
@@ -152,37 +140,37 @@ public class LogicPowers : MonoBehaviour
         CardData characterCardData = logicData.characterCardData;
         switch (powerData.powerID)
         {
-            case healthPowerID:
+            case 0: // health
                 characterCardData.health = Mathf.Min(characterCardData.maxHealth, characterCardData.health + powerData.powerStrength);
                 SendPowerParticleToCard(CardGraphics.AnimationType.HEALTH_POWER, characterCardData, powerData);
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, particleTravelTime));
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, particleTravelTime));
-                levelControl.logicCollision.RedrawCharacterAfterHealthChange(particleTravelTime);
-                return particleTravelTime;
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, 0.5f));
+                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, 0.5f));
+                levelControl.logicCollision.RedrawCharacterAfterHealthChange(0.5f);
+                return 0.5f;
 
-            case damageToAllEnemiesPowerID:
+            case 1: // damage to all enemies
                 foreach (CardData cardData in logicData.cardsDataArray)
                 {
                     if (cardData.cardType == CARDS.CardType.ENEMY)
                     {
                         SendPowerParticleToCard(CardGraphics.AnimationType.DAMAGE_POWER, cardData, powerData);
-                        levelControl.logicCollision.DamageCard(cardData, powerData.powerStrength, particleTravelTime);
+                        levelControl.logicCollision.DamageCard(cardData, powerData.powerStrength, 0.5f);
                     }
                 }
                 // An enemy that dies is redrawn as its loot 0.2 s after the hit.
-                return particleTravelTime + 0.2f;
+                return 0.7f;
 
-            case characterWeaponBuffPowerID:
+            case 2: // weapon buff
                 // A hero without a weapon has nothing to make stronger, and the charge is spent.
                 if (characterCardData.mainWeaponAttackValue > 0 && characterCardData.weaponSubTypeInPosession != CARDS.CardSubType.NULL)
                 {
                     characterCardData.mainWeaponAttackValue += powerData.powerStrength;
                     SendPowerParticleToCard(CardGraphics.AnimationType.WEAPON_BUFF_POWER, characterCardData, powerData);
-                    graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.ATTACK_TEXT_INCREASE, particleTravelTime));
+                    graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.ATTACK_TEXT_INCREASE, 0.5f));
                 }
-                return particleTravelTime;
+                return 0.5f;
 
-            case allBonusesIncreasePowerID:
+            case 4: // all bonuses increase
                 // The bonus cards are the kinds whose card shows a bonus: health, weapons and coins.
                 foreach (CardData cardData in logicData.cardsDataArray)
                 {
@@ -190,18 +178,18 @@ public class LogicPowers : MonoBehaviour
                     {
                         cardData.bonus += powerData.powerStrength;
                         SendPowerParticleToCard(CardGraphics.AnimationType.BONUS_BUFF_POWER, cardData, powerData);
-                        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.BONUS_TEXT_INCREASE, particleTravelTime));
+                        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.BONUS_TEXT_INCREASE, 0.5f));
                     }
                 }
-                return particleTravelTime;
+                return 0.5f;
 
-            case swordPowerID:
+            case 6: // sword
                 GiveCharacterThisWeapon(CARDS.CardSubType.SWORD1, powerData);
-                return particleTravelTime;
+                return 0.5f;
 
-            case wandPowerID:
+            case 7: // wand
                 GiveCharacterThisWeapon(CARDS.CardSubType.WAND_FIRE, powerData);
-                return particleTravelTime;
+                return 0.5f;
 
             default:
                 print("ERROR: power " + powerData.powerID + " does not fire by itself");
@@ -231,12 +219,12 @@ public class LogicPowers : MonoBehaviour
         characterCardData.mainWeaponAttackValue = weaponCardData.bonus;
         characterCardData.material = weaponCardData.material;
         SendPowerParticleToCard(CardGraphics.AnimationType.WEAPON_BUFF_POWER, characterCardData, powerData);
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_RECIEVED_NEW_WEAPON, particleTravelTime));
+        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHARACTER_RECIEVED_NEW_WEAPON, 0.5f));
     }
 
     void SendPowerParticleToCard(CardGraphics.AnimationType particleType, CardData cardData, PowerData powerData)
     {
-        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(particleType, 0f, powerData.gameObject, particleTravelTime));
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(particleType, 0f, powerData.gameObject, 0.5f));
     }
 
     /// <summary>
@@ -245,7 +233,8 @@ public class LogicPowers : MonoBehaviour
     /// </summary>
     void ArmPowerThatWaitsForPlayer(int powerID)
     {
-        if (powerID == potionExplosionPowerID)
+        // The potion explosion; the other is the switch of places.
+        if (powerID == 5)
         {
             levelControl.powerState = LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE;
         }
@@ -263,7 +252,7 @@ public class LogicPowers : MonoBehaviour
     /// </summary>
     public void PotionCardClickedToExplode(CardData cardData)
     {
-        PowerData powerData = GetSelectedPower(potionExplosionPowerID);
+        PowerData powerData = GetSelectedPower(5);
         graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.BOMB_EXPLOSION));
         foreach (LevelControl.Direction direction in LogicHelperMethods.neighbourDirections)
         {
@@ -310,7 +299,7 @@ public class LogicPowers : MonoBehaviour
         graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS));
         graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.CHANGE_MAIN_SPRITE_BY_MAKING_IT_SMALL_AND_LARGE));
         graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.REFRESH_VISUALS));
-        RechargePowerThatWaitedForPlayer(GetSelectedPower(switchPlacesPowerID));
+        RechargePowerThatWaitedForPlayer(GetSelectedPower(8));
     }
 
     void RechargePowerThatWaitedForPlayer(PowerData powerData)

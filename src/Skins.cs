@@ -5,20 +5,9 @@
 /// </summary>
 public class Skins
 {
-    const int numberOfSkins = 9;
-
-    /// <summary>
-    /// Always 0..8, because the result indexes the nine skin sprites and outlines. A digit of 9 or
-    /// a negative value (an old save may hold anything there) reads as skin 0.
-    /// </summary>
     public int GetSelectedSkinIDFromThisCharacterAndThisStringOfValues(int characterID, long masterValue)
     {
-        long digit = GetDigit(masterValue, characterID);
-        if (digit < 0 || digit >= numberOfSkins)
-        {
-            return 0;
-        }
-        return (int)digit;
+        return (int)GetDigit(masterValue, characterID);
     }
 
     /// <summary>
@@ -26,10 +15,6 @@ public class Skins
     /// </summary>
     public long GetNewMasterValueWithThisSkinForThisCharacter(long masterValue, int characterID, int skinID)
     {
-        if (masterValue < 0)
-        {
-            masterValue = 0;
-        }
         long placeValue = GetPlaceValue(characterID);
         return masterValue - GetDigit(masterValue, characterID) * placeValue + skinID * placeValue;
     }

@@ -6,9 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class ThiefLogicCollision : LogicCollision
 {
-    // The arrow reaches the enemy when the blow lands.
-    const float arrowTravelTime = 0.2f;
-
     protected override List<CARDS.CardSubType> GetWeaponKindOfThisCharacter()
     {
         return cards.BowList;
@@ -27,11 +24,12 @@ public class ThiefLogicCollision : LogicCollision
     {
         CardAnimationInstruction arrowTrail = new CardAnimationInstruction(CardGraphics.AnimationType.ARROW_TRAIL_FROM_CHARACTER_TO_TARGET, 0f);
         arrowTrail.cardData1 = characterCardData;
-        arrowTrail.particleTravelTime = arrowTravelTime;
+        // The arrow reaches the enemy when the blow lands.
+        arrowTrail.particleTravelTime = 0.2f;
         graphics.ExecuteCardAnimationForThisCardData(enemy, arrowTrail);
         CardAnimationInstruction arrowHit = new CardAnimationInstruction(CardGraphics.AnimationType.ARROW_HIT, 0f);
         arrowHit.cardData1 = characterCardData;
-        arrowHit.particleTravelTime = arrowTravelTime;
+        arrowHit.particleTravelTime = 0.2f;
         graphics.ExecuteCardAnimationForThisCardData(enemy, arrowHit);
     }
 }

@@ -8,9 +8,6 @@ using UnityEngine;
 /// </summary>
 public class Tutorial : MonoBehaviour
 {
-    /// <summary>Translation row of the panel's text.</summary>
-    const int tutorialTextRow = 1190;
-
     LevelControl levelControl;
     MenuManager menuManager;
     GameObject tutorialPanel;
@@ -32,7 +29,7 @@ public class Tutorial : MonoBehaviour
         // so the copy carries it. The copy is parented to the battle screen, so leaving the
         // battle hides the panel with it.
         GameObject tutorialPrefab = (GameObject)Resources.Load("Prefabs/Tutorial/TutorialPanel");
-        tutorialPrefab.GetComponentInChildren<TextMesh>().text = menuManager.translationData.translationsArray[tutorialTextRow, languageID];
+        tutorialPrefab.GetComponentInChildren<TextMesh>().text = menuManager.translationData.translationsArray[1190, languageID];
         tutorialPanel = Instantiate(tutorialPrefab, new Vector3(0f, 0f, -2f), Quaternion.identity, menuManager.battleScreen.GetComponent<Transform>());
         // The card objects appear on the next frames, so the arrows wait for them.
         StartCoroutine(ShowArrowsWhenCardsHaveAppeared());

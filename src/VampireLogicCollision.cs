@@ -4,11 +4,9 @@
 /// </summary>
 public class VampireLogicCollision : LogicCollision
 {
-    const int healthSuckedPerBlow = 1;
-
     protected override void CharacterHitEnemyWithWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
     {
         graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.SUCKING_BLOOD, 0.2f, logicHelperMethods.GetGetTheOppositeDirection(direction)));
-        HealCharacter(healthSuckedPerBlow, 0.5f);
+        HealCharacter(1, 0.5f);
     }
 }

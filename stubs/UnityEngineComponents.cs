@@ -17,7 +17,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = new Color(1, 1, 1);
     }
 
     public class MeshRenderer : Renderer { }
@@ -94,21 +93,15 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying = true;
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-
-        public void Play() { PlayOneShot(clip); }
-
         /// <summary>There is no speaker here: the sound is printed with the volume it would have.</summary>
         public void PlayOneShot(AudioClip audioClip)
         {
-            if (audioClip != null) Engine.Log("[sound] " + audioClip.name + " (volume " + (volume * AudioListener.volume).ToString("0.##") + ")");
+            if (audioClip != null) Engine.Log("[sound] " + audioClip.name + " (volume " + AudioListener.volume.ToString("0.##") + ")");
         }
     }
 
