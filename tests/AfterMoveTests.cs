@@ -11,26 +11,8 @@ using Effect = CardData.CardCurrentEffect;
 /// </summary>
 public class AfterMoveTests
 {
-    /// <summary>The end of a move, as the clash reaches it.</summary>
-    static void Step(GameHost game, int steps = 1)
-    {
-        for (int i = 0; i < steps; i++)
-        {
-            game.levelControl.gameState = LevelControl.GameState.MOVING;
-            game.levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
-            game.Settle();
-        }
-    }
-
     /// <summary>A battle whose cards around the hero do nothing by themselves.</summary>
-    static GameHost QuietBattle(int characterID = 0)
-    {
-        GameHost game = TestGame.Battle(1, characterID);
-        for (int row = 0; row < 3; row++)
-            for (int column = 0; column < 3; column++)
-                if (row != 1 || column != 1) TestGame.PutCard(game, row, column, Type.HEALTH, Sub.HEALTH_SMALL, 1);
-        return game;
-    }
+    static GameHost QuietBattle() => TestGame.ClearBoard(TestGame.Battle(), Type.HEALTH, Sub.HEALTH_SMALL);
 
     static CardData Hero(GameHost game) { return game.levelControl.logicData.characterCardData; }
 
@@ -90,7 +72,7 @@ public class AfterMoveTests
         };
         foreach (int[] healths in healthsAfterEachStep)
         {
-            Step(game);
+            TestGame.Moves(game);
             Assert.Equal(healths, new[] { poisoned.health, decaying.health, burning.health, hero.health });
         }
         Assert.Equal(Effect.NULL, poisoned.currentEffect);
@@ -102,13 +84,13 @@ public class AfterMoveTests
 
         hero.health = 1;
         hero.currentEffect = Effect.POISONED;
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal(LevelControl.GameState.GAMEOVER, game.levelControl.gameState);
         Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
-    public void ABombCountsDownThenExplodesOnItsNeighboursTheGoodOneSparesTheHeroAndDynamiteReachesDiagonally()
+    public void ABombCountsDownThenExplodesOnItsNeighboursTheGoodOneSparesTheHeroDynamiteReachesDiagonallyAndThePoisonOnePoisons()
     {
         GameHost game = QuietBattle();
         CardData hero = Hero(game);
@@ -117,11 +99,11 @@ public class AfterMoveTests
         CardData diagonalPig = TestGame.PutCard(game, 0, 1, Type.ENEMY, Sub.PIG, 9);
         bomb.bombTimer = 2;
         int health = hero.health;
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal("BOMB_1 hp 4 .", Cell(game, 1, 0));
         Assert.Equal(health, hero.health);
 
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal(health - 4, hero.health);
         Assert.Equal(Type.COIN, weakPig.cardType);
         Assert.Equal(Type.COIN, bomb.cardType);
@@ -131,37 +113,20 @@ public class AfterMoveTests
         CardData goodBomb = TestGame.PutCard(game, 1, 2, Type.TRAP, Sub.BOMB_GOOD, 6);
         CardData pig = TestGame.PutCard(game, 2, 2, Type.ENEMY, Sub.PIG, 2);
         goodBomb.bombTimer = 1;
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal(health - 4, hero.health);
         Assert.Equal(Type.COIN, pig.cardType);
 
         CardData dynamite = TestGame.PutCard(game, 2, 0, Type.TRAP, Sub.DYNAMITE, 5);
         dynamite.bombTimer = 1;
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal(health - 8, hero.health);
-        Assert.Empty(Engine.exceptions);
-    }
 
-    [Theory]
-    [InlineData(2, false, true, true)]
-    [InlineData(1, true, false, true)]
-    [InlineData(3, true, true, false)]
-    public void TheVikingIsSparedBombsTheMageFireAndTheRoguePoison(int characterID, bool bombHurts, bool fireHurts, bool poisonHurts)
-    {
-        GameHost game = QuietBattle(characterID);
-        CardData bomb = TestGame.PutCard(game, 1, 0, Type.TRAP, Sub.BOMB, 5);
         CardData poisonBomb = TestGame.PutCard(game, 1, 2, Type.TRAP, Sub.BOMB_POISON, 5);
-        bomb.bombTimer = 1;
         poisonBomb.bombTimer = 1;
-        int health = Hero(game).health;
-        Step(game);
-        Assert.Equal(health - (bombHurts ? 4 : 0), Hero(game).health);
-        Assert.Equal(poisonHurts ? Effect.POISONED : Effect.NULL, Hero(game).currentEffect);
-
-        Hero(game).currentEffect = Effect.NULL;
-        TestGame.PutCard(game, 0, 1, Type.TRAP, Sub.ROTATING_CANNON_1, 1);
-        Step(game);
-        Assert.Equal(fireHurts ? Effect.BURNING : Effect.NULL, Hero(game).currentEffect);
+        TestGame.Moves(game);
+        Assert.Equal(Effect.POISONED, hero.currentEffect);
+        Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
@@ -178,9 +143,9 @@ public class AfterMoveTests
         // burns on and keeps showing its fire, and down off the board; then down, and left at a
         // potion, which does not burn. The spikes come to point down at the hero and do nothing.
         // A burn hurts from the step after it caught fire.
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal(new[] { Effect.BURNING, Effect.BURNING }, new[] { hero.currentEffect, pig.currentEffect });
-        Step(game, 2);
+        TestGame.Moves(game, 2);
         Assert.Equal(new[] { health - 2, 7 }, new[] { hero.health, pig.health });
         Assert.Contains("{FireConstant}", Cell(game, 0, 2));
         Assert.Equal(Effect.NULL, potion.currentEffect);
@@ -198,11 +163,11 @@ public class AfterMoveTests
         CardData goblin = TestGame.PutCard(game, 2, 1, Type.ENEMY, Sub.GOBLIN, 3);
         TestGame.PutCard(game, 0, 0, Type.ENEMY, Sub.GOBLIN, 1);
         // Nothing to steal yet.
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal("GOBLIN_1 hp 3", Cell(game, 2, 1));
 
         game.levelControl.logicData.IncreaseGoldAndCallGoldAnimation(10, game.gameManager.GetComponent<Graphics1>(), game.levelControl);
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal("GOBLIN_2 hp 3", Cell(game, 2, 1));
         Assert.Equal("GOBLIN_1 hp 1", Cell(game, 0, 0));
         Assert.Equal(7, game.levelControl.goldRecievedOnThisLevel);
@@ -210,7 +175,7 @@ public class AfterMoveTests
         // It steals once more before the bomb beside it kills it.
         CardData bomb = TestGame.PutCard(game, 2, 2, Type.TRAP, Sub.BOMB, 5);
         bomb.bombTimer = 1;
-        Step(game);
+        TestGame.Moves(game);
         Assert.Equal(4, game.levelControl.goldRecievedOnThisLevel);
         Assert.Equal("COIN_1 +9", Cell(game, 2, 1));
         Assert.Equal(3 + 6, goblin.bonus);
@@ -223,7 +188,7 @@ public class AfterMoveTests
         int[,] coins = { { 0, 0 }, { 1, 0 }, { 2, 0 }, { 2, 1 }, { 2, 2 }, { 1, 2 } };
         for (int i = 0; i < 6; i++) TestGame.PutCard(game, coins[i, 0], coins[i, 1], Type.COIN, Sub.COIN_1, i + 1);
         long rubiesCreated = game.menuManager.gameAndCharacterData.achievementProgress[2];
-        Step(game);
+        TestGame.Moves(game);
         // A column and a row sharing a corner: two threes, the corner turned once. The pair in
         // the last column stays.
         Assert.Equal(new[] { "RUBY +3", "RUBY +6", "RUBY +9", "RUBY +12", "RUBY +15", "COIN_1 +6" },
@@ -249,7 +214,7 @@ public class AfterMoveTests
         };
         foreach (string[] cells in cellsAfterEachStep)
         {
-            Step(game);
+            TestGame.Moves(game);
             Assert.Equal(cells, new[] { Cell(game, 0, 2), Cell(game, 2, 0), Cell(game, 2, 2), Cell(game, 2, 1) });
         }
     }

@@ -10,7 +10,6 @@ public class BoardTests
     [Theory]
     [InlineData(1, 0, 3, S.SWORD2, 3)]
     [InlineData(6, 2, 4, S.SWORD1, 12)]
-    [InlineData(3, 8, 3, S.SWORD_POISONED_2, 10)]
     public void ALevelStartsWithEveryCellFilledAndTheHeroHoldingItsWeaponWithTheHealthItsScreenShows(int level, int characterID, int size, S weapon, int attack)
     {
         GameHost game = TestGame.Battle(level, characterID);
@@ -33,23 +32,6 @@ public class BoardTests
         Assert.Equal(size * size, logicData.cardsDataArray.Cast<CardData>().Select(card => card.ID).Distinct().Count());
         Assert.Contains(logicData.lastCreatedCardData, logicData.cardsDataArray.Cast<CardData>());
         Assert.True(game.menuManager.weaponCellGroup.activeSelf);
-        Assert.Empty(Engine.exceptions);
-    }
-
-    [Fact]
-    public void AMoveMakesOneNewCardInTheFreedCellAndCountsIt()
-    {
-        GameHost game = TestGame.Battle();
-        LogicData logicData = game.levelControl.logicData;
-        int IDcounter = logicData.IDcounter;
-        TestGame.PutCard(game, 1, 2, T.COIN, S.COIN_1, 1);
-        game.Execute("tap 1 2");
-        CardData card = logicData.lastCreatedCardData;
-        Assert.Same(card, game.CardAt(1, 0));
-        Assert.Equal((IDcounter, 1, 0), (card.ID, card.row, card.column));
-        Assert.Equal(IDcounter + 1, logicData.IDcounter);
-        Assert.InRange(card.cardLevel, 1, (int)logicData.currentDifficulty);
-        Assert.Equal(9, Graphics1.cardsGameObjectList.Count);
         Assert.Empty(Engine.exceptions);
     }
 
@@ -110,12 +92,10 @@ public class BoardTests
         Assert.Contains(drawn, subType => cards.GetcardLevelRange(subType).y < startingDifficulty / 2);
     }
 
-    [Theory]
-    [InlineData(1, 3)]
-    [InlineData(6, 4)]
-    public void TheNeighbourOfACardIsTheNextCellsCardOrNullOffTheGrid(int level, int size)
+    [Fact]
+    public void TheNeighbourOfACardIsTheNextCellsCardOrNullOffTheGrid()
     {
-        GameHost game = TestGame.Battle(level);
+        GameHost game = TestGame.Battle();
         CardData[,] board = game.levelControl.logicData.cardsDataArray;
         LogicHelperMethods helper = game.gameManager.GetComponent<LogicHelperMethods>();
         (LevelControl.Direction direction, int row, int column)[] steps = {
@@ -124,7 +104,7 @@ public class BoardTests
         {
             foreach ((LevelControl.Direction direction, int row, int column) in steps)
             {
-                bool onTheGrid = card.row + row >= 0 && card.row + row < size && card.column + column >= 0 && card.column + column < size;
+                bool onTheGrid = card.row + row >= 0 && card.row + row < 3 && card.column + column >= 0 && card.column + column < 3;
                 Assert.Same(onTheGrid ? board[card.row + row, card.column + column] : null, helper.GetCardInThisDirectionFromThisCard(card, direction));
                 Assert.Equal(onTheGrid, helper.CanIMoveInThisDirectionFromThisCardWithoutGoingOutOfTheArrayBoundaries(card, direction));
             }

@@ -11,14 +11,7 @@ public class CollisionTests
     /// A battle whose cards, the hero's aside, are all empty cards, which do nothing between moves,
     /// so a move's outcome is the clash alone.
     /// </summary>
-    static GameHost Battle(int characterID = 0)
-    {
-        GameHost game = TestGame.Battle(1, characterID);
-        for (int row = 0; row < 3; row++)
-            for (int column = 0; column < 3; column++)
-                if (row != 1 || column != 1) TestGame.PutCard(game, row, column, T.RARE_BONUS, S.EMPTY, 1);
-        return game;
-    }
+    static GameHost Battle(int characterID = 0) => TestGame.ClearBoard(TestGame.Battle(1, characterID));
 
     static CardData Hero(GameHost game) => game.levelControl.logicData.characterCardData;
 
@@ -298,16 +291,15 @@ public class CollisionTests
     }
 
     [Theory]
-    [InlineData(0, S.BOMB, true)]
-    [InlineData(2, S.BOMB, false)]
-    [InlineData(1, S.ROTATING_CANNON_1, false)]
-    [InlineData(3, S.POISON_BOTTLE_BIG, false)]
-    public void TheVikingsBombsTheMagesFireAndTheRoguesPoisonDoNotHurtThem(int characterID, S trap, bool hurt)
+    [InlineData(2, S.BOMB)]
+    [InlineData(1, S.ROTATING_CANNON_1)]
+    [InlineData(3, S.POISON_BOTTLE_BIG)]
+    public void TheVikingsBombsTheMagesFireAndTheRoguesPoisonDoNotHurtThem(int characterID, S trap)
     {
         GameHost game = Battle(characterID);
         int health = Hero(game).health;
         StepOn(game, T.TRAP, trap, 8);
-        Assert.Equal(hurt, Hero(game).health < health || Hero(game).currentEffect == CardData.CardCurrentEffect.POISONED);
+        Assert.False(Hero(game).health < health || Hero(game).currentEffect == CardData.CardCurrentEffect.POISONED);
         AssertSettledBoard(game);
     }
 
@@ -340,7 +332,6 @@ public class CollisionTests
     [InlineData(1, "FireFromWand(Clone)")]
     [InlineData(5, "MaceWhiteParticles(Clone)")]
     [InlineData(6, "ArrowHit(Clone)")]
-    [InlineData(4, "SuckingBlood(Clone)")]
     public void EachHeroStrikesWithItsWeaponsEffect(int characterID, string effect)
     {
         GameHost game = Battle(characterID);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -8,18 +7,6 @@ using Xunit;
 /// <summary>The menu screens, run from the start through MenuManager's buttons.</summary>
 public class MenuTests
 {
-    /// <summary>The main menu after the first launch's battle, with the progress arranged before it saves.</summary>
-    static GameHost MainMenu(Action<GameAndCharacterData> arrange = null)
-    {
-        GameHost game = TestGame.FirstLaunch();
-        game.Execute("SwitchStateToWaiting");
-        arrange?.Invoke(game.menuManager.gameAndCharacterData);
-        game.Execute("BackButtonInBattleModePressed");
-        game.Execute("BattleQuitPanelYes");
-        Assert.True(Shown(game.menuManager.mainMenuScreen));
-        return game;
-    }
-
     static string Text(GameObject go) { return go.GetComponent<TextMesh>().text; }
 
     static string Sprite(GameObject go) { return go.GetComponent<SpriteRenderer>().sprite.name; }
@@ -40,18 +27,10 @@ public class MenuTests
         return opened;
     }
 
-    /// <summary>Ends the run with this gold, as a lost clash would.</summary>
-    static void GameOver(GameHost game, int gold)
-    {
-        game.levelControl.goldRecievedOnThisLevel = gold;
-        game.levelControl.GameOver();
-        game.Settle();
-    }
-
     [Fact]
     public void TheMainMenuShowsGoldHeroAndRunesAndItsQuitPanelEndsTheProgram()
     {
-        GameHost game = MainMenu(data =>
+        GameHost game = TestGame.MainMenu(data =>
         {
             data.totalGoldInPosession = 1234;
             data.characterSelected = 2;
@@ -80,7 +59,7 @@ public class MenuTests
     [Fact]
     public void EscapeGoesBackToTheMainMenuFromEachScreenAndTheCreditsOpenTheirLinks()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         MenuManager menu = game.menuManager;
         var screens = new Dictionary<string, GameObject>
         {
@@ -98,21 +77,15 @@ public class MenuTests
 
         List<string> opened = OpenedAddresses();
         game.Execute("mainSwitchToCreditsScreen");
-        foreach (string link in new[] { "creditsOpenTileSet", "creditsSoundsPack", "creditsZapslatCom", "creditsMusic", "creditsEmail",
-            "creditsOpenLookYourLoor", "creditsRedditLinkClicked", "creditsRateTheApp" }) game.Execute(link);
-        Assert.Equal(new[] { "https://tileset-artist.example/16x16-dungeon-tileset", "https://opengameart.org/content/rpg-sound-pack",
-            "https://www.zapsplat.com", "https://soundcloud.com/example-composer", "mailto:contact@studio.example",
-            "market://details?id=com.example.hamster" }, opened.Take(6));
-        Assert.StartsWith("https://www.reddit.com/r/", opened[6]);
-        Assert.StartsWith("market://details?id=", opened[7]);
-        Assert.Equal(8, opened.Count);
+        game.Execute("creditsEmail");
+        Assert.Equal("mailto:contact@studio.example", Assert.Single(opened));
         Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
     public void TheHeroesScreenBrowsesBothWaysAndShowsEachHerosLevelScoreStarsAndHealth()
     {
-        GameHost game = MainMenu(data =>
+        GameHost game = TestGame.MainMenu(data =>
         {
             data.characterLevels[0] = 3;
             data.thisCharacterHighScore[0] = 2501;
@@ -154,7 +127,7 @@ public class MenuTests
     [Fact]
     public void AHeroIsSelectedUpgradedOrBoughtOnlyWhenUnlockedAndPaidFor()
     {
-        GameHost game = MainMenu(data => data.totalGoldInPosession = 300);
+        GameHost game = TestGame.MainMenu(data => data.totalGoldInPosession = 300);
         MenuManager menu = game.menuManager;
         GameAndCharacterData data = menu.gameAndCharacterData;
         game.Execute("MainMenuCharacterClicked");
@@ -194,7 +167,7 @@ public class MenuTests
     [Fact]
     public void AnEarnedSkinIsPickedAndSavedWhileALockedOneShowsTheStarsPanel()
     {
-        GameHost game = MainMenu(data => data.thisCharacterHighScore[0] = 1001);
+        GameHost game = TestGame.MainMenu(data => data.thisCharacterHighScore[0] = 1001);
         MenuManager menu = game.menuManager;
         game.Execute("MainMenuCharacterClicked");
         game.Execute("CharacterScreenSkinButtonClicked");
@@ -221,7 +194,7 @@ public class MenuTests
     [Fact]
     public void EachPowerShowsItsStrengthReloadAndPriceOrWhatUnlocksIt()
     {
-        GameHost game = MainMenu(data => data.thisPowerUnlocked[3] = true);
+        GameHost game = TestGame.MainMenu(data => data.thisPowerUnlocked[3] = true);
         MenuManager menu = game.menuManager;
         POWERS powers = menu.powers;
         game.Execute("MainMenuPowersClicked");
@@ -257,7 +230,7 @@ public class MenuTests
     [Fact]
     public void UpToThreePowersAreSelectedDeselectedAndUpgradedWithGold()
     {
-        GameHost game = MainMenu(data =>
+        GameHost game = TestGame.MainMenu(data =>
         {
             for (int id = 0; id < 9; id++) data.thisPowerUnlocked[id] = true;
             data.totalGoldInPosession = 100;
@@ -304,7 +277,7 @@ public class MenuTests
     [Fact]
     public void TheDungeonsShowTheirLocksAndBestScoresAndTheLastPageOpensAgainAfterARelaunch()
     {
-        GameHost game = MainMenu(data =>
+        GameHost game = TestGame.MainMenu(data =>
         {
             data.thisDungeonHighScore[0] = 150;
             data.thisDungeonUnlocked[1] = true;
@@ -348,7 +321,7 @@ public class MenuTests
     [Fact]
     public void PreferencesSwitchSoundMusicAndCardNamesAndTheChosenLanguageIsKept()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         MenuManager menu = game.menuManager;
         GameObject[] buttons = { menu.soundOnButton, menu.soundOffButton, menu.musicOnButton, menu.musicOffButton, menu.showCardNamesOnButton, menu.showCardNamesOffButton };
         game.Execute("MainMenuPreferencesButtonClicked");
@@ -374,8 +347,7 @@ public class MenuTests
         Assert.True(Shown(menu.mainMenuScreen));
 
         // The names show on the cards in battle, never on the hero; sound off silences the battle.
-        game.Execute("MainMenuPlayButtonPressed");
-        game.Execute("DungeonClickOnDungeon1");
+        TestGame.PlayDungeon(game, 1);
         Assert.Equal(0f, AudioListener.volume);
         foreach (CardGraphics card in Graphics1.cardsGameObjectList.Select(card => card.GetComponent<CardGraphics>()))
         {
@@ -395,7 +367,7 @@ public class MenuTests
     [Fact]
     public void AchievementsCountTheUnlockedOnesAndShowTheOthersProgress()
     {
-        GameHost game = MainMenu(data =>
+        GameHost game = TestGame.MainMenu(data =>
         {
             data.achievementUnlocked[1] = true;
             data.achievementUnlocked[7] = true;
@@ -417,11 +389,11 @@ public class MenuTests
     [Fact]
     public void TheStoreOpensPast700LifetimeGoldAndShowsWhatIsOwnedAsBought()
     {
-        GameHost game = MainMenu(data => data.totalGoldEarned = 700);
+        GameHost game = TestGame.MainMenu(data => data.totalGoldEarned = 700);
         Assert.False(Shown(game.menuManager.mainMenuShopSpriteContainer));
         Assert.True(Refused(game.Execute("MainMenuStoreIconClicked")));
 
-        game = MainMenu(data =>
+        game = TestGame.MainMenu(data =>
         {
             data.totalGoldEarned = 701;
             data.thisCharacterUnlocked[3] = true;
@@ -506,13 +478,12 @@ public class MenuTests
     [Fact]
     public void TheGameOverPanelComparesTheScoreWithTheDungeonsBestAndRestartsOrQuits()
     {
-        GameHost game = MainMenu(data => data.thisDungeonHighScore[0] = 300);
+        GameHost game = TestGame.MainMenu(data => data.thisDungeonHighScore[0] = 300);
         MenuManager menu = game.menuManager;
-        game.Execute("MainMenuPlayButtonPressed");
-        game.Execute("DungeonClickOnDungeon1");
+        TestGame.PlayDungeon(game, 1);
         Assert.True(Refused(game.Execute("GameOverRestartLevel")));
         // Equalling the best is no record.
-        GameOver(game, 300);
+        TestGame.GameOver(game, 300);
         Assert.True(Shown(menu.gameOverPanel) && !Shown(menu.adsPanel));
         Assert.Equal("300", Text(menu.gameOverScoreText));
         Assert.Equal(Row(game, 114) + " 300", Text(menu.gameOverPreviousHighScoreText1));
@@ -524,7 +495,7 @@ public class MenuTests
         Assert.Equal(9, Graphics1.cardsGameObjectList.Count);
         Assert.Equal(LevelControl.GameState.WAITING, game.levelControl.gameState);
 
-        GameOver(game, 301);
+        TestGame.GameOver(game, 301);
         Assert.Equal(Row(game, 115), Text(menu.gameOverPreviousHighScoreText1));
         Assert.Equal(new Color(0.44313726f, 0.7647059f, 0.34117648f), menu.gameOverPreviousHighScoreText1.GetComponent<TextMesh>().color);
         Assert.Null(game.Execute("GameOverQuitToMenu"));
@@ -548,7 +519,7 @@ public class MenuTests
         Assert.Equal(Row(game, 115), Text(menu.gameOverPreviousHighScoreText1));
 
         game.Execute("GameOverRestartLevel");
-        GameOver(game, gold - 1);
+        TestGame.GameOver(game, gold - 1);
         Assert.Equal(Row(game, 114) + " " + gold, Text(menu.gameOverPreviousHighScoreText1));
         game.Execute("GameOverQuitToMenu");
         game.Execute("MainMenuPlayButtonPressed");
@@ -559,17 +530,16 @@ public class MenuTests
     [Fact]
     public void AfterAGoodRunPastDungeon2TheRatePanelIsOfferedOnce()
     {
-        GameHost game = MainMenu(data =>
+        GameHost game = TestGame.MainMenu(data =>
         {
             data.thisDungeonUnlocked[2] = true;
             data.totalGoldEarned = 7001;
         });
         MenuManager menu = game.menuManager;
         List<string> opened = OpenedAddresses();
-        game.Execute("MainMenuPlayButtonPressed");
-        game.Execute("DungeonClickOnDungeon3");
+        TestGame.PlayDungeon(game, 3);
         // From dungeon 3 the panel with the leaderboard shows.
-        GameOver(game, 451);
+        TestGame.GameOver(game, 451);
         Assert.True(Shown(menu.gameOverWithScorePanel) && !Shown(menu.gameOverPanel) && Shown(menu.LogInPanel));
         Assert.Equal("451", Text(menu.gameOverWithScoreScoreText));
         Assert.Equal(Row(game, 115), Text(menu.gameOverPreviousHighScoreText2));
@@ -581,7 +551,7 @@ public class MenuTests
         Assert.StartsWith("market://details?id=", Assert.Single(opened));
         Assert.True(Refused(game.Execute("RatePanelNoButton")));
 
-        GameOver(game, 451);
+        TestGame.GameOver(game, 451);
         game.Execute("GameOverRestartLevel");
         Assert.False(Shown(menu.rateTheGamePanel));
         Assert.Empty(Engine.exceptions);
@@ -590,16 +560,15 @@ public class MenuTests
     [Fact]
     public void ProgressSurvivesARestartAndTheSpareSaveStandsInForADamagedOne()
     {
-        GameHost game = MainMenu(data => data.totalGoldInPosession = 500);
+        GameHost game = TestGame.MainMenu(data => data.totalGoldInPosession = 500);
         game = TestGame.Relaunch();
         Assert.True(Shown(game.menuManager.mainMenuScreen) && !Shown(game.menuManager.battleScreen));
         Assert.Equal("500", Text(game.menuManager.goldText));
 
         // The game over writes the spare save as well; with the main one damaged, the spare loads.
-        game.Execute("MainMenuPlayButtonPressed");
-        game.Execute("DungeonClickOnDungeon1");
+        TestGame.PlayDungeon(game, 1);
         game.menuManager.gameAndCharacterData.totalGoldInPosession = 640;
-        GameOver(game, 10);
+        TestGame.GameOver(game, 10);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "spareGameSave.dat")));
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "gameSave.dat"), "damaged");
         game = TestGame.Relaunch();

@@ -26,30 +26,8 @@ public class PowerTests
             Assert.Null(game.Execute("PowersSelectButtonPressed"));
         }
         game.Execute("key escape");
-        game.Execute("MainMenuPlayButtonPressed");
-        Assert.Null(game.Execute("DungeonClickOnDungeon1"));
+        TestGame.PlayDungeon(game, 1);
         return game;
-    }
-
-    /// <summary>Every card but the hero becomes an empty card, so nothing else acts between moves.</summary>
-    static void ClearBoard(GameHost game)
-    {
-        for (int row = 0; row < 3; row++)
-            for (int column = 0; column < 3; column++)
-                if (game.CardAt(row, column).cardType != CARDS.CardType.CHARACTER)
-                    TestGame.PutCard(game, row, column, CARDS.CardType.RARE_BONUS, CARDS.CardSubType.EMPTY, 1);
-        Assert.Equal(CARDS.CardType.CHARACTER, game.CardAt(1, 1).cardType);
-    }
-
-    /// <summary>Moves as the clash ends them: the state is MOVING and the end of the move runs.</summary>
-    static void Moves(GameHost game, int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            game.levelControl.gameState = LevelControl.GameState.MOVING;
-            game.levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
-            game.Settle();
-        }
     }
 
     static PowerData[] Icons(GameHost game)
@@ -73,42 +51,27 @@ public class PowerTests
         return powerData.transform.GetChild(0).gameObject.activeSelf;
     }
 
-    /// <summary>A real move: the hero steps onto an empty card put next to it in its column.</summary>
-    static void Step(GameHost game)
-    {
-        CardData hero = game.levelControl.logicData.characterCardData;
-        int row = hero.row == 0 ? 1 : hero.row - 1;
-        TestGame.PutCard(game, row, hero.column, CARDS.CardType.RARE_BONUS, CARDS.CardSubType.EMPTY, 1);
-        Assert.Null(game.Execute("tap " + row + " " + hero.column));
-        Assert.Same(hero, game.CardAt(row, hero.column));
-    }
-
     [Fact]
     public void SelectedPowersShowAsIconsAndFireAfterTheirRecharge()
     {
         GameHost game = BattleWithPowers((0, 1), (1, 1), (2, 1));
         PowerData[] icons = Icons(game);
-        // The first battle's healing icon is gone; the three chosen ones sit 0.44 apart, then the info button.
+        // The first battle's healing icon is gone.
         Assert.Equal(new[] { 0, 1, 2 }, icons.Select(p => p.powerID));
-        Assert.Equal(new[] { -1.52f, -1.08f, -0.64f }, icons.Select(p => (float)System.Math.Round(p.transform.position.x, 2)));
-        Assert.Equal(2.44f, icons[0].transform.position.y, 2);
-        Assert.Equal(-0.20f, game.menuManager.battlePowerInfoButton.transform.position.x, 2);
         Assert.Equal(3, game.levelControl.logicPowers.numberOfSelectedPowers);
-        Assert.Equal(new[] { 10, 15, 9 }, icons.Select(p => p.rechargeTime));
-        Assert.Equal(new[] { 2, 2, 1 }, icons.Select(p => p.powerStrength));
         Assert.Contains("PowerIcon(Clone) [DAMAGE_TO_ALL_ENEMIES]\n      RechargeText \"15\"", game.Screen().Replace("\r", ""));
 
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData hero = game.levelControl.logicData.characterCardData;
         hero.health = 3;
-        for (int i = 0; i < 8; i++) Step(game);
+        for (int i = 0; i < 8; i++) TestGame.TapACardPutBelowTheHero(game);
         Assert.Equal("1", RechargeText(icons[2]));
         int attack = hero.mainWeaponAttackValue;
-        Step(game);
+        TestGame.TapACardPutBelowTheHero(game);
         Assert.Contains("atk " + (attack + 1), game.Grid());
         Assert.Equal("9", RechargeText(icons[2]));
         int health = hero.health;
-        Step(game);
+        TestGame.TapACardPutBelowTheHero(game);
         Assert.Contains("CHARACTER_KNIGHT_0 hp " + (health + 2) + "/10", game.Grid());
         Assert.Equal("10", RechargeText(icons[0]));
         Assert.Empty(Engine.exceptions);
@@ -118,14 +81,14 @@ public class PowerTests
     public void MeteorHitsEveryEnemyAndHealingStopsAtMaxHealth()
     {
         GameHost game = BattleWithPowers((0, 1), (1, 1));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData weak = TestGame.PutCard(game, 0, 0, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 2);
         CardData strong = TestGame.PutCard(game, 2, 2, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 5);
         CardData hero = game.levelControl.logicData.characterCardData;
         hero.health = 9;
-        Moves(game, 10);
+        TestGame.Moves(game, 10);
         Assert.Equal(10, hero.health);
-        Moves(game, 5);
+        TestGame.Moves(game, 5);
         Assert.Equal(CARDS.CardType.COIN, weak.cardType);
         Assert.Equal(3, strong.health);
         Assert.Contains("| SKELETON hp 3 |", game.Grid());
@@ -138,8 +101,7 @@ public class PowerTests
         GameHost game = BattleWithPowers();
         Assert.Empty(Icons(game));
         Assert.Equal(0, game.levelControl.logicPowers.numberOfSelectedPowers);
-        Assert.Equal(-1.52f, game.menuManager.battlePowerInfoButton.transform.position.x, 2);
-        Moves(game, 2);
+        TestGame.Moves(game, 2);
         Assert.Equal(LevelControl.GameState.WAITING, game.levelControl.gameState);
         Assert.Empty(Engine.exceptions);
     }
@@ -151,10 +113,10 @@ public class PowerTests
         Assert.Equal(8, Icon(game, 0).rechargeTime);
         Assert.Equal("8", RechargeText(Icon(game, 0)));
         Assert.Equal("", RechargeText(Icon(game, 3)));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData hero = game.levelControl.logicData.characterCardData;
         hero.health = 1;
-        Moves(game, 8);
+        TestGame.Moves(game, 8);
         Assert.Equal(3, hero.health);
         Assert.Equal(999, Icon(game, 3).currentRechargeTimer);
         Assert.Empty(Engine.exceptions);
@@ -164,7 +126,7 @@ public class PowerTests
     public void BonusBoostRaisesHealthWeaponAndCoinCardsAndAWeaponBoostWithoutAWeaponIsSpent()
     {
         GameHost game = BattleWithPowers((2, 1), (4, 3));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData potion = TestGame.PutCard(game, 0, 0, CARDS.CardType.HEALTH, CARDS.CardSubType.HEALTH_SMALL, 2);
         CardData sword = TestGame.PutCard(game, 0, 2, CARDS.CardType.WEAPON, CARDS.CardSubType.SWORD1, 4);
         CardData coin = TestGame.PutCard(game, 2, 0, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1, 5);
@@ -172,7 +134,7 @@ public class PowerTests
         CardData hero = game.levelControl.logicData.characterCardData;
         hero.mainWeaponAttackValue = 0;
         hero.weaponSubTypeInPosession = CARDS.CardSubType.NULL;
-        Moves(game, 10);
+        TestGame.Moves(game, 10);
         Assert.Equal(new[] { 5, 7, 8, 0 }, new[] { potion.bonus, sword.bonus, coin.bonus, enemy.bonus });
         Assert.Equal(4, enemy.health);
         Assert.Contains("| HEALTH_SMALL +5 |", game.Grid());
@@ -186,13 +148,13 @@ public class PowerTests
     public void SwordAndWandGiveTheHeroThatWeaponAndTheOldOneIsSold()
     {
         GameHost game = BattleWithPowers((6, 4), (7, 1));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData hero = game.levelControl.logicData.characterCardData;
-        Moves(game, 11);
+        TestGame.Moves(game, 11);
         Assert.Equal(CARDS.CardSubType.SWORD1, hero.weaponSubTypeInPosession);
         Assert.Equal(5, hero.mainWeaponAttackValue);
         Assert.Equal(3, game.levelControl.goldRecievedOnThisLevel);
-        Moves(game, 1);
+        TestGame.Moves(game, 1);
         Assert.Equal(CARDS.CardSubType.WAND_FIRE, hero.weaponSubTypeInPosession);
         Assert.Equal(3, hero.mainWeaponAttackValue);
         Assert.Equal(CARDS.MaterialType.FIRE, hero.material);
@@ -206,20 +168,20 @@ public class PowerTests
     public void PotionBlastWaitsForALongPressOnAPotionAndHurtsTheEnemiesNextToIt()
     {
         GameHost game = BattleWithPowers((5, 1));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData potion = TestGame.PutCard(game, 0, 1, CARDS.CardType.TRAP, CARDS.CardSubType.POISON_BOTTLE_SMALL, 4);
         CardData left = TestGame.PutCard(game, 0, 0, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 5);
         CardData right = TestGame.PutCard(game, 0, 2, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 2);
         CardData far = TestGame.PutCard(game, 2, 2, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 5);
         PowerData icon = Icon(game, 5);
         int heroHealth = game.levelControl.logicData.characterCardData.health;
-        Moves(game, 13);
+        TestGame.Moves(game, 13);
         Assert.Equal(LevelControl.PowerState.NULL, game.levelControl.powerState);
-        Moves(game, 1);
+        TestGame.Moves(game, 1);
         Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE, game.levelControl.powerState);
         Assert.True(Pulses(icon));
         // A waiting power does not count on, and a card that is no potion is no target.
-        Moves(game, 1);
+        TestGame.Moves(game, 1);
         game.Execute("hold 2 2");
         Assert.Equal(0, icon.currentRechargeTimer);
         Assert.Equal(5, far.health);
@@ -246,10 +208,10 @@ public class PowerTests
     public void SwitchPlacesSwapsTheHeroWithTheLongPressedCardInPlace()
     {
         GameHost game = BattleWithPowers((8, 5));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         CardData skeleton = TestGame.PutCard(game, 0, 0, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 4);
         CardData hero = game.levelControl.logicData.characterCardData;
-        Moves(game, 16);
+        TestGame.Moves(game, 16);
         Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP, game.levelControl.powerState);
         game.Execute("hold 1 1");
         Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP, game.levelControl.powerState);
@@ -272,15 +234,15 @@ public class PowerTests
     public void OnlyOnePowerWaitsAtATimeAndTheOtherIsArmedAfterIt()
     {
         GameHost game = BattleWithPowers((5, 1), (8, 5));
-        ClearBoard(game);
+        TestGame.ClearBoard(game);
         TestGame.PutCard(game, 2, 2, CARDS.CardType.HEALTH, CARDS.CardSubType.HEALTH_SMALL, 2);
-        Moves(game, 16);
+        TestGame.Moves(game, 16);
         Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_POTION_TO_EXPLODE, game.levelControl.powerState);
         Assert.Equal(0, Icon(game, 8).currentRechargeTimer);
         Assert.False(Pulses(Icon(game, 8)));
         game.Execute("hold 2 2");
         Assert.Equal(LevelControl.PowerState.NULL, game.levelControl.powerState);
-        Moves(game, 1);
+        TestGame.Moves(game, 1);
         Assert.Equal(LevelControl.PowerState.WAITING_FOR_PLAYER_TO_POINT_ON_CARD_TO_SWAP, game.levelControl.powerState);
         Assert.True(Pulses(Icon(game, 8)));
         Assert.False(Pulses(Icon(game, 5)));

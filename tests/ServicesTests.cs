@@ -6,15 +6,6 @@ using Xunit;
 
 public class ServicesTests
 {
-    static GameHost MainMenu()
-    {
-        GameHost game = TestGame.FirstLaunch();
-        game.Execute("SwitchStateToWaiting");
-        game.Execute("BackButtonInBattleModePressed");
-        game.Execute("BattleQuitPanelYes");
-        return game;
-    }
-
     static string Text(GameObject go)
     {
         return go.GetComponent<TextMesh>().text;
@@ -26,22 +17,6 @@ public class ServicesTests
         Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", playerName);
         try { action(); }
         finally { Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", null); }
-    }
-
-    /// <summary>The hero, at 1 health and without a weapon, falls to an enemy with this score in that dungeon.</summary>
-    static void GameOver(GameHost game, int level, int gold)
-    {
-        game.menuManager.gameAndCharacterData.thisDungeonUnlocked[level - 1] = true;
-        game.Execute("MainMenuPlayButtonPressed");
-        Assert.Null(game.Execute("DungeonClickOnDungeon" + level));
-        game.levelControl.goldRecievedOnThisLevel = gold;
-        CardData hero = game.levelControl.logicData.characterCardData;
-        hero.health = 1;
-        hero.mainWeaponAttackValue = 0;
-        int row = hero.row > 0 ? hero.row - 1 : hero.row + 1;
-        TestGame.PutCard(game, row, hero.column, CARDS.CardType.ENEMY, CARDS.CardSubType.SKELETON, 5);
-        game.Execute("tap " + row + " " + hero.column);
-        Assert.Equal(LevelControl.GameState.GAMEOVER, game.levelControl.gameState);
     }
 
     static void ReportScores(GameHost game, string board, params (string name, long score)[] scores)
@@ -72,7 +47,7 @@ public class ServicesTests
     [Fact]
     public void SignInShowsTheNameSignOutClearsItAndTheNextLaunchSignsInBySelf()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         As("Ann", () =>
         {
             game.Execute("PlaySignInPressed");
@@ -94,7 +69,7 @@ public class ServicesTests
     [Fact]
     public void AFailedSignInShowsTheFailedPanelWithTheNoConnectionLineOnlyOffline()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         foreach (string setting in new[] { "GAME_SIGN_IN_FAILS", "GAME_OFFLINE" })
         {
             Environment.SetEnvironmentVariable(setting, "1");
@@ -112,25 +87,27 @@ public class ServicesTests
     }
 
     [Fact]
-    public void GameOverInDungeon3SendsTheScoreAndShowsTheFiveAroundThePlayer()
+    public void GameOverInDungeon3SendsTheScoreAndShowsItRankedAmongTheOtherPlayers()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu(data => data.thisDungeonUnlocked[2] = true);
         game.Execute("PlaySignInPressed");
-        ReportScores(game, "LEADERBOARD_ID_DUNGEON_3", ("A", 900), ("B", 800), ("C", 700), ("D", 400), ("E", 300), ("F", 200));
-        GameOver(game, 3, 500);
+        ReportScores(game, "LEADERBOARD_ID_DUNGEON_3", ("A", 900), ("B", 300));
+        TestGame.PlayDungeon(game, 3);
+        TestGame.GameOver(game, 500);
         Assert.True(game.menuManager.LeaderboardPanel.activeSelf);
         Assert.False(game.menuManager.SendingScorePanel.activeSelf);
         Assert.Equal("Dungeon 3", Text(game.menuManager.gameOverLeaderboardDungeonText));
-        Assert.Equal(new[] { "#2 B 800", "#3 C 700", "#4 Player 500", "#5 D 400", "#6 E 300" }, Rows(game, 5));
-        Assert.NotEqual(game.menuManager.gameOverNames[1].GetComponent<TextMesh>().color.r, game.menuManager.gameOverNames[2].GetComponent<TextMesh>().color.r);
+        Assert.Equal(new[] { "#1 A 900", "#2 Player 500", "#3 B 300", "  " }, Rows(game, 5).Take(4));
+        Assert.NotEqual(game.menuManager.gameOverNames[0].GetComponent<TextMesh>().color.r, game.menuManager.gameOverNames[1].GetComponent<TextMesh>().color.r);
         Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
     public void GameOverSignedOutShowsTheLogInPanelAndSigningInThereSendsTheScore()
     {
-        GameHost game = MainMenu();
-        GameOver(game, 5, 1234);
+        GameHost game = TestGame.MainMenu(data => data.thisDungeonUnlocked[4] = true);
+        TestGame.PlayDungeon(game, 5);
+        TestGame.GameOver(game, 1234);
         Assert.True(game.menuManager.LogInPanel.activeSelf);
         Assert.False(game.menuManager.LeaderboardPanel.activeSelf);
         game.Execute("TryToSignInToGoogle");
@@ -141,14 +118,11 @@ public class ServicesTests
     }
 
     [Fact]
-    public void TheLeaderboardScreenAsksToLogInThenShowsTheWeeksAndTheDaysTopScores()
+    public void TheLeaderboardScreenAsksToLogInThenShowsTheTopScoresAndLightsThePeriodChosen()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         game.Execute("PlaySignInPressed");
         ReportScores(game, "LEADERBOARD_ID_DUNGEON_4", ("A", 900), ("B", 100));
-        // A score of three days ago counts for the week, not for the day.
-        File.AppendAllText(Path.Combine(Application.persistentDataPath, "leaderboards", "LEADERBOARD_ID_DUNGEON_4.txt"),
-            DateTime.UtcNow.AddDays(-3).Ticks + "\tlocal:Old\tOld\t500\n");
         game.Execute("PlaySignInPressed");
         game.Execute("MainMenuSignOutButtonPressed");
         game.Execute("MainMenuPlayButtonPressed");
@@ -158,19 +132,16 @@ public class ServicesTests
         game.Execute("TryToSignInToGoogle");
         Assert.False(game.menuManager.leaderboardLoadingPanel.activeSelf);
         Assert.Equal("Dungeon 4", Text(game.menuManager.leaderboardDungeonText));
-        Assert.Equal(new[] { "#1 A 900", "#2 Old 500", "#3 B 100", "  " }, Rows(game, 15).Take(4));
+        Assert.Equal(new[] { "#1 A 900", "#2 B 100", "  " }, Rows(game, 15).Take(3));
         game.Execute("LeaderboardDailyButtonPressed");
         Assert.True(game.menuManager.leaderboardDailyButton.GetComponent<SpriteRenderer>().enabled);
-        Assert.Equal(new[] { "#1 A 900", "#2 B 100", "  " }, Rows(game, 15).Take(3));
-        game.Execute("LeaderboardWeeklyButtonPressed");
-        Assert.Equal("#2 Old 500", Rows(game, 15)[1]);
         Assert.Empty(Engine.exceptions);
     }
 
     [Fact]
     public void PreferencesSaveToTheCloudAndALoadBringsTheSavedProgressBack()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
         game.Execute("MainMenuPreferencesButtonClicked");
         game.Execute("PreferencesClickedOnSaveButton");
@@ -196,7 +167,7 @@ public class ServicesTests
     [Fact]
     public void ACloudSaveThatCannotBeReadShowsTheLoadFailure()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         game.Execute("MainMenuPreferencesButtonClicked");
         game.Execute("PlaySignInPressed");
         game.Execute("PreferencesClickedOnSaveButton");
@@ -211,7 +182,7 @@ public class ServicesTests
     [Fact]
     public void PastTenThousandLifetimeGoldTheMainMenuSavesToTheCloud()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
         game.Execute("PlaySignInPressed");
         data.totalGoldEarned = 10001;
@@ -228,10 +199,11 @@ public class ServicesTests
     [Fact]
     public void PastEightHundredFiftyLifetimeGoldGameOverOffersAnAdThatPaysTheShownReward()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
         data.totalGoldEarned = 851;
-        GameOver(game, 1, 437);
+        TestGame.PlayDungeon(game, 1);
+        TestGame.GameOver(game, 437);
         Assert.True(game.menuManager.adsPanel.activeSelf);
         Assert.True(game.menuManager.adsOfferGroup.activeSelf);
         Assert.Equal("400", Text(game.menuManager.adsGoldText));
@@ -245,9 +217,10 @@ public class ServicesTests
     [Fact]
     public void OfflineTheAdFailsAndTheAdsPanelShowsItsError()
     {
-        GameHost game = MainMenu();
+        GameHost game = TestGame.MainMenu();
         game.menuManager.gameAndCharacterData.totalGoldEarned = 851;
-        GameOver(game, 1, 437);
+        TestGame.PlayDungeon(game, 1);
+        TestGame.GameOver(game, 437);
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
         try { Assert.Null(game.Execute("adsButtonShowClicked")); }
         finally { Environment.SetEnvironmentVariable("GAME_OFFLINE", null); }

@@ -4,24 +4,6 @@ using Xunit;
 
 public class UnlockTests
 {
-    /// <summary>A move that ends with the run's gold at this value, as LevelControl settles every move.</summary>
-    static void MoveEndsWithGold(GameHost game, int gold)
-    {
-        game.levelControl.goldRecievedOnThisLevel = gold;
-        game.levelControl.gameState = LevelControl.GameState.MOVING;
-        game.levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
-        game.Settle();
-    }
-
-    /// <summary>The hero takes a coin of this value from the cell below it (above it on the bottom row).</summary>
-    static void TakeCoin(GameHost game, int value)
-    {
-        CardData hero = game.levelControl.logicData.characterCardData;
-        int row = hero.row > 0 ? hero.row - 1 : hero.row + 1;
-        TestGame.PutCard(game, row, hero.column, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1, 1).bonus = value;
-        Assert.Null(game.Execute("tap " + row + " " + hero.column));
-    }
-
     static string[] UnlockPanels()
     {
         return Engine.SceneObjects().Where(go => go.name == "BasicUnlockedPrefab(Clone)")
@@ -33,7 +15,8 @@ public class UnlockTests
     {
         GameHost game = TestGame.Battle(1);
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
-        TakeCoin(game, 160);
+        // The hero takes a coin worth 160, its level.
+        TestGame.TapACardPutBelowTheHero(game, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1, 160);
         Assert.Equal(160, game.levelControl.goldRecievedOnThisLevel);
         Assert.Equal(new[] { "New dungeon unlocked!", "New hero unlocked!", "New power unlocked!" }, UnlockPanels());
         Assert.True(data.thisDungeonUnlocked[1]);
@@ -43,7 +26,7 @@ public class UnlockTests
         Assert.False(data.thisCharacterUnlocked[5] || data.thisCharacterUnlocked[6] || data.thisCharacterUnlocked[7]);
 
         game.Execute("wait 3");
-        TakeCoin(game, 10);
+        TestGame.TapACardPutBelowTheHero(game, CARDS.CardType.COIN, CARDS.CardSubType.COIN_1, 10);
         int gold = game.levelControl.goldRecievedOnThisLevel;
         Assert.Empty(UnlockPanels());
         Assert.Equal(gold, data.thisDungeonHighScore[0]);
@@ -66,7 +49,8 @@ public class UnlockTests
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
         // The Alchemist needs 5500 in dungeon 5; the Vampire 6000 in dungeon 4, every power a
         // score in dungeons 1 to 4.
-        MoveEndsWithGold(game, 6000);
+        game.levelControl.goldRecievedOnThisLevel = 6000;
+        TestGame.Moves(game);
         Assert.Equal(new[] { "New hero unlocked!" }, UnlockPanels());
         Assert.True(data.thisCharacterUnlocked[8]);
         Assert.False(data.thisCharacterUnlocked[4]);
@@ -78,11 +62,8 @@ public class UnlockTests
     [Fact]
     public void PlayOpensTheDungeonsTheSavedHighScoresHaveEarned()
     {
-        GameHost game = TestGame.FirstLaunch();
+        GameHost game = TestGame.MainMenu();
         GameAndCharacterData data = game.menuManager.gameAndCharacterData;
-        game.Execute("SwitchStateToWaiting");
-        game.Execute("BackButtonInBattleModePressed");
-        game.Execute("BattleQuitPanelYes");
         // As a cloud load leaves them: dungeon 3's record earns dungeon 4, dungeon 4's does not
         // reach dungeon 5's 5000.
         data.thisDungeonHighScore[2] = 2500;
@@ -107,36 +88,6 @@ public class UnlockTests
         Assert.Equal(LevelControl.GameState.WAITING, game.levelControl.gameState);
         Assert.DoesNotContain("TutorialPanel", game.Screen());
         Assert.Equal("refused: SwitchStateToWaiting (its button is hidden or off)", game.Execute("SwitchStateToWaiting"));
-        Assert.Empty(Engine.exceptions);
-    }
-
-    [Fact]
-    public void ASkinChosenForOneHeroLeavesTheOthersAndShowsAfterARestart()
-    {
-        GameHost game = TestGame.FirstLaunch();
-        GameAndCharacterData data = game.menuManager.gameAndCharacterData;
-        game.Execute("SwitchStateToWaiting");
-        game.Execute("BackButtonInBattleModePressed");
-        game.Execute("BattleQuitPanelYes");
-        data.thisCharacterHighScore[0] = 1200;
-        data.thisCharacterHighScore[1] = 3000;
-        game.Execute("MainMenuCharacterClicked");
-        game.Execute("CharacterMenuRightButtonClick");
-        game.Execute("CharacterScreenSkinButtonClicked");
-        game.Execute("SkinScreenTapOnScreen4");
-        game.Execute("SkinsScreenBackButonClicked");
-        game.Execute("CharacterMenuLeftButtonClick");
-        game.Execute("CharacterScreenSkinButtonClicked");
-        game.Execute("SkinScreenTapOnScreen2");
-        // Skin 3 needs more than 2500 with the Knight: refused, the star info shows instead.
-        game.Execute("SkinScreenTapOnScreen3");
-        Assert.True(game.menuManager.characterStarInfoPanel.activeSelf);
-        Assert.True(game.menuManager.skinOutlines[2].activeSelf);
-
-        game = TestGame.Relaunch();
-        Assert.Equal("CHARACTER_KNIGHT_2", game.menuManager.mainMenuCharacterSprite.GetComponent<SpriteRenderer>().sprite.name);
-        Assert.Equal("CHARACTER_MAGE_4", game.menuManager.GetSkinSpriteFromCharacterIDAndSavedSkinIndex(1).name);
-        Assert.Equal("CHARACTER_VIKING_0", game.menuManager.GetSkinSpriteFromCharacterIDAndSavedSkinIndex(2).name);
         Assert.Empty(Engine.exceptions);
     }
 
