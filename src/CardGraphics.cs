@@ -773,9 +773,9 @@ public class CardGraphics : MonoBehaviour
 
     void TurnOffAllConstantEffects() {
         effectSquareSprite.enabled = false;
-        if (poisonConstantparticleGameObject != null) { Destroy(poisonConstantparticleGameObject); }
-        if (healingConstantparticleGameObject != null) { Destroy(healingConstantparticleGameObject); }
-        if (fireConstantparticleGameObject != null) { Destroy(fireConstantparticleGameObject); }
+        if (poisonConstantparticleGameObject != null) { Destroy(poisonConstantparticleGameObject); poisonConstantparticleGameObject = null; }
+        if (healingConstantparticleGameObject != null) { Destroy(healingConstantparticleGameObject); healingConstantparticleGameObject = null; }
+        if (fireConstantparticleGameObject != null) { Destroy(fireConstantparticleGameObject); fireConstantparticleGameObject = null; }
     }
 
     void ShowBombExplosion() {

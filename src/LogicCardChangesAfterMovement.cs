@@ -238,11 +238,7 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
         if (cardData.cardType == CARDS.CardType.ENEMY
             || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.FIRE)))
         {
-            // A card already burning keeps its fire; switching it on again would take it away.
-            if (cardData.currentEffect != CardData.CardCurrentEffect.BURNING)
-            {
-                Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
-            }
+            Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
             cardData.currentEffect = CardData.CardCurrentEffect.BURNING;
             cardData.burningTimer = 3;
             Animate(cardData, CardGraphics.AnimationType.FIRE_HIT, delay, LevelControl.Direction.NULL);

@@ -243,7 +243,7 @@ public class LogicCollision : MonoBehaviour
     }
 
     /// <summary>
-    /// A sword's slash, doubled for a blow that kills. The hit lands after 0.2f.
+    /// A sword's slash, doubled for a blow that kills. The hit lands after 0.2 s.
     /// </summary>
     void ShowSwordAttack(CardData characterCardData, CardData enemy)
     {
@@ -314,11 +314,7 @@ public class LogicCollision : MonoBehaviour
     {
         if (health.cardSubType == CARDS.CardSubType.GRADUAL_HEALTH_INCREASE_SMALL || health.cardSubType == CARDS.CardSubType.GRADUAL_HEALTH_INCREASE_LARGE)
         {
-            // A hero already healing keeps its effect; switching it on again would take it away.
-            if (characterCardData.currentEffect != CardData.CardCurrentEffect.HEALING)
-            {
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_HEALING_CONSTANT_EFFECT, 0.2f));
-            }
+            graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.SWITCH_TO_HEALING_CONSTANT_EFFECT, 0.2f));
             characterCardData.currentEffect = CardData.CardCurrentEffect.HEALING;
             characterCardData.bonus = health.bonus;
             // The countdown CardData.InstantiateEmpty starts healing with.
