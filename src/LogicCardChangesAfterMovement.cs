@@ -339,12 +339,8 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
 
     void ShowHealing(CardData cardData, float delay)
     {
-        Animate(cardData, CardGraphics.AnimationType.HEALING_EFFECT, delay, LevelControl.Direction.NULL);
-        Animate(cardData, CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, delay, LevelControl.Direction.NULL);
-        if (cardData.cardType == CARDS.CardType.CHARACTER)
-        {
-            levelControl.logicCollision.RedrawCharacterAfterHealthChange(delay);
-        }
+        animationsEnd = Mathf.Max(animationsEnd, delay + 0.4f);
+        levelControl.logicCollision.ShowHealing(cardData, delay);
     }
 
     /// <summary>

@@ -602,13 +602,25 @@ public class LogicCollision : MonoBehaviour
     }
 
     /// <summary>Gives the hero health up to its max health, and shows it.</summary>
-    protected void HealCharacter(int health, float delay)
+    public void HealCharacter(int health, float delay)
     {
         CardData characterCardData = levelControl.logicData.characterCardData;
         characterCardData.health = Mathf.Min(characterCardData.maxHealth, characterCardData.health + health);
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, delay));
-        graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, delay));
-        RedrawCharacterAfterHealthChange(delay);
+        ShowHealing(characterCardData, delay);
+    }
+
+    /// <summary>
+    /// Shows the health a card has gained: the hero's, or an enemy's that the per-step changes
+    /// heal.
+    /// </summary>
+    public void ShowHealing(CardData cardData, float delay)
+    {
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, delay));
+        graphics.ExecuteCardAnimationForThisCardData(cardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, delay));
+        if (cardData.cardType == CARDS.CardType.CHARACTER)
+        {
+            RedrawCharacterAfterHealthChange(delay);
+        }
     }
 
     /// <summary>

@@ -141,11 +141,8 @@ public class LogicPowers : MonoBehaviour
         switch (powerData.powerID)
         {
             case 0: // health
-                characterCardData.health = Mathf.Min(characterCardData.maxHealth, characterCardData.health + powerData.powerStrength);
                 SendPowerParticleToCard(CardGraphics.AnimationType.HEALTH_POWER, characterCardData, powerData);
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALING_EFFECT, 0.5f));
-                graphics.ExecuteCardAnimationForThisCardData(characterCardData, new CardAnimationInstruction(CardGraphics.AnimationType.HEALTH_TEXT_INCREASE, 0.5f));
-                levelControl.logicCollision.RedrawCharacterAfterHealthChange(0.5f);
+                levelControl.logicCollision.HealCharacter(powerData.powerStrength, 0.5f);
                 return 0.5f;
 
             case 1: // damage to all enemies
