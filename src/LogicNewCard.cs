@@ -121,21 +121,26 @@ public class LogicNewCard : MonoBehaviour
         characterCardData.cardLevel = gameAndCharacterData.characterLevels[characterID];
         characterCardData.weaponSubTypeInPosession = cards.GetStartingWeaponBasedOnCharacter(characterCardData.cardSubType);
         characterCardData.mainWeaponAttackValue = LevelsData.GetStartingWeaponStrengthBasedOnGameLevel(levelControl.currentLevel);
-        characterCardData.material = GetMaterialOfThisWeapon(characterCardData.weaponSubTypeInPosession);
+        characterCardData.material = CreateWeaponCardData(characterCardData.weaponSubTypeInPosession, 0).material;
         // The same health the character screen shows: base health plus one per level.
         characterCardData.maxHealth = gameAndCharacterData.characterREALBaseHealth[characterID] + gameAndCharacterData.characterLevels[characterID];
         characterCardData.health = characterCardData.maxHealth;
         return characterCardData;
     }
 
-    CARDS.MaterialType GetMaterialOfThisWeapon(CARDS.CardSubType weaponSubType)
+    /// <summary>
+    /// A weapon card of this subtype and level, made as a card on the board would be, so its
+    /// attack and material follow the weapon's kind. It is not put on the board.
+    /// </summary>
+    public CardData CreateWeaponCardData(CARDS.CardSubType weaponSubType, int cardLevel)
     {
         CardData weapon = new CardData();
         weapon.InstantiateEmpty();
         weapon.cardType = CARDS.CardType.WEAPON;
         weapon.cardSubType = weaponSubType;
+        weapon.cardLevel = cardLevel;
         cards.PopulateHealthAndBonusDependingOnTypeAndSubtype(weapon);
-        return weapon.material;
+        return weapon;
     }
 
     CardData CreateEmptyCardDataInThisCell(int row, int column)

@@ -15,7 +15,6 @@ public class LogicPowers : MonoBehaviour
     LevelControl levelControl;
     MenuManager menuManager;
     POWERS powers;
-    CARDS cards;
     Graphics1 graphics;
 
     // The icons of this battle, in the order of their slots, and the pulsing outline of each.
@@ -27,7 +26,6 @@ public class LogicPowers : MonoBehaviour
         levelControl = GetComponent<LevelControl>();
         menuManager = GetComponent<MenuManager>();
         powers = GetComponent<POWERS>();
-        cards = GetComponent<CARDS>();
         graphics = GetComponent<Graphics1>();
     }
 
@@ -206,12 +204,7 @@ public class LogicPowers : MonoBehaviour
         {
             levelControl.SellCharacterWeaponWithoutSpecialWEaponEffects();
         }
-        CardData weaponCardData = new CardData();
-        weaponCardData.InstantiateEmpty();
-        weaponCardData.cardType = CARDS.CardType.WEAPON;
-        weaponCardData.cardSubType = weaponSubType;
-        weaponCardData.cardLevel = powerData.powerStrength;
-        cards.PopulateHealthAndBonusDependingOnTypeAndSubtype(weaponCardData);
+        CardData weaponCardData = levelControl.logicNewCard.CreateWeaponCardData(weaponSubType, powerData.powerStrength);
         characterCardData.weaponSubTypeInPosession = weaponSubType;
         characterCardData.mainWeaponAttackValue = weaponCardData.bonus;
         characterCardData.material = weaponCardData.material;
