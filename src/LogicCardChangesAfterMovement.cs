@@ -60,8 +60,8 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// An effect put on a card during the move itself is marked as started on this step and skips
-    /// this step's tick.
+    /// Poison or healing put on a card during the move itself is marked as started on this step
+    /// and skips this step's tick.
     /// </summary>
     void ApplyTimedEffect(CardData cardData)
     {
@@ -216,12 +216,18 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the hero, unless poison cannot hurt it, and the enemies can be poisoned.
+    /// Poison and fire take hold only of the enemies, and of the hero unless it is protected from
+    /// them.
     /// </summary>
+    bool TakesHold(CardData cardData, LogicCollision.DamageKind damageKind)
+    {
+        return cardData.cardType == CARDS.CardType.ENEMY
+            || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(damageKind));
+    }
+
     void Poison(CardData cardData, float delay)
     {
-        if (cardData.cardType == CARDS.CardType.ENEMY
-            || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.POISON)))
+        if (TakesHold(cardData, LogicCollision.DamageKind.POISON))
         {
             cardData.currentEffect = CardData.CardCurrentEffect.POISONED;
             cardData.poisonTimer = 3;
@@ -230,13 +236,11 @@ public class LogicCardChangesAfterMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// Like poison, fire only takes hold of the hero, unless fire cannot hurt it, and the enemies;
-    /// the burn then runs on the same three-step countdown as poison and healing.
+    /// The burn runs on the same three-step countdown as poison and healing.
     /// </summary>
     void SetOnFire(CardData cardData, float delay)
     {
-        if (cardData.cardType == CARDS.CardType.ENEMY
-            || (cardData.cardType == CARDS.CardType.CHARACTER && !levelControl.logicCollision.CharacterIsProtectedFrom(LogicCollision.DamageKind.FIRE)))
+        if (TakesHold(cardData, LogicCollision.DamageKind.FIRE))
         {
             Animate(cardData, CardGraphics.AnimationType.SWITCH_TO_BURNING_CONSTANT_EFFECT, delay, LevelControl.Direction.NULL);
             cardData.currentEffect = CardData.CardCurrentEffect.BURNING;
