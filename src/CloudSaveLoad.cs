@@ -169,10 +169,12 @@ public class CloudSaveLoad : MonoBehaviour
 		SerializedData data = new SerializedData();
 
 		BinaryFormatter formatter = new BinaryFormatter();
+		// The cloud bytes come from outside, so they go through the local save's type binder too.
+		formatter.Binder = new GameAndCharacterData.SaveDataBinder();
 		try {
 			
 
-			FileStream file = File.Open(Application.persistentDataPath + "/gameSaveNEW.dat", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/gameSaveNEW.dat", FileMode.Open);
 
 			data = (SerializedData)formatter.Deserialize(file);
 			
@@ -191,7 +193,7 @@ public class CloudSaveLoad : MonoBehaviour
 
 		TimeSpan GetTimeSpanFromSeconds(long seconds)
 	{
-		float timeInSeconds = Time.time;
+		float timeInSeconds = seconds;
 
 		int seconds1 = (int)timeInSeconds % 60;
 

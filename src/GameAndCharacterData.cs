@@ -87,9 +87,9 @@ public class GameAndCharacterData
         SerializedData data = new SerializedData();
         try
         {
-            // The stream is not closed if Deserialize throws; the catch just marks this file as
-            // failed.
-            FileStream file = File.Open(Application.persistentDataPath + "/gameSave.dat", FileMode.Open);
+            // The using closes the stream even if Deserialize throws, so the next save can still
+            // replace a damaged file; the catch marks this file as failed.
+            using FileStream file = File.Open(Application.persistentDataPath + "/gameSave.dat", FileMode.Open);
             data = (SerializedData)formatter.Deserialize(file);
             file.Close();
         }
@@ -104,7 +104,7 @@ public class GameAndCharacterData
         SerializedData data2 = new SerializedData();
         try
         {
-            FileStream file2 = File.Open(Application.persistentDataPath + "/spareGameSave.dat", FileMode.Open);
+            using FileStream file2 = File.Open(Application.persistentDataPath + "/spareGameSave.dat", FileMode.Open);
             // Reuses the first formatter, which has the type binder; formatter2 is never used.
             data2 = (SerializedData)formatter.Deserialize(file2);
             file2.Close();
@@ -139,7 +139,7 @@ public class GameAndCharacterData
             BinaryFormatter formatter = new BinaryFormatter();
             // File.Create truncates the old file before writing, so a failure partway leaves the
             // main file damaged; the separate spare file is the fallback for that.
-            FileStream file = File.Create(Application.persistentDataPath + "/gameSave.dat");
+            using FileStream file = File.Create(Application.persistentDataPath + "/gameSave.dat");
             formatter.Serialize(file, dataToSave);
             file.Close();
         }
@@ -156,7 +156,7 @@ public class GameAndCharacterData
         {
             SerializedData dataToSave = GetSerializedCopyOfGameData();
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream file = File.Create(Application.persistentDataPath + "/spareGameSave.dat");
+            using FileStream file = File.Create(Application.persistentDataPath + "/spareGameSave.dat");
             formatter.Serialize(file, dataToSave);
             file.Close();
         }
@@ -377,7 +377,7 @@ public class GameAndCharacterData
     /// Accepts SerializedData, plus primitive or string types and their arrays from mscorlib; every
     /// other type throws, and the load treats that file as failed.
     /// </summary>
-    sealed class SaveDataBinder : SerializationBinder
+    public sealed class SaveDataBinder : SerializationBinder
     {
         public override System.Type BindToType(string assemblyName, string typeName)
         {

@@ -13,14 +13,14 @@ public class LevelSaveLoad  {
 	public void Save() {
 		BinaryFormatter bf = new BinaryFormatter ();
 		MonoBehaviour.print ("save location = " + Application.persistentDataPath);
-		FileStream file = File.Create (Application.persistentDataPath + "/levelSave.dat");
+		using FileStream file = File.Create (Application.persistentDataPath + "/levelSave.dat");
 		bf.Serialize (file, levelControl.logicData);
 		file.Close ();
 	}
 
 	public LogicData LoadLogicData() {
 		BinaryFormatter bf = new BinaryFormatter ();
-		FileStream file = File.Open (Application.persistentDataPath + "/levelSave.dat", FileMode.Open);
+		using FileStream file = File.Open (Application.persistentDataPath + "/levelSave.dat", FileMode.Open);
 		LogicData newLogic = (LogicData) bf.Deserialize (file);
 		file.Close ();
 		MonoBehaviour.print ("LoadLogicData finished!");

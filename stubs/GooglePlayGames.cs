@@ -212,7 +212,7 @@ namespace GooglePlayGames
             }
         }
 
-        /// <summary>The committed bytes of each save, per player, in files; the newest is the one selected.</summary>
+        /// <summary>The committed bytes and played time of each save, per player, in files; the newest is the one selected.</summary>
         class SavedGames : ISavedGameClient
         {
             readonly LocalPlayer player;
@@ -259,6 +259,7 @@ namespace GooglePlayGames
                 {
                     File.WriteAllBytes(Path.Combine(Folder(), metadata.Filename + ".save"), updatedBinaryData);
                     File.WriteAllText(Path.Combine(Folder(), metadata.Filename + ".description"), updateForMetadata.description ?? "");
+                    File.WriteAllText(Path.Combine(Folder(), metadata.Filename + ".playedTime"), updateForMetadata.playedTime.ToString());
                     status = SavedGameRequestStatus.Success;
                     written = Describe(metadata.Filename);
                 }

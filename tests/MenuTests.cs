@@ -573,6 +573,22 @@ public class MenuTests
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "gameSave.dat"), "damaged");
         game = TestGame.Relaunch();
         Assert.Equal("640", Text(game.menuManager.goldText));
+
+        // The launch that found a save damaged lets go of it, so the next save replaces it: the
+        // main one at the main menu, the spare at a game over.
+        game.menuManager.gameAndCharacterData.totalGoldInPosession = 700;
+        game.Execute("MainMenuPreferencesButtonClicked");
+        game.Execute("PreferencesScreenBackButtonClicked");
+        game = TestGame.Relaunch();
+        Assert.Equal("700", Text(game.menuManager.goldText));
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "spareGameSave.dat"), "damaged");
+        game = TestGame.Relaunch();
+        TestGame.PlayDungeon(game, 1);
+        game.menuManager.gameAndCharacterData.totalGoldInPosession = 800;
+        TestGame.GameOver(game, 10);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "gameSave.dat"), "damaged");
+        game = TestGame.Relaunch();
+        Assert.Equal("800", Text(game.menuManager.goldText));
         Assert.Empty(Engine.exceptions);
     }
 }

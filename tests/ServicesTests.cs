@@ -151,8 +151,11 @@ public class ServicesTests
         game.Execute("PlaySignInPressed");
         data.totalGoldInPosession = 777;
         data.SaveData();
+        // The save's played time is the game's played seconds, 1 h 2 min 5 s here.
+        data.totalDaysPlayed = 3725;
         game.Execute("PreferencesClickedOnSaveButton");
         Assert.Equal("Game saved to the cloud.", Text(game.menuManager.preferencesSuccessOrFailureText));
+        Assert.Equal("01:02:05", File.ReadAllText(Path.Combine(Application.persistentDataPath, "cloud", "Player", "GameSave.playedTime")));
         game.Execute("PreferencesCloseSaveOrLoadMessagePanel");
 
         data.totalGoldInPosession = 5;
