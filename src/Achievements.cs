@@ -43,9 +43,8 @@ public class Achievements : MonoBehaviour
         gameAndCharacterData.achievementProgress[0] = 0;
         gameAndCharacterData.achievementProgress[5]++;
 
-        // Strictly greater than the target: with a target of 10000, the 10001st chest unlocks it,
-        // not the 10000th.
-        if(gameAndCharacterData.achievementProgress[5] > gameAndCharacterData.achievementTargetValue[5] && !gameAndCharacterData.achievementUnlocked[5])
+        // Reaching the target unlocks it: with a target of 10000, the 10000th chest does.
+        if(gameAndCharacterData.achievementProgress[5] >= gameAndCharacterData.achievementTargetValue[5] && !gameAndCharacterData.achievementUnlocked[5])
         {
             gameAndCharacterData.achievementUnlocked[5] = true;
             ShowAchievementsUnlockedPanel();

@@ -64,6 +64,7 @@ public class CardData
         row = 0;
         column = 0;
         cardRotationInDegrees = 0;
+        thisCardAgeInSteps = 0;
         cardType = CARDS.CardType.NULL;
         cardSubType = CARDS.CardSubType.NULL;
         weaponSubTypeInPosession = CARDS.CardSubType.NULL;

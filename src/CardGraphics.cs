@@ -293,6 +293,7 @@ public class CardGraphics : MonoBehaviour
             Quaternion rotation = portalPrefab.GetComponent<Transform>().rotation;
             Vector3 position = new Vector3(0f, 0f, 0f);
             Transform parentTransform = objectForAnimations.GetComponent<Transform>();
+            Destroy(portalGameObject);
             portalGameObject = Instantiate(portalPrefab, position, rotation, parentTransform);
             portalGameObject.GetComponent<Transform>().localPosition = new Vector3(0f,0f, -0.1f);
             
@@ -391,18 +392,18 @@ public class CardGraphics : MonoBehaviour
         if (endRotation.z < 0f) {
             endRotation = new Vector3(0f, 0f, 360f) + endRotation;
         }
-        int totalRotation = 0;
+        float totalRotation = 0;
         while (totalRotation < 90)
         { 
-            // The step is truncated to whole degrees. At deltaTime 0.016 this gives -4.8, which
-            // becomes -4 degrees per frame.
-            int rotationThisUpdate = (int)(-300f * Time.deltaTime);
+            // The step is not rounded, so even a very short frame turns the sprite a little. At
+            // deltaTime 0.016 this gives -4.8 degrees per frame.
+            float rotationThisUpdate = -300f * Time.deltaTime;
             totalRotation += -1 * rotationThisUpdate;
             mainspriteTransform.Rotate(new Vector3(0f, 0f, rotationThisUpdate));
             
             yield return null;
         }
-        // The final value is set directly, because the summed integer steps can overshoot 90.
+        // The final value is set directly, because the summed steps can overshoot 90.
         mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)(thisCardData.cardRotationInDegrees));
     }
 

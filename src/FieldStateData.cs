@@ -23,6 +23,7 @@ public struct FieldStateData  {
     public int currentDifficulty;
 
    public void NullifyData() {
+        numberOfCoinsOnTheMap = 0;
         numberOfHealthsOnTheMap = 0;
         numberOfSwordsOnTheMap = 0;
         numberOfWandsOnTheMap = 0;

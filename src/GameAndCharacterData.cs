@@ -341,8 +341,8 @@ public class GameAndCharacterData
         maxLevelOfCharacter = new int[20] { 8, 7, 7, 7, 6, 7, 7, 7, 7, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6, 6 };
         pricesToUpgradeCharacter = new int[20] { 0, 300, 2000, 8000, 20000, 50000, 70000, 5000000, 5000000, 10, 10, 10, 6, 6, 6, 6, 6, 6, 6, 6 };
 
-        // Indexed like achievementProgress. Only 5 (chests, compared with >), 7 (gold) and 8
-        // (score) are read; the zeros are unused.
+        // Indexed like achievementProgress. Only 5 (chests), 7 (gold) and 8 (score) are read; the
+        // zeros are unused.
         achievementTargetValue = new long[12] { 0, 0, 0, 0, 0, 10000, 0, 30000, 9000, 0, 0, 0 };
     }
 

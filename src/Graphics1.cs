@@ -199,10 +199,10 @@ public class Graphics1 : MonoBehaviour {
     IEnumerator CallGameOverMethodAfterDelay(float delay, int level, int score)
     {
         yield return new WaitForSeconds(delay);
-		// The played time is moved into the saved total and then reset, so calling this a second
-		// time adds no time twice.
+		// The whole seconds of played time are moved into the saved total and taken off, so calling
+		// this a second time adds no time twice and the fraction is kept.
 		menuManager.gameAndCharacterData.totalDaysPlayed += (int)menuManager.incrementInTotalPlayedTime;
-		menuManager.incrementInTotalPlayedTime = 0;
+		menuManager.incrementInTotalPlayedTime -= (int)menuManager.incrementInTotalPlayedTime;
 		menuManager.gameAndCharacterData.SaveData ();
         menuManager.GameOverShowGameOverPanel();
         // A cloud save runs only after lifetime gold passes 10000, so new players never trigger

@@ -276,20 +276,20 @@ public class LevelControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing unless still MOVING, so a game over during this step stops the save and the
-    /// switch back to WAITING.
+    /// Does nothing unless still MOVING after the delay, so a game over or a quit during this step
+    /// stops the save and the switch back to WAITING.
     /// </summary>
     private IEnumerator SwitchToWaitingAfterDelay(float delay)
     {
+        yield return new WaitForSeconds(delay);
         if (gameState == GameState.MOVING)
         {
-            yield return new WaitForSeconds(delay);
             logicCheckForThreeCoinsInARow.CheckForThreeCoinsInARow();
             checkForUnlocks.CheckForUnlocksAndShowPanels(currentLevel, goldRecievedOnThisLevel, gameAndCharacterData.characterSelected);
-            // Elapsed play time is moved into the saved total and then zeroed, so it is counted
-            // only once.
+            // The whole seconds of elapsed play time are moved into the saved total and taken
+            // off, so each is counted only once and the fraction waits for the next move.
             gameAndCharacterData.totalDaysPlayed += (int)menuManager.incrementInTotalPlayedTime;
-            menuManager.incrementInTotalPlayedTime = 0;
+            menuManager.incrementInTotalPlayedTime -= (int)menuManager.incrementInTotalPlayedTime;
             gameAndCharacterData.SaveData();
             gameState = GameState.WAITING;
         }

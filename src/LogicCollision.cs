@@ -152,7 +152,8 @@ public class LogicCollision : MonoBehaviour
 
     /// <summary>
     /// LevelControl then runs the per-step changes and the powers, checks for game over, saves and
-    /// returns to WAITING. The hurricane and the room last as long as the move.
+    /// returns to WAITING. The hurricane and the room last as long as the move. A quit or a game
+    /// over during the wait ends the move there.
     /// </summary>
     IEnumerator FinishTheMoveAfterDelay(float delay)
     {
@@ -160,7 +161,10 @@ public class LogicCollision : MonoBehaviour
         // LogicData's value for no hurricane.
         levelControl.logicData.hurricaneRow = 999;
         levelControl.logicData.newRoom = false;
-        levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
+        if (levelControl.gameState == LevelControl.GameState.MOVING)
+        {
+            levelControl.DoAfterCollisionLogicDoesItsThingAndAllMovementStops();
+        }
     }
 
     /// <summary>

@@ -97,7 +97,7 @@ public class LogicNewCard : MonoBehaviour
 
     /// <summary>
     /// A blank card that keeps its cell and ID, so the card object on the board goes on showing it.
-    /// InstantiateEmpty keeps the age; the card is new and acts from the next step on.
+    /// The age starts again at 0; the card is new and acts from the next step on.
     /// </summary>
     void EmptyThisCardDataInPlace(CardData cardData)
     {

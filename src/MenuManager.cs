@@ -528,8 +528,8 @@ public class MenuManager : MonoBehaviour {
     LogicPowers logicPowers;
 
     /// <summary>
-    /// Seconds played since the last visit to the main menu. SceneTransitionFinished moves the
-    /// whole seconds into totalDaysPlayed and then resets this.
+    /// Seconds played and not yet counted. Arriving at the main menu, the end of each move and the
+    /// game over move the whole seconds into totalDaysPlayed and keep only the fraction here.
     /// </summary>
     public float incrementInTotalPlayedTime;
 
@@ -967,11 +967,11 @@ public class MenuManager : MonoBehaviour {
 
 
 
-            // Only whole seconds are added, and the fraction is discarded when the counter resets.
-            // For example, 12.7 accumulated seconds add 12 and the 0.7 is lost.
+            // Only whole seconds are added, and the fraction stays for the next count. For
+            // example, 12.7 accumulated seconds add 12 and 0.7 is kept.
             gameAndCharacterData.totalDaysPlayed += (int)incrementInTotalPlayedTime;
 
-            incrementInTotalPlayedTime = 0f;
+            incrementInTotalPlayedTime -= (int)incrementInTotalPlayedTime;
 
             // Progress is written to disk on every arrival at the main menu, after a battle
             // included.

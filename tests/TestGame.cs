@@ -77,13 +77,16 @@ public static class TestGame
     /// <summary>
     /// Makes the card in that cell a card of the given kind and level, in place, as the new-card
     /// logic fills one (health and bonus from the level, a rotating trap's facings), and redraws it.
+    /// It keeps the age of the card it replaces, so it acts on the steps that card would have.
     /// </summary>
     public static CardData PutCard(GameHost game, int row, int column, CARDS.CardType type, CARDS.CardSubType subType, int level)
     {
         CardData card = game.levelControl.logicData.cardsDataArray[row, column];
         int id = card.ID;
+        int age = card.thisCardAgeInSteps;
         card.InstantiateEmpty();
         card.ID = id;
+        card.thisCardAgeInSteps = age;
         card.row = row;
         card.column = column;
         card.cardType = type;
