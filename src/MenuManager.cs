@@ -802,9 +802,9 @@ public class MenuManager : MonoBehaviour {
         incrementInTotalPlayedTime += Time.deltaTime;
 
 
-        // GetKey is true on every frame the key is held, so these branches run on each of those
-        // frames, not just once per press.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so a held key goes back one
+        // screen and does not reach the main menu's quit panel during the switch.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (activeScreen == mainMenuScreen)
             {
@@ -980,9 +980,9 @@ public class MenuManager : MonoBehaviour {
             ShowMainMenuElements();
 
             // Cloud autosave runs only for players past 10000 lifetime gold. It is also skipped
-            // while the preferences screen object is still active, so it does not run alongside a
-            // manual save or load started there.
-            if (gameAndCharacterData.totalGoldEarned > 10000 && !preferencesScreen.activeSelf)
+            // while the save dots show a manual save from preferences still running, so the two do
+            // not run alongside each other.
+            if (gameAndCharacterData.totalGoldEarned > 10000 && !preferencesSaveDots.activeSelf)
             {
                 cloudSaveLoad.SaveToCloud("AutoSave");
             }
