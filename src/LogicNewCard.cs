@@ -97,7 +97,7 @@ public class LogicNewCard : MonoBehaviour
 
     /// <summary>
     /// A blank card that keeps its cell and ID, so the card object on the board goes on showing it.
-    /// The age starts again at 0; the card is new and acts from the next step on.
+    /// InstantiateEmpty starts the age again at 0; the card is new and acts from the next step on.
     /// </summary>
     void EmptyThisCardDataInPlace(CardData cardData)
     {
@@ -105,7 +105,6 @@ public class LogicNewCard : MonoBehaviour
         int column = cardData.column;
         int ID = cardData.ID;
         cardData.InstantiateEmpty();
-        cardData.thisCardAgeInSteps = 0;
         cardData.ID = ID;
         cardData.row = row;
         cardData.column = column;
