@@ -2509,13 +2509,13 @@ public class MenuManager : MonoBehaviour {
     {
         int characterID = characterIDShownInCharacterMenu;
 
-        int moneyToUpgrade = gameAndCharacterData.goldToUnlockCharacters[characterID];
+        int goldToUnlock = gameAndCharacterData.goldToUnlockCharacters[characterID];
 
 
-        if (moneyToUpgrade <= gameAndCharacterData.totalGoldInPosession)
+        if (goldToUnlock <= gameAndCharacterData.totalGoldInPosession)
         {
             // buy the upgrade
-            gameAndCharacterData.totalGoldInPosession -= moneyToUpgrade;
+            gameAndCharacterData.totalGoldInPosession -= goldToUnlock;
             gameAndCharacterData.thisCharacterUnlocked[characterID] = true;
 
             // redraw upgrade panel
