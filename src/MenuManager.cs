@@ -4103,11 +4103,11 @@ public class MenuManager : MonoBehaviour {
         return BaseName;
     }
 
-    public Sprite GetSkinSpriteFromCharacterIDAndSkinID(int characterID, int spriteID)
+    public Sprite GetSkinSpriteFromCharacterIDAndSkinID(int characterID, int skinID)
     {
         string characterBaseName = GetCharacterBaseNameWithoutSprite(characterID);
         // For example, character 1 with skin 2 loads "Textures/Cards/CHARACTER_MAGE_2".
-        string characterSpriteName = characterBaseName + "_" + spriteID.ToString();
+        string characterSpriteName = characterBaseName + "_" + skinID.ToString();
         return Resources.Load<Sprite>("Textures/Cards/" + characterSpriteName);
     }
 
