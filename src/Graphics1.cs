@@ -55,9 +55,9 @@ public class Graphics1 : MonoBehaviour {
         StartCoroutine(TurnAllCardsAfterDelay(0.01f));
     }
 
-    IEnumerator TurnAllCardsAfterDelay(float delay1)
+    IEnumerator TurnAllCardsAfterDelay(float startDelay)
     {
-        yield return new WaitForSeconds(delay1);
+        yield return new WaitForSeconds(startDelay);
         foreach (GameObject card in cardsGameObjectList)
         {
             CardGraphics cardGraphics = card.GetComponent<CardGraphics>();
@@ -166,7 +166,7 @@ public class Graphics1 : MonoBehaviour {
     IEnumerator DestroyAllCardsOnGameOver (float delay, int level, int score)
     {
         yield return new WaitForSeconds(delay);
-        float delay2 = 0.1f;
+        float dyingDelay = 0.1f;
         // Only non-character cards get a growing delay, so they fall one after another. A
         // three-row grid uses 0.14 s steps and other grids 0.07 s, so with 8 such cards the last
         // starts at 0.1 + 7 × 0.14 = 1.08 s on a three-row grid.
@@ -176,14 +176,14 @@ public class Graphics1 : MonoBehaviour {
             cardGraphics.StopAllCoroutinesOfThisCard();
             if (cardGraphics.thisCardData.cardType != CARDS.CardType.CHARACTER)
             {
-                cardGraphics.AnimateCardDying(delay2);
+                cardGraphics.AnimateCardDying(dyingDelay);
                 if (levelControl.logicData.rowWidth == 3)
                 {
-                    delay2 += 0.14f;
+                    dyingDelay += 0.14f;
                 }
                 else
                 {
-                    delay2 += 0.07f;
+                    dyingDelay += 0.07f;
                 }
             }
             else
