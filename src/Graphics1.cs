@@ -81,9 +81,9 @@ public class Graphics1 : MonoBehaviour {
         int column = cardData.column;
         // The prefab is loaded from Resources on every call, so a renamed or moved
         // "Prefabs/CardPrefab" breaks every card spawn at run time.
-        GameObject tempCard = (GameObject)Resources.Load("Prefabs/CardPrefab");
+        GameObject cardPrefab = (GameObject)Resources.Load("Prefabs/CardPrefab");
         Vector3 position = cardDimentions.GetCardPositionDependingOnRowAndColumn(row, column);
-        GameObject newCard = (GameObject)Instantiate(tempCard, position, Quaternion.identity);
+        GameObject newCard = Instantiate(cardPrefab, position, Quaternion.identity);
         // A grid four rows wide shrinks each card to three quarters of its size so it fits the
         // same screen area.
         if (levelControl.logicData.rowWidth == 4)
