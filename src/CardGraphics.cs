@@ -131,7 +131,7 @@ public class CardGraphics : MonoBehaviour
 
         SetCardAnimationIdle();
         
-        mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)(thisCardData.cardRotationInDegrees));
+        mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, thisCardData.cardRotationInDegrees);
 
         healthText.GetComponent<TextMesh>().text = thisCardData.health.ToString();
         bonusText.GetComponent<TextMesh>().text =  thisCardData.bonus.ToString();
@@ -311,7 +311,7 @@ public class CardGraphics : MonoBehaviour
         secondSpriteRenderer.enabled = true;
         secondSpriteRenderer.sprite = Resources.Load<Sprite>("Textures/Cards/CTHULHU_EYE");
         if (levelControl.logicData.characterCardData != null) {
-            Vector3 normalCharacterPos = (Vector3)logicHelperMethods.GetNormalVector3FromCard1ToCard2(thisCardData, levelControl.logicData.characterCardData);
+            Vector3 normalCharacterPos = logicHelperMethods.GetNormalVector3FromCard1ToCard2(thisCardData, levelControl.logicData.characterCardData);
             // The eye is nudged 0.05 units toward the character and placed 0.06 in front of the
             // card so it draws on top.
             secondSpriteRenderer.gameObject.GetComponent<Transform>().localPosition = normalCharacterPos * 0.05f + new Vector3(0f, 0f, -0.06f);
@@ -387,8 +387,8 @@ public class CardGraphics : MonoBehaviour
     {
         // The sprite jumps to its rotation plus 90, then turns back clockwise to the stored
         // rotation.
-        mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)(thisCardData.cardRotationInDegrees + 90));
-        Vector3 endRotation = new Vector3(0f, 0f, (float)thisCardData.cardRotationInDegrees);
+        mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, thisCardData.cardRotationInDegrees + 90);
+        Vector3 endRotation = new Vector3(0f, 0f, thisCardData.cardRotationInDegrees);
         if (endRotation.z < 0f) {
             endRotation = new Vector3(0f, 0f, 360f) + endRotation;
         }
@@ -404,7 +404,7 @@ public class CardGraphics : MonoBehaviour
             yield return null;
         }
         // The final value is set directly, because the summed steps can overshoot 90.
-        mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)(thisCardData.cardRotationInDegrees));
+        mainspriteTransform.localEulerAngles = new Vector3(0.0f, 0.0f, thisCardData.cardRotationInDegrees);
     }
 
 
