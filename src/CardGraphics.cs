@@ -564,20 +564,20 @@ public class CardGraphics : MonoBehaviour
 
     void ShowPortalBlackTexture() {
         GameObject portalBlackTexturePrefab = (GameObject)Resources.Load("Prefabs/Portal/PortalBlackTexturePrefab");       
-        GameObject portalBlackObject = Instantiate(portalBlackTexturePrefab);
+        Instantiate(portalBlackTexturePrefab);
     }
 
 
-    IEnumerator ShowPortalMessage(float delay, int textCode1) {
+    IEnumerator ShowPortalMessage(float delay, int textCode) {
         yield return new WaitForSeconds(delay);
 
         int languageID = menuManager.gameAndCharacterData.languageID;
         GameObject portalTextObject = (GameObject)Resources.Load("Prefabs/Portal/PortalRoomMessage");
-        GameObject textObject1 = portalTextObject.GetComponent<ReferenceToTextChild>().textObject;
+        GameObject textObject = portalTextObject.GetComponent<ReferenceToTextChild>().textObject;
         // The text code is written to the prefab asset before instantiating, so the clone shows
         // this message.
-        textObject1.GetComponent<TextController111>().textCode = textCode1;
-        GameObject tutorialArrowObject = Instantiate(portalTextObject);
+        textObject.GetComponent<TextController111>().textCode = textCode;
+        Instantiate(portalTextObject);
 
     }
 
