@@ -1006,10 +1006,10 @@ public class CardGraphics : MonoBehaviour
     {
         int row = thisCardData.row;
         int column = thisCardData.column;
-        GameObject fireObject = (GameObject)Resources.Load("Prefabs/EffectPrefabs/Poison/PoisonImplosion");
+        GameObject poisonObject = (GameObject)Resources.Load("Prefabs/EffectPrefabs/Poison/PoisonImplosion");
         Vector3 position = cardDimentions.GetCardPositionDependingOnRowAndColumn(row, column) + new Vector3(0f, 0f, -0.5f);
-        GameObject createdFire = Instantiate(fireObject, position, Quaternion.identity);
-        createdFire.GetComponent<Transform>().localEulerAngles = new Vector3(-90, 0, 0);
+        GameObject createdPoison = Instantiate(poisonObject, position, Quaternion.identity);
+        createdPoison.GetComponent<Transform>().localEulerAngles = new Vector3(-90, 0, 0);
     }
     void ShowIceImplosion()
     {
