@@ -1041,15 +1041,15 @@ public class CardGraphics : MonoBehaviour
 
         yield return new WaitForSeconds(delay);
 
-        GameObject powerEffectObject = Resources.Load<GameObject>("Prefabs/EffectPrefabs/HurricaneEffect");
-        GameObject powerEffectTargetObject = Resources.Load<GameObject>("Prefabs/EffectPrefabs/HurricaneTarget");
+        GameObject hurricaneEffectPrefab = Resources.Load<GameObject>("Prefabs/EffectPrefabs/HurricaneEffect");
+        GameObject hurricaneTargetPrefab = Resources.Load<GameObject>("Prefabs/EffectPrefabs/HurricaneTarget");
 
-        GameObject target1 = Instantiate(powerEffectTargetObject, targetPos, Quaternion.identity);
+        GameObject hurricaneTarget = Instantiate(hurricaneTargetPrefab, targetPos, Quaternion.identity);
 
 
-        powerEffectObject.GetComponent<MoveGamobjectToTarget>().timeToMove = particleTravelTime;
-        powerEffectObject.GetComponent<MoveGamobjectToTarget>().target = target1;
-        Instantiate(powerEffectObject, hurricaneStartingPos, Quaternion.identity);
+        hurricaneEffectPrefab.GetComponent<MoveGamobjectToTarget>().timeToMove = particleTravelTime;
+        hurricaneEffectPrefab.GetComponent<MoveGamobjectToTarget>().target = hurricaneTarget;
+        Instantiate(hurricaneEffectPrefab, hurricaneStartingPos, Quaternion.identity);
 
     }
 
