@@ -575,11 +575,11 @@ public class CARDS : MonoBehaviour {
     /// Both ends of the range are inclusive. Subtypes without a range get (0, 0), so they never
     /// match any level from 1 upward.
     /// </summary>
-    public bool IsThisLevelInCardSubTypeLevelRange(CardSubType enemyType, int cardLevel)
+    public bool IsThisLevelInCardSubTypeLevelRange(CardSubType cardSubType, int cardLevel)
     {
-        var list = GetcardLevelRange(enemyType);
+        var levelRange = GetcardLevelRange(cardSubType);
 
-        if (cardLevel >= list.x && cardLevel <= list.y)
+        if (cardLevel >= levelRange.x && cardLevel <= levelRange.y)
             return true; 
         else
             return false;
