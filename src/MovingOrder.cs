@@ -14,26 +14,26 @@ public class MovingOrder : MonoBehaviour {
         //глобальная задача - переместить карты так, чтобы главный перс на ту клетку, которую он нажал
         MovingData movingData = new MovingData ();
 
-        int x = (int) mainPos.x;
-        int y = (int) mainPos.y;
-        int xE = (int) emptyPos.x;
-        int yE = (int) emptyPos.y;
+        int mainRow = (int) mainPos.x;
+        int mainColumn = (int) mainPos.y;
+        int emptyRow = (int) emptyPos.x;
+        int emptyColumn = (int) emptyPos.y;
 
 
         //определяем главное направление
         LevelControl.Direction mainDirection = LevelControl.Direction.NULL;
         LevelControl.Direction oppositeDirection;
 
-        if (x > xE) {
+        if (mainRow > emptyRow) {
             mainDirection = LevelControl.Direction.DOWN;
         }
-        if (x < xE) {
+        if (mainRow < emptyRow) {
             mainDirection = LevelControl.Direction.UP;
         }
-        if (y > yE) {
+        if (mainColumn > emptyColumn) {
             mainDirection = LevelControl.Direction.LEFT;
         }
-        if (y < yE) {
+        if (mainColumn < emptyColumn) {
             mainDirection = LevelControl.Direction.RIGHT;
         }
 
