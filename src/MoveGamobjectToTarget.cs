@@ -59,9 +59,9 @@ public class MoveGamobjectToTarget : MonoBehaviour
 			float t = Mathf.Min(timeAllreadySpendMoving / timeToMove, 1);
 			
 			Vector3 currentDirection = (randomDirection*(1f - t) + directionToTarget*t).normalized;
-			Vector3 direction = speed * Time.deltaTime * currentDirection;
+			Vector3 stepThisFrame = speed * Time.deltaTime * currentDirection;
 
-			thisTransform.position += direction;
+			thisTransform.position += stepThisFrame;
 
 			//dirty idiocity just to stop from rolling
 			thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y, -1f);
