@@ -339,7 +339,7 @@ public class LevelControl : MonoBehaviour
     }
 
     int frameCounter;
-    float deltaTime;
+    float elapsedTime;
     /// <summary>
     /// Averages frames per second over windows of at least one second; for example 61 frames in
     /// 1.02 s shows about 59.8.
@@ -347,12 +347,12 @@ public class LevelControl : MonoBehaviour
     void FPSCounter()
     {
         frameCounter++;
-        deltaTime += Time.deltaTime;
-        if (deltaTime >= 1)
+        elapsedTime += Time.deltaTime;
+        if (elapsedTime >= 1)
         {
-            graphics.UpdateFPSCounter((float)frameCounter / deltaTime);
+            graphics.UpdateFPSCounter(frameCounter / elapsedTime);
             frameCounter = 0;
-            deltaTime = 0;
+            elapsedTime = 0;
         }
     }
 
