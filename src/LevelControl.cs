@@ -267,12 +267,12 @@ public class LevelControl : MonoBehaviour
     public void DoAfterCollisionLogicDoesItsThingAndAllMovementStops()
     {
         float waitTimeUntilMovementIsFinished = 0;
-        float animationForPowerIsFinished = 0;
+        float waitTimeUntilPowerAnimationIsFinished = 0;
         logicCardChangesAfterMovement.ChangeAllCardsDataAfterMovementIsFinished(ref waitTimeUntilMovementIsFinished);
-        logicPowers.ActivatePowersIfTimersAreZero(ref animationForPowerIsFinished);
+        logicPowers.ActivatePowersIfTimersAreZero(ref waitTimeUntilPowerAnimationIsFinished);
         CheckForCardsConsistency();
         CheckIfGameIsOver();
-        StartCoroutine(SwitchToWaitingAfterDelay(Mathf.Max(animationForPowerIsFinished ,waitTimeUntilMovementIsFinished)));
+        StartCoroutine(SwitchToWaitingAfterDelay(Mathf.Max(waitTimeUntilPowerAnimationIsFinished ,waitTimeUntilMovementIsFinished)));
     }
 
     /// <summary>
