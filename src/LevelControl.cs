@@ -521,9 +521,9 @@ public class LevelControl : MonoBehaviour
     /// Only the data clash starts here; the collision logic is expected to trigger the animations
     /// and the follow-up.
     /// </summary>
-    private void ClashCardsDataAndStartCardsAnimations(CardData activeCharacterCardData, CardData cardDataInQueToInteract)
+    private void ClashCardsDataAndStartCardsAnimations(CardData activeCharacterCardData, CardData cardData)
     {
-        logicCollision.ClashCardsData(activeCharacterCardData, cardDataInQueToInteract);
+        logicCollision.ClashCardsData(activeCharacterCardData, cardData);
     }
 
     public void FinishClashing()
