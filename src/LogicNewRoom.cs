@@ -108,7 +108,7 @@ public class LogicNewRoom : MonoBehaviour {
         }
     }
     public int GetCardLevelBasedOnSubtype(CARDS.CardSubType subType) {
-        int playerLevel = levelControl.logicData.characterCardData.health;
+        int characterHealth = levelControl.logicData.characterCardData.health;
         int difficultyLevel = (int)levelControl.logicData.currentDifficulty;
 
         switch (subType) {
@@ -116,58 +116,58 @@ public class LogicNewRoom : MonoBehaviour {
             return (int)(difficultyLevel / 2.0f);
 
         case CARDS.CardSubType.ROTATING_CANNON_2_1:
-            return (int)((playerLevel + difficultyLevel) / 4.0f);
+            return (int)((characterHealth + difficultyLevel) / 4.0f);
 
         case CARDS.CardSubType.ROTATING_CANNON_2_2:
-            return (int)((playerLevel + difficultyLevel) / 4.0f);
+            return (int)((characterHealth + difficultyLevel) / 4.0f);
 
         case CARDS.CardSubType.ROTATING_CANNON_3:
-            return (int)(playerLevel / 4.0f);
+            return (int)(characterHealth / 4.0f);
 
         case CARDS.CardSubType.ROTATING_SPIKES_1:
             return (int)(difficultyLevel / 2.0f);
 
         case CARDS.CardSubType.ROTATING_SPIKES_2_1:
-            return (int)((playerLevel + difficultyLevel) / 4.0f);
+            return (int)((characterHealth + difficultyLevel) / 4.0f);
 
         case CARDS.CardSubType.ROTATING_SPIKES_2_2:
-            return (int)((playerLevel + difficultyLevel) / 4.0f);
+            return (int)((characterHealth + difficultyLevel) / 4.0f);
 
         case CARDS.CardSubType.ROTATING_SPIKES_3:
-            return (int)(playerLevel / 4.0f);
+            return (int)(characterHealth / 4.0f);
 
         case CARDS.CardSubType.FOLDING_SPIKES:
-            return (int)((playerLevel + difficultyLevel) / 4.0f);
+            return (int)((characterHealth + difficultyLevel) / 4.0f);
                     
         case CARDS.CardSubType.POISON_BOTTLE_SMALL:
-            return (int)(playerLevel / 2.6f);
+            return (int)(characterHealth / 2.6f);
 
         case CARDS.CardSubType.SNAKE:
-            return (int)(playerLevel / 1.5f);
+            return (int)(characterHealth / 1.5f);
 
         case CARDS.CardSubType.SNAKE_2:
-            return (int)(playerLevel * 1.5f);
+            return (int)(characterHealth * 1.5f);
 
         case CARDS.CardSubType.SNAKE_3:
-            return (int)(playerLevel * 4.0f);
+            return (int)(characterHealth * 4.0f);
                 
         case CARDS.CardSubType.SKELETON:
             return Random.Range (1, 3);
 
         case CARDS.CardSubType.SKELETON_2:
-            return (int)(playerLevel * 1.2f);
+            return (int)(characterHealth * 1.2f);
 
         case CARDS.CardSubType.SKELETON_WITH_HORNS:
             return Random.Range (2, 5);
                     
         case CARDS.CardSubType.COIN_1:
-            return (int)(playerLevel /2.0f);
+            return (int)(characterHealth /2.0f);
 
         case CARDS.CardSubType.RUBY:
-            return (int)(playerLevel / 2.0f);
+            return (int)(characterHealth / 2.0f);
 
         case CARDS.CardSubType.ORE:
-            return (int)(playerLevel / 2.0f);
+            return (int)(characterHealth / 2.0f);
 
                 
                 
