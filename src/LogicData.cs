@@ -120,53 +120,53 @@ public class LogicData
     /// difficulty 8 gives a gap of 2 and returns 14. Gaps of 6 or more return 1, and gaps of -4 or
     /// below return 26. Equality is tested on floats, so these values hold for whole-number gaps.
     /// </summary>
-    private int GetNumberOfNewCardsToInceraseStage(int characterHealth, float difficulty)
+    private int GetNumberOfNewCardsToInceraseStage(int characterMaxHealth, float difficulty)
     {
-        if(characterHealth - difficulty >= 6f)
+        if(characterMaxHealth - difficulty >= 6f)
         {
             return 1;
         }
-        else if(characterHealth - difficulty == 5f)
+        else if(characterMaxHealth - difficulty == 5f)
         {
             return 4;
         }
-        else if(characterHealth - difficulty == 4f)
+        else if(characterMaxHealth - difficulty == 4f)
         {
             return 7;
         }
-        else if(characterHealth - difficulty == 3f)
+        else if(characterMaxHealth - difficulty == 3f)
         {
             return 12;
         }
-        else if(characterHealth - difficulty == 2f)
+        else if(characterMaxHealth - difficulty == 2f)
         {
             return 14;
         }
-        else if(characterHealth - difficulty == 1f)
+        else if(characterMaxHealth - difficulty == 1f)
         {
             return 18;
         }
-        else if(characterHealth - difficulty == 0f)
+        else if(characterMaxHealth - difficulty == 0f)
         {
             return 27;
         }
-        else if(characterHealth - difficulty == -1f)
+        else if(characterMaxHealth - difficulty == -1f)
         {
             return 27;
         }
-        else if(characterHealth - difficulty == -2f)
+        else if(characterMaxHealth - difficulty == -2f)
         {
             return 27;
         }
-        else if(characterHealth - difficulty == -3f)
+        else if(characterMaxHealth - difficulty == -3f)
         {
             return 27;
         }
-        else if(characterHealth - difficulty == -4f)
+        else if(characterMaxHealth - difficulty == -4f)
         {
             return 26;
         }
-        else if(characterHealth - difficulty <= -5f)
+        else if(characterMaxHealth - difficulty <= -5f)
         {
             return 26;
         }
