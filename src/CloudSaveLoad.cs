@@ -111,8 +111,7 @@ public class CloudSaveLoad : MonoBehaviour
 	byte[] ToBytes()
     {
 		//read data from file
-        byte[] bytes = File.ReadAllBytes(saveFilePath);
-        return bytes;
+        return File.ReadAllBytes(saveFilePath);
     }
 	public void LoadFromCloud(string fileName)
 	{
@@ -191,13 +190,13 @@ public class CloudSaveLoad : MonoBehaviour
 		
 		}
 
-		TimeSpan GetTimeSpanFromSeconds(long seconds)
+		TimeSpan GetTimeSpanFromSeconds(long totalSeconds)
 	{
-		float timeInSeconds = seconds;
+		float timeInSeconds = totalSeconds;
 
-		int seconds1 = (int)timeInSeconds % 60;
+		int seconds = (int)timeInSeconds % 60;
 
-		timeInSeconds = timeInSeconds/(float)60;
+		timeInSeconds = timeInSeconds/60f;
 
 		int minutes = (int)timeInSeconds % 60;
 
@@ -209,7 +208,6 @@ public class CloudSaveLoad : MonoBehaviour
 		
 		int days = (int)timeInSeconds;
 		print("time converted from seconds to TimeSpan format");
-		TimeSpan newTimeSpan = new TimeSpan(days, hours, minutes, seconds1);
-		return newTimeSpan;
+		return new TimeSpan(days, hours, minutes, seconds);
 	}
 }
