@@ -101,13 +101,13 @@ public class GameAndCharacterData
 
         bool sucesfullyDesieredSecondSave = true;
         BinaryFormatter formatter2 = new BinaryFormatter();
-        SerializedData data2 = new SerializedData();
+        SerializedData spareData = new SerializedData();
         try
         {
-            using FileStream file2 = File.Open(Application.persistentDataPath + "/spareGameSave.dat", FileMode.Open);
+            using FileStream spareFile = File.Open(Application.persistentDataPath + "/spareGameSave.dat", FileMode.Open);
             // Reuses the first formatter, which has the type binder; formatter2 is never used.
-            data2 = (SerializedData)formatter.Deserialize(file2);
-            file2.Close();
+            spareData = (SerializedData)formatter.Deserialize(spareFile);
+            spareFile.Close();
         }
         catch
         {
@@ -123,7 +123,7 @@ public class GameAndCharacterData
         }
         else if (sucesfullyDesieredSecondSave)
         {
-            CopyDataFromSerializedData(data2);
+            CopyDataFromSerializedData(spareData);
         }
         else
         {
@@ -224,7 +224,7 @@ public class GameAndCharacterData
     /// </summary>
     public SerializedData GetSerializedCopyOfGameData()
     {
-        SerializedData serializedCopy = new SerializedData
+        return new SerializedData
         {
             firstLaunch = firstLaunch,
             sounIsOn = sounIsOn,
@@ -268,7 +268,6 @@ public class GameAndCharacterData
             data9 = data9,
             data10 = data10
         };
-        return serializedCopy;
     }
 
     void SetDefaultValues()
