@@ -82,8 +82,8 @@ public class PlayGameScript : MonoBehaviour {
 	// Report Score Events
     private void ReportScore(int score, int dungeon)
 	{
-		string dungeonID = GetLeaderboardID(dungeon);
-		Social.ReportScore(score, dungeonID, (bool success) =>
+		string leaderboardID = GetLeaderboardID(dungeon);
+		Social.ReportScore(score, leaderboardID, (bool success) =>
 		{
             if (success) 
 			{
@@ -105,9 +105,9 @@ public class PlayGameScript : MonoBehaviour {
 	void GetTestScoreData(int dungeon)
 	{
 		//checks if probile is hidden or not first and reports score only if profile is not hidden
-		string dungeonID = GetLeaderboardID(dungeon);
+		string leaderboardID = GetLeaderboardID(dungeon);
 
-		PlayGamesPlatform.Instance.LoadScores(dungeonID, LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public,
+		PlayGamesPlatform.Instance.LoadScores(leaderboardID, LeaderboardStart.PlayerCentered, 1, LeaderboardCollection.Public,
 		LeaderboardTimeSpan.AllTime, (data) =>
 		{
 
@@ -152,9 +152,9 @@ public class PlayGameScript : MonoBehaviour {
 
     void GetScoresForGameOver(int dungeon)
 	{
-		string dungeonID = GetLeaderboardID(dungeon);
+		string leaderboardID = GetLeaderboardID(dungeon);
 		
-        PlayGamesPlatform.Instance.LoadScores(dungeonID, LeaderboardStart.PlayerCentered, 5, LeaderboardCollection.Public,
+        PlayGamesPlatform.Instance.LoadScores(leaderboardID, LeaderboardStart.PlayerCentered, 5, LeaderboardCollection.Public,
 		LeaderboardTimeSpan.Weekly, (data) =>
         {
 			
@@ -179,17 +179,17 @@ public class PlayGameScript : MonoBehaviour {
 	{
 		ClearNameArrays();
 
-				string[] gameOverNamesArray = new string[gameOverLeaderboardData.Scores.Length];
+				string[] gameOverUserIDs = new string[gameOverLeaderboardData.Scores.Length];
 				//Get IDs from all scores
 				for (int iterat = 0; iterat < gameOverLeaderboardData.Scores.Length; iterat++)
 				{
-					gameOverNamesArray[iterat] = gameOverLeaderboardData.Scores[iterat].userID;
+					gameOverUserIDs[iterat] = gameOverLeaderboardData.Scores[iterat].userID;
 				}
 
 				//get names from all IDs
-				Social.LoadUsers(gameOverNamesArray, (user) =>
+				Social.LoadUsers(gameOverUserIDs, (users) =>
 				{
-					FillCorrectNameArray(gameOverNamesArray, user, gameOverNames);
+					FillCorrectNameArray(gameOverUserIDs, users, gameOverNames);
 					downloadingGameOverLeaderboardDataSuccessful();
 				});
 	}
@@ -202,20 +202,20 @@ public class PlayGameScript : MonoBehaviour {
 					{
 						string id = user.id;
 
-						int userArrayCounter = 0;
+						int matchingIndex = 0;
 
 						for (int i = 0; i<idArray.Length; i++)
 						{
 							if (idArray[i]==id)
 							{
-								userArrayCounter = i;
+								matchingIndex = i;
 								
 							}
 						}
 
-						if (userArrayCounter < nameArray.Length)
+						if (matchingIndex < nameArray.Length)
 						{
-							nameArray[userArrayCounter] = user.userName;
+							nameArray[matchingIndex] = user.userName;
 						}
 					}
 				}
@@ -224,8 +224,8 @@ public class PlayGameScript : MonoBehaviour {
 
     public void GetLeaderboardScores(int dungeon, int zeroForDayANd1ForWeek)
 	{
-		string dungeonID = GetLeaderboardID(dungeon);
-		GetTopLeaderboardData(dungeonID, zeroForDayANd1ForWeek);
+		string leaderboardID = GetLeaderboardID(dungeon);
+		GetTopLeaderboardData(leaderboardID, zeroForDayANd1ForWeek);
         
 	}
 
@@ -234,7 +234,7 @@ public class PlayGameScript : MonoBehaviour {
 	}
 
 
-	void GetTopLeaderboardData(string dungeonID, int zeroForDayANd1ForWeek)
+	void GetTopLeaderboardData(string leaderboardID, int zeroForDayANd1ForWeek)
 	{
 		print("getting top leaderboard data");
 		LeaderboardTimeSpan period = LeaderboardTimeSpan.Daily;
@@ -242,7 +242,7 @@ public class PlayGameScript : MonoBehaviour {
 		{
 			period = LeaderboardTimeSpan.Weekly;
 		}
-		PlayGamesPlatform.Instance.LoadScores(dungeonID, LeaderboardStart.TopScores, 15, LeaderboardCollection.Public,
+		PlayGamesPlatform.Instance.LoadScores(leaderboardID, LeaderboardStart.TopScores, 15, LeaderboardCollection.Public,
 		period, (data) =>
         {
             if (data.Status == ResponseStatus.Success)
@@ -257,7 +257,7 @@ public class PlayGameScript : MonoBehaviour {
 			{
 				if (menuManager.leaderboardScreen.activeSelf)
 				{
-					GetTopLeaderboardData(dungeonID, zeroForDayANd1ForWeek);		
+					GetTopLeaderboardData(leaderboardID, zeroForDayANd1ForWeek);		
 				}
 			}
         });
@@ -267,17 +267,17 @@ public class PlayGameScript : MonoBehaviour {
 	{
 		ClearNameArrays();
 				print("starting to load user names");
-				string[] leaderboardTopNamesArray = new string[leaderboardTop15Data.Scores.Length];
+				string[] leaderboardTopUserIDs = new string[leaderboardTop15Data.Scores.Length];
 				//Get IDs from all scores
 				for (int iterat = 0; iterat < leaderboardTop15Data.Scores.Length; iterat++)
 				{
-					leaderboardTopNamesArray[iterat] = leaderboardTop15Data.Scores[iterat].userID;
+					leaderboardTopUserIDs[iterat] = leaderboardTop15Data.Scores[iterat].userID;
 				}
 
 				//get names from all IDs
-				Social.LoadUsers(leaderboardTopNamesArray, (user) =>
+				Social.LoadUsers(leaderboardTopUserIDs, (users) =>
 				{
-					FillCorrectNameArray(leaderboardTopNamesArray, user, leaderboardTopNames);
+					FillCorrectNameArray(leaderboardTopUserIDs, users, leaderboardTopNames);
 					print("user names loaded, sending signal about it");
                 	downloadingLeaderboardDataSuccessful();
 				});
@@ -303,30 +303,30 @@ public class PlayGameScript : MonoBehaviour {
 		//google play leaderboards ID сheck
 		string GetLeaderboardID(int dungeonNumber)
 		{
-			string testID = "";
+			string leaderboardID = "";
 			switch (dungeonNumber)
 			{
 				case 1:
-				testID = "LEADERBOARD_ID_DUNGEON_1";
+				leaderboardID = "LEADERBOARD_ID_DUNGEON_1";
 				break;
 				case 2:
-				testID = "LEADERBOARD_ID_DUNGEON_2";
+				leaderboardID = "LEADERBOARD_ID_DUNGEON_2";
 				break;
 				case 3:
-				testID = "LEADERBOARD_ID_DUNGEON_3";
+				leaderboardID = "LEADERBOARD_ID_DUNGEON_3";
 				break;
 				case 4:
-				testID = "LEADERBOARD_ID_DUNGEON_4";
+				leaderboardID = "LEADERBOARD_ID_DUNGEON_4";
 				break;
 				case 5:
-				testID = "LEADERBOARD_ID_DUNGEON_5";
+				leaderboardID = "LEADERBOARD_ID_DUNGEON_5";
 				break;
 				case 6:
-				testID = "LEADERBOARD_ID_DUNGEON_6";
+				leaderboardID = "LEADERBOARD_ID_DUNGEON_6";
 				break;
 			}
 
-			return testID;
+			return leaderboardID;
 		}
 	#endregion
 
