@@ -196,7 +196,7 @@ namespace UnityEngine
         {
             for (Transform t = candidate.transform; t != null; t = t.parent)
             {
-                if (t.gameObject == (Object)root) return true;
+                if (t.gameObject == root) return true;
             }
             return false;
         }
@@ -237,7 +237,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines)
             {
-                if (c.owner == (Object)owner) c.finished = true;
+                if (c.owner == owner) c.finished = true;
             }
         }
 
