@@ -41,7 +41,7 @@ public class LogicHelperMethods : MonoBehaviour
         return row >= 0 && row < levelControl.logicData.rowWidth && column >= 0 && column < levelControl.logicData.columnWidth;
     }
 
-    public LevelControl.Direction GetGetTheOppositeDirection(LevelControl.Direction direction)
+    public LevelControl.Direction GetTheOppositeDirection(LevelControl.Direction direction)
     {
         switch (direction)
         {

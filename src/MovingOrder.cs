@@ -41,7 +41,7 @@ public class MovingOrder : MonoBehaviour {
         movingData.arrayOfCardsCoordinatesBeforeMovement [0] = mainPos;
         movingData.directionArray [0] = mainDirection;
 
-        oppositeDirection = logicHelperMethods.GetGetTheOppositeDirection (mainDirection);
+        oppositeDirection = logicHelperMethods.GetTheOppositeDirection (mainDirection);
 
         if (logicHelperMethods.GetCardInThisDirectionFromThisCard(movingData.cardsToMove [0], oppositeDirection) != null) {
             movingData.cardsToMove [1] = logicHelperMethods.GetCardInThisDirectionFromThisCard(movingData.cardsToMove [0], oppositeDirection);
@@ -58,8 +58,8 @@ public class MovingOrder : MonoBehaviour {
         if (movingData.cardsToMove [1] == null) {
             
             LevelControl.Direction replaceDirection = logicHelperMethods.GetNewDirectionClockwise (mainDirection);//устанавливаем направление, перпендикулярное(по направлению движения часовой стрелки) главному
-            replaceDirection = logicHelperMethods.GetGetTheOppositeDirection(replaceDirection);//чтобы найти вторую свободную клетку, берём противомположное перпендикулярное направление
-            oppositeDirection = logicHelperMethods.GetGetTheOppositeDirection (replaceDirection);
+            replaceDirection = logicHelperMethods.GetTheOppositeDirection(replaceDirection);//чтобы найти вторую свободную клетку, берём противомположное перпендикулярное направление
+            oppositeDirection = logicHelperMethods.GetTheOppositeDirection (replaceDirection);
 
             print ("oppositeDirection 1 = " + oppositeDirection);
             print ("movingData.cardsToMove[0].row = " + movingData.cardsToMove [0].row);
@@ -67,8 +67,8 @@ public class MovingOrder : MonoBehaviour {
 
             if (!logicHelperMethods.CanIMoveInThisDirectionFromThisCardWithoutGoingOutOfTheArrayBoundaries (movingData.cardsToMove [0], oppositeDirection)) {
                 //если стоим около стены и не можем пойти в противоположную от потенциально основного направления
-                replaceDirection = logicHelperMethods.GetGetTheOppositeDirection (replaceDirection);//идём в выбранное направление (чтоб основное способно прижаться к той самой стене) и находим другую(вторую) свободную клетку для переноса
-                oppositeDirection = logicHelperMethods.GetGetTheOppositeDirection(replaceDirection);
+                replaceDirection = logicHelperMethods.GetTheOppositeDirection (replaceDirection);//идём в выбранное направление (чтоб основное способно прижаться к той самой стене) и находим другую(вторую) свободную клетку для переноса
+                oppositeDirection = logicHelperMethods.GetTheOppositeDirection(replaceDirection);
 
                 print ("oppositeDirection 2 = " + oppositeDirection);
             }

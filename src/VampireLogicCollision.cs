@@ -6,7 +6,7 @@ public class VampireLogicCollision : LogicCollision
 {
     protected override void CharacterHitEnemyWithWeapon(CardData characterCardData, CardData enemy, LevelControl.Direction direction)
     {
-        graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.SUCKING_BLOOD, 0.2f, logicHelperMethods.GetGetTheOppositeDirection(direction)));
+        graphics.ExecuteCardAnimationForThisCardData(enemy, new CardAnimationInstruction(CardGraphics.AnimationType.SUCKING_BLOOD, 0.2f, logicHelperMethods.GetTheOppositeDirection(direction)));
         HealCharacter(1, 0.5f);
     }
 }
