@@ -493,8 +493,6 @@ public class CARDS : MonoBehaviour {
     public CardSubType FindAvailableRandomSubTypeOfChosenTypeClosestToThisCardLevel
         (CardType cardType, ref int cardLevel, int recursionCounter)
     {
-        var initialCardLevel = cardLevel;
-
         if (cardLevel > 0 && recursionCounter < 100)
         {
             // Levels from 1 to 99 have a filled slot.

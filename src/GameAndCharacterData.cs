@@ -100,12 +100,11 @@ public class GameAndCharacterData
         }
 
         bool sucesfullyDesieredSecondSave = true;
-        BinaryFormatter formatter2 = new BinaryFormatter();
         SerializedData spareData = new SerializedData();
         try
         {
             using FileStream spareFile = File.Open(Application.persistentDataPath + "/spareGameSave.dat", FileMode.Open);
-            // Reuses the first formatter, which has the type binder; formatter2 is never used.
+            // Reuses the first formatter, which has the type binder.
             spareData = (SerializedData)formatter.Deserialize(spareFile);
             spareFile.Close();
         }
