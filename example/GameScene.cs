@@ -148,6 +148,8 @@ public static class GameScene
         gameManager.AddComponent<Sound>();
 
         AssignMenuManagerObjects(menuManager);
+        // The scene keeps the save dots hidden; the code shows them only while a manual cloud save runs.
+        menuManager.preferencesSaveDots.SetActive(false);
         graphics.goldTextObject = CreateSceneObject("goldTextObject", menuManager.battleTopPanelWithGoldAndPowers);
         graphics.fpsTextObject = CreateSceneObject("fpsTextObject", menuManager.battleScreen);
         // The transition's animation calls SceneTransitionFinished once the screen is black.

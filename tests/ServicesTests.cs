@@ -190,8 +190,8 @@ public class ServicesTests
         game.Execute("PlaySignInPressed");
         data.totalGoldEarned = 10001;
         data.totalGoldInPosession = 4321;
-        game.Execute("MainMenuPreferencesButtonClicked");
-        game.Execute("PreferencesScreenBackButtonClicked");
+        game.Execute("MainMenuPlayButtonPressed");
+        game.Execute("DungeonClickOnBackButton");
         data.totalGoldInPosession = 0;
         game.Execute("MainMenuPreferencesButtonClicked");
         game.Execute("PreferencesClickOnSaveOrLoadButton");
